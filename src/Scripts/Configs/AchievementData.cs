@@ -1,0 +1,30 @@
+using UnityEngine;
+
+public class AchievementData
+{
+	public AchievementData ()
+	{
+	}
+
+	[CsvColumn]
+	public int Id { get; set; }
+
+	[CsvColumn]
+	public int Category { get; set; }
+	[CsvColumn]
+	public int IconColor { get; set; }	
+	[CsvColumn]
+	public string Name { get; set; }
+	[CsvColumn]
+	public int Target { get; set; }
+	[CsvColumn]
+	public string Explain { get; set; }
+	
+	[CsvColumn]
+	public int RewardGold { get; set; }
+	[CsvColumn]
+	public int RewardGems { get; set; }
+
+	public int Progress { get; set; }
+
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class EndSlotData : SlotData
+{
+	public EndSlotData()
+	{}
+	[CsvColumn]
+	public bool IsGeneral {get;set;}
+
+}

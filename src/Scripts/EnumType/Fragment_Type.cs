@@ -1,0 +1,6 @@
+public enum Fragment_Type
+{
+  Hero,
+  Weapon,
+  Mech,
+}

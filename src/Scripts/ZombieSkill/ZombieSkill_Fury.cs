@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class ZombieSkill_Fury : ZombieSkill
+{
+}
