@@ -110,7 +110,7 @@ public class Character : SceneObject
 
     public State currState;
 
-    public virtual void Init(GameObjectPool pool)
+    public virtual void Init(GameObjectPool pool = null)
     {
         this.pool = pool;
         this.Dying = false;
@@ -131,7 +131,7 @@ public class Character : SceneObject
         colliderBorder = ColliderSize();//边角碰撞信息
     }
 
-    public void InitState(string ZombieStateId, string StateTriggers)
+    public void InitState(string ZombieStateId, string StateTriggers = null)
     {
         if (string.IsNullOrEmpty(ZombieStateId))
         {
@@ -620,7 +620,7 @@ public class Character : SceneObject
         }
     }
     
-    public virtual void AddExtraPrefab(string PrefabPath, Vector3 pos, float delayTime = 0f, float lastTime = -1f, Transform parentRoot = null, Action callback = null)
+    public virtual void AddExtraPrefab(string PrefabPath, Vector3 pos = default(Vector3), float delayTime = 0f, float lastTime = -1f, Transform parentRoot = null, Action callback = null)
     {
         if (Dying)
         {

@@ -1,7 +1,11 @@
 using UnityEngine;
 
+namespace DataConfig;
+
 public static class DataManager
 {
+	public enum HeroName { BearheadGirl = 3, PurifiedGirl = 4 }
+
 	private static CsvData<WeaponData> _weapons;
 	public static CsvData<WeaponData> Weapons
 	{

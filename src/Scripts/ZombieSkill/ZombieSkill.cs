@@ -273,7 +273,7 @@ public class ZombieSkill : MonoBehaviour
     AudioManager.PlaySound(makeTakeEffectSound);
     foreach (SkillEffectInstance effect in effects)
     {
-      if (effect.targetType == SkillEffectInstance.TargetType.Character)
+      if (effect.targetType == SkillEffectInstance.TargetType.Hero)
       {
         if (!(zombie.target is Mech) && IsInRange(zombie.target))
         {

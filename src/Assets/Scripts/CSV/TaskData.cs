@@ -1,6 +1,8 @@
 using UnityEngine;
 using System;
 
+namespace DataConfig;
+
 public class TaskData
 {
     public TaskData()

@@ -155,7 +155,7 @@ public class DialogUIControl : MonoBehaviour
 		return transform;
 	}
 
-	public Transform ShowWeaponDialog(string titleText, string Tip1, int weaponID, EventDelegate onOkClick, EventDelegate onCloseClick, bool weaponflag)
+	public Transform ShowWeaponDialog(string titleText, string Tip1, int weaponID, EventDelegate onOkClick = null, EventDelegate onCloseClick = null, bool weaponflag = true)
 	{
 		WeaponData weaponData = null;
 		HeroData heroData = null;

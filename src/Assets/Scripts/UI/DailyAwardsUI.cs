@@ -34,7 +34,7 @@ public class DailyAwardsUI : MonoBehaviour {
 		}
 		else{
 			_slotData =  DataManager.DailyAwardsDatas.GetObject(Day);	
-			if(_slotData.Type == (int)Item_Type.Hero){
+			if(_slotData.Type == (int)Item_Type.Character){
 				if(Util.IsHaveHeroOrMech(_slotData.ExtraData)){
 					_slotData =  DataManager.DailyAwardsDatas.GetObject(Day+7);	
 				}				
@@ -44,12 +44,12 @@ public class DailyAwardsUI : MonoBehaviour {
 					_slotData =  DataManager.DailyAwardsDatas.GetObject(Day+7);
 				}				
 			}
-			else if(_slotData.Type == (int)Item_Type.Weapon_Fragment){						
+			else if(_slotData.Type == (int)Item_Type.WeaponFragment){						
 				if(Util.IsHaveWeapon( FragmentUtils.GetFragmentBaseID(_slotData.ExtraData)) ) {
 					_slotData =  DataManager.DailyAwardsDatas.GetObject(Day+7);
 				}
 			}
-			else if(_slotData.Type == (int)Item_Type.Roler_Fragment){
+			else if(_slotData.Type == (int)Item_Type.CharacterFragment){
 				int frbaseID = FragmentUtils.GetFragmentBaseID(_slotData.ExtraData);
 				if(Util.IsHaveHeroOrMech(frbaseID) ) {
 					_slotData =  DataManager.DailyAwardsDatas.GetObject(Day+7);

@@ -366,7 +366,7 @@ public class BattleScene : MonoBehaviour
   {
 		if (isComplete || KillAllenemiesFlag || this.hero.Dying) return;
 
-    if (type == EventBus.EventType.KILL)
+    if (type == EventBus.EventType.Kill)
     {
       _slowEffectCounter++;
       if (_slowEffectCounter >= 5)
@@ -390,7 +390,7 @@ public class BattleScene : MonoBehaviour
     }
   }
   
-  public void ShakeScreen(float amplitudeX, float amplitudeY, float duration, int times, bool damp)
+  public void ShakeScreen(float amplitudeX, float amplitudeY, float duration, int times, bool damp = true)
   {
     _cameraShakeZoom.ShakeScreen(amplitudeX, amplitudeY, duration, times, damp);
   }

@@ -8,6 +8,7 @@ using System.Collections.Generic;
 public class State : MonoBehaviour
 {
     public Character c;
+    public Character context { get { return c; } }
     public int stateID;
     public string stateName;
     /// <summary>

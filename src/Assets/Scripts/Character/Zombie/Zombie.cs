@@ -3,15 +3,6 @@ using System.Collections;
 using System;
 using System.Collections.Generic;
 
-public enum ZombieAttackMode
-{
-    Passive = 0,
-    Guard = 1,
-    Attacking = 2,
-    Boss = 3,
-    Break = 4
-}
-
 public class Zombie : Character
 {
     public ZombieAttackMode attackMode;
@@ -90,7 +81,7 @@ public class Zombie : Character
 
     private List<SpriteRenderer> parts;
     private bool takedamageFlag;
-	public override void Init(GameObjectPool pool)
+	public override void Init(GameObjectPool pool = null)
 	{       
         if (castingSkill != null)
         {

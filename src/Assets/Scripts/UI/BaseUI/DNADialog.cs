@@ -201,9 +201,9 @@ public class DNADialog : MonoBehaviour {
 				}
 			}
 			else if(t.name.Equals("CloseButton")){
-				List<EventDelegate> list = t.GetComponentInChildren<UIButton>().onClick ;
-				list.Clear();
-				EventDelegate.Add(list, delegate() {
+				List<EventDelegate> list2 = t.GetComponentInChildren<UIButton>().onClick ;
+				list2.Clear();
+				EventDelegate.Add(list2, delegate() {
 					gameObject.SetActive(false);
 				});
 			}

@@ -207,6 +207,7 @@ public class GameRunningData
      public Dictionary<int,Fragment> WeaponFragments { get; set; }
      
     public string m_ServerTime { get; set; }
+    public int SlotUnlock { get { return 7; } }
    
     #region 公共方法
     public static GameRunningData Instance
@@ -376,6 +377,23 @@ public class GameRunningData
     {
         int retVal = LoadData(key, defaultValue ? 1 : 0);
         return retVal == 1;
+    }
+
+    public static void SaveData<T>(string key, T value)
+    {
+        if (value is bool)
+            SaveData(key, (bool)(object)value);
+        else
+            SaveData(key, Convert.ToString(value));
+    }
+
+    public static T LoadData<T>(string key, T defaultValue)
+    {
+        if (defaultValue is bool)
+            return (T)(object)LoadData(key, (bool)(object)defaultValue);
+        if (defaultValue is int)
+            return (T)(object)LoadData(key, (int)(object)defaultValue);
+        return (T)(object)LoadData(key, defaultValue as string);
     }
 
     //存储更复杂的东西，比如List

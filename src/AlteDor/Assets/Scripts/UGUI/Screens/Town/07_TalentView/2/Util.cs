@@ -264,7 +264,7 @@ public static class Util
 	}
 
 	//机器人，有时候会变成小僵尸，需要考虑机器人小僵尸
-	public static bool IsZombie(Character c)
+	public static bool IsZombie(this Character c)
 	{
 		if (c != null)
 		{

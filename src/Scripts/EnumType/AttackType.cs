@@ -1,0 +1,5 @@
+//AttackDefenceFactors 表的行
+public enum AttackType
+{
+  Fighter = 9
+}

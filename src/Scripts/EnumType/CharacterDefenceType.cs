@@ -1,0 +1,5 @@
+//与 Actor.DefenceType 一致
+public enum CharacterDefenceType
+{
+  Armor = 4
+}

@@ -1,0 +1,6 @@
+public enum TJLButton
+{
+  EASY = 1,
+  NORMAL = 2,
+  HARD = 3
+}

@@ -1,0 +1,4 @@
+public enum WeaponAttackType
+{
+  Melee = 0
+}

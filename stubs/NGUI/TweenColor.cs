@@ -1,0 +1,14 @@
+// Stand-in for NGUI's TweenColor: sets the color of the widget on its object from -> to.
+using UnityEngine;
+
+public class TweenColor : UITweener
+{
+	public Color from = Color.white;
+	public Color to = Color.white;
+
+	protected override void OnUpdate(float factor, bool isFinished)
+	{
+		UIWidget w = GetComponent<UIWidget>();
+		if (w != null) w.color = Color.Lerp(from, to, factor);
+	}
+}

@@ -1,0 +1,2 @@
+global using DataConfig;
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
