@@ -85,7 +85,7 @@ public class DataTests
 		for (int id = 1; id <= DataManager.TaskData.Length; id++)
 			Assert.NotNull(DataManager.Levels.GetObject(DataManager.TaskData.GetObject(id).ToLevel));
 		Assert.Equal(new[] { "Eradicate", "Kill", "Level", "UpGrade" }, DataManager.TaskData.Objects.Select(t => t.Type).Distinct().OrderBy(t => t, StringComparer.Ordinal));
-		foreach (int id in new[] { 1, 2, 3, 100 })
+		foreach (int id in new[] { 0, 1, 2, 100 })
 			Assert.Contains(DataManager.SlotDatas.Objects, s => s.Id == id);
 
 		// medals, rank and glory, guide

@@ -1,5 +1,5 @@
 // Starts the game as a new process does: a fresh PlayerPrefs file, the engine and the game's static state reset,
-// then the MainMenu scene loaded and run to its first Update, as play/ does.
+// then the MainMenu scene loaded and run for its first frames, as play/ does.
 using System;
 using System.IO;
 using UnityEngine;
@@ -25,8 +25,7 @@ static class Fresh
 	{
 		NewProcess();
 		Application.LoadLevel("MainMenu");
-		Engine.Step();
-		Engine.Step();
+		Engine.Run(0.1f);
 	}
 
 	static void NewProcess()
@@ -39,11 +38,11 @@ static class Fresh
 	// the scene's instance of a class, active or not (what a button of the scene is wired to)
 	public static T Scene<T>() where T : Component
 	{
-		return GameObject.Find(Application.loadedLevelName).GetComponentsInChildren<T>(true)[0];
+		return GameObject.Find("/" + Application.loadedLevelName).GetComponentsInChildren<T>(true)[0];
 	}
 
 	public static GameObject Child(string path)
 	{
-		return GameObject.Find(Application.loadedLevelName).transform.Find(path).gameObject;
+		return GameObject.Find("/" + Application.loadedLevelName).transform.Find(path).gameObject;
 	}
 }

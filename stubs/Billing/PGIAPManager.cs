@@ -1,5 +1,6 @@
 // Stand-in for the PGIAPManager billing SDK: every purchase answers unpaid unless a test sets PayAnswer.
 using System;
+using System.Collections;
 using UnityEngine;
 
 public class PGIAPManager : MonoBehaviour
@@ -40,9 +41,15 @@ public class PGIAPManager : MonoBehaviour
 		Debug.Log("PGIAPManager.BuyItemTrigger " + buyId + (PayAnswer ? " paid" : " unpaid"));
 		if (OnBillingStart != null)
 			OnBillingStart(item);
+		StartCoroutine(Answer(item, PayAnswer, PayAnswer ? ok : fail));
+	}
+
+	// the SDK answers later, when its payment screen closes (the game re-wires buttons in its callbacks)
+	IEnumerator Answer(BuyData item, bool paid, EventResultWithPayItem answer)
+	{
+		yield return null;
 		if (OnBillingFinished != null)
-			OnBillingFinished(item, PayAnswer, PayAnswer ? string.Empty : "unpaid");
-		EventResultWithPayItem answer = PayAnswer ? ok : fail;
+			OnBillingFinished(item, paid, paid ? string.Empty : "unpaid");
 		if (answer != null)
 			answer(item);
 	}

@@ -1,7 +1,14 @@
-// Stand-in for NGUI's UIInput: keeps the typed value.
+// Stand-in for NGUI's UIInput: keeps the typed value and shows it on its label.
 using UnityEngine;
 
 public class UIInput : MonoBehaviour
 {
-	public string value = "";
+	public UILabel label;
+	string mValue = "";
+
+	public string value
+	{
+		get { return mValue; }
+		set { mValue = value ?? ""; if (label != null) label.text = mValue; }
+	}
 }

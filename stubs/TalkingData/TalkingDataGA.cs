@@ -1,9 +1,17 @@
-// Stand-in for the TalkingData game analytics SDK (TalkingDataGA): logs what it is given, sends nothing.
+// Stand-in for the TalkingData game analytics SDK (TalkingDataGA): records and logs what it is given, sends nothing.
 using System.Collections.Generic;
 using UnityEngine;
 
 public static class TalkingDataGA
 {
+	public static readonly List<string> Calls = new List<string>();
+
+	internal static void Record(string call)
+	{
+		Calls.Add(call);
+		Debug.Log(call);
+	}
+
 	public static void OnStart(string appId, string channelId)
 	{
 		Debug.Log("TalkingDataGA.OnStart " + appId + " " + channelId);
@@ -21,6 +29,6 @@ public static class TalkingDataGA
 
 	public static void OnEvent(string eventId, Dictionary<string, string> attributes)
 	{
-		Debug.Log("TalkingDataGA.OnEvent " + eventId + " " + string.Join(";", attributes));
+		Record("TalkingDataGA.OnEvent " + eventId + " " + string.Join(";", attributes));
 	}
 }

@@ -1,5 +1,4 @@
-// Stand-in for UnityEngine.Animator (with AnimatorStateInfo, AnimatorUpdateMode): keeps parameters and the current state,
-// plays `entry` when it starts running, and fires the animation events its prefab lists (`events=State@seconds:Method,...`).
+// Stand-in for UnityEngine.Animator (with AnimatorStateInfo, AnimatorUpdateMode): parameters, current state, `entry` state on start, animation events from the prefab's `events=State@seconds:Method,...`.
 using System.Collections.Generic;
 using System.Globalization;
 

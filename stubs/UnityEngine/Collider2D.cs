@@ -6,7 +6,7 @@ namespace UnityEngine
 		public bool isTrigger;
 		public Vector2 offset;
 
-		public Rigidbody2D attachedRigidbody
+		internal Rigidbody2D attachedRigidbody
 		{
 			get
 			{

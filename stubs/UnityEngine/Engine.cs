@@ -34,6 +34,7 @@ namespace UnityEngine
 
 		public static void Reset(string prefsFile)
 		{
+			foreach (GameObject go in s_Objects.ToArray()) if (go.m_InScene && !go.m_Destroyed) Farewell(go);
 			foreach (GameObject go in s_Objects) MarkDestroyed(go);
 			s_Objects.Clear();
 			s_Behaviours.Clear();
@@ -323,7 +324,7 @@ namespace UnityEngine
 			s_Invokes.RemoveAll(i => i.done);
 		}
 
-		internal static List<T> FindObjects<T>(bool first)
+		internal static List<T> FindObjects<T>()
 		{
 			List<T> r = new List<T>();
 			foreach (GameObject go in s_Objects)
@@ -336,7 +337,6 @@ namespace UnityEngine
 					if (state == 0) state = go.activeInHierarchy ? 1 : 2;
 					if (state == 2) break;
 					r.Add((T)(object)c);
-					if (first) return r;
 				}
 			}
 			return r;
@@ -360,13 +360,14 @@ namespace UnityEngine
 				return;
 			}
 			foreach (GameObject go in s_Objects.ToArray())
-				if (!go.m_Destroyed && go.transform.m_Parent == null && !go.m_Kept)
+				if (!go.m_Destroyed && go.transform.m_Parent == null && (!go.m_Kept || go.m_SceneRoot))
 				{
 					Rescue(go.transform);
 					DestroyNow(go);
 				}
 			Application.loadedLevelName = op.m_Scene;
 			GameObject root = PrefabBuilder.Build(File.ReadAllText(file), op.m_Scene);
+			root.m_SceneRoot = true;
 			op.progress = 1f;
 			op.isDone = true;
 			EnterScene(root);
@@ -491,9 +492,9 @@ namespace UnityEngine
 			{
 				return m.Invoke(mb, args);
 			}
-			catch (TargetInvocationException e)
+			catch (Exception e)
 			{
-				Debug.LogError(e.InnerException);
+				Debug.LogError(e is TargetInvocationException ? e.InnerException : e);
 				return null;
 			}
 		}
@@ -530,27 +531,27 @@ namespace UnityEngine
 			return all.ToArray();
 		}
 
+		// A component class by its name (or full name): the game's first, then the stand-ins'.
 		internal static Type FindType(string name)
 		{
-			Type found;
-			if (s_Types.TryGetValue(name, out found)) return found;
-			Assembly[] asms = LoadedAssemblies();
-			foreach (Assembly a in asms)
-			{
-				Type t = a.GetType(name);
-				if (t != null && typeof(Component).IsAssignableFrom(t)) { found = t; break; }
-			}
-			if (found == null)
-				foreach (Assembly a in asms)
+			if (s_Types.Count == 0)
+				foreach (Assembly a in LoadedAssemblies())
 				{
+					if (a.GetName().Name.StartsWith("System") || a.GetName().Name.StartsWith("Microsoft")) continue;
 					Type[] types;
 					try { types = a.GetTypes(); }
 					catch (ReflectionTypeLoadException e) { types = e.Types; }
 					foreach (Type t in types)
-						if (t != null && t.Name == name && typeof(Component).IsAssignableFrom(t)) { found = t; break; }
-					if (found != null) break;
+					{
+						if (t == null || !typeof(Component).IsAssignableFrom(t)) continue;
+						bool game = a != typeof(Component).Assembly;
+						if (game || !s_Types.ContainsKey(t.Name)) s_Types[t.Name] = t;
+						s_Types[t.FullName] = t;
+					}
 				}
-			return s_Types[name] = found;
+			Type found;
+			s_Types.TryGetValue(name, out found);
+			return found;
 		}
 	}
 }

@@ -10,6 +10,7 @@ namespace UnityEngine
 		internal bool m_ActiveSelf = true;
 		internal bool m_InScene;
 		internal bool m_Kept;
+		internal bool m_SceneRoot;
 		Transform m_Transform;
 
 		public GameObject() : this("New Game Object") { }
@@ -25,7 +26,7 @@ namespace UnityEngine
 			if (inScene) Engine.Register(this);
 		}
 
-		internal string tag = "Untagged";
+		internal string m_Tag = "Untagged";
 		public int layer { get; set; }
 		public Transform transform { get { return m_Transform; } }
 		public GameObject gameObject { get { return this; } }
@@ -42,11 +43,11 @@ namespace UnityEngine
 			}
 		}
 
-		public bool CompareTag(string tag) { return this.tag == tag; }
+		public bool CompareTag(string tag) { return m_Tag == tag; }
 
 		public static GameObject Find(string name)
 		{
-			foreach (Transform t in Engine.FindObjects<Transform>(false))
+			foreach (Transform t in Engine.FindObjects<Transform>())
 			{
 				if (name.Contains("/") ? Engine.PathOf(t) == name.TrimStart('/') : t.name == name) return t.m_GameObject;
 			}

@@ -59,11 +59,11 @@ namespace UnityEngine
 
 		public static Object FindObjectOfType(Type type)
 		{
-			foreach (Component c in Engine.FindObjects<Component>(false))
+			foreach (Component c in Engine.FindObjects<Component>())
 				if (type.IsInstanceOfType(c)) return c;
 			return null;
 		}
 
-		public static T[] FindObjectsOfType<T>() where T : Object { return Engine.FindObjects<T>(false).ToArray(); }
+		public static T[] FindObjectsOfType<T>() where T : Object { return Engine.FindObjects<T>().ToArray(); }
 	}
 }

@@ -72,7 +72,7 @@ namespace UnityEngine
 		{
 			GameObject go = new GameObject(src.name, false);
 			go.m_ActiveSelf = src.m_ActiveSelf;
-			go.tag = src.tag;
+			go.m_Tag = src.m_Tag;
 			go.layer = src.layer;
 			Transform st = src.transform, t = go.transform;
 			t.localPosition = st.localPosition;

@@ -28,13 +28,9 @@ namespace UnityEngine
 			foreach (Collider2D c in Object.FindObjectsOfType<Collider2D>())
 				if ((c is BoxCollider2D || c is CircleCollider2D) && c.enabled && c.gameObject.activeInHierarchy) live.Add(c);
 			int n = live.Count;
-			Vector3[] scale = new Vector3[n];
-			Rigidbody2D[] body = new Rigidbody2D[n];
-			for (int i = 0; i < n; i++)
-			{
-				scale[i] = Collider2D.WorldScale(live[i].transform);
-				body[i] = live[i].attachedRigidbody;
-			}
+			Shape[] shape = new Shape[n];
+			for (int i = 0; i < n; i++) shape[i] = new Shape(live[i]);
+			System.Array.Sort(shape, (p, q) => (p.center.x - p.half.x).CompareTo(q.center.x - q.half.x));
 
 			Dictionary<long, Contact> now = new Dictionary<long, Contact>();
 			List<KeyValuePair<Contact, string>> sends = new List<KeyValuePair<Contact, string>>();
@@ -42,11 +38,12 @@ namespace UnityEngine
 			{
 				for (int j = i + 1; j < n; j++)
 				{
-					Collider2D a = live[i], b = live[j];
-					if (a.gameObject == b.gameObject || (body[i] != null && body[i] == body[j])) continue;
+					Shape sa = shape[i], sb = shape[j];
+					if (sb.center.x - sb.half.x >= sa.center.x + sa.half.x) break;
+					Collider2D a = sa.collider, b = sb.collider;
 					bool trigger = a.isTrigger || b.isTrigger;
-					if (!trigger && body[i] == null && body[j] == null) continue;
-					if (!Overlap(a, scale[i], b, scale[j])) continue;
+					if (!trigger && sa.body == null && sb.body == null) continue;
+					if (!Overlap(sa, sb) || ReferenceEquals(sa.go, sb.go) || (sa.body != null && ReferenceEquals(sa.body, sb.body))) continue;
 					long key = Key(a, b);
 					Contact old;
 					Contact c = new Contact { a = a, b = b, trigger = trigger };
@@ -92,31 +89,40 @@ namespace UnityEngine
 				rb.gameObject.SendMessage(msg, arg, SendMessageOptions.DontRequireReceiver);
 		}
 
-		static bool Overlap(Collider2D a, Vector3 sa, Collider2D b, Vector3 sb)
+		struct Shape
 		{
-			BoxCollider2D ba = a as BoxCollider2D, bb = b as BoxCollider2D;
-			if (ba == null && bb != null) return Overlap(b, sb, a, sa);
-			Vector2 ca = a.WorldCenter(sa), cb = b.WorldCenter(sb);
-			if (ba != null)
+			public Collider2D collider;
+			public GameObject go;
+			public Rigidbody2D body;
+			public Vector2 center, half;
+			public float radius;
+
+			public Shape(Collider2D c)
 			{
-				Vector2 ha = new Vector2(Mathf.Abs(ba.size.x * sa.x) / 2f, Mathf.Abs(ba.size.y * sa.y) / 2f);
-				if (bb != null)
-				{
-					Vector2 hb = new Vector2(Mathf.Abs(bb.size.x * sb.x) / 2f, Mathf.Abs(bb.size.y * sb.y) / 2f);
-					return Mathf.Abs(ca.x - cb.x) < ha.x + hb.x && Mathf.Abs(ca.y - cb.y) < ha.y + hb.y;
-				}
-				float rb = Radius((CircleCollider2D)b, sb);
-				float dx = cb.x - Mathf.Clamp(cb.x, ca.x - ha.x, ca.x + ha.x);
-				float dy = cb.y - Mathf.Clamp(cb.y, ca.y - ha.y, ca.y + ha.y);
-				return dx * dx + dy * dy < rb * rb;
+				collider = c;
+				go = c.gameObject;
+				body = c.attachedRigidbody;
+				Vector3 s = Collider2D.WorldScale(c.transform);
+				center = c.WorldCenter(s);
+				BoxCollider2D box = c as BoxCollider2D;
+				radius = box != null ? -1f : ((CircleCollider2D)c).radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Abs(s.y));
+				half = box != null ? new Vector2(Mathf.Abs(box.size.x * s.x) / 2f, Mathf.Abs(box.size.y * s.y) / 2f) : new Vector2(radius, radius);
 			}
-			float r = Radius((CircleCollider2D)a, sa) + Radius((CircleCollider2D)b, sb);
-			return (ca - cb).sqrMagnitude < r * r;
 		}
 
-		static float Radius(CircleCollider2D c, Vector3 s)
+		static bool Overlap(Shape a, Shape b)
 		{
-			return c.radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Abs(s.y));
+			if (Mathf.Abs(a.center.x - b.center.x) >= a.half.x + b.half.x || Mathf.Abs(a.center.y - b.center.y) >= a.half.y + b.half.y) return false;
+			if (a.radius < 0f && b.radius < 0f) return true;
+			if (a.radius >= 0f && b.radius >= 0f)
+			{
+				float r = a.radius + b.radius;
+				return (a.center - b.center).sqrMagnitude < r * r;
+			}
+			if (a.radius >= 0f) { Shape t = a; a = b; b = t; }
+			float dx = b.center.x - Mathf.Clamp(b.center.x, a.center.x - a.half.x, a.center.x + a.half.x);
+			float dy = b.center.y - Mathf.Clamp(b.center.y, a.center.y - a.half.y, a.center.y + a.half.y);
+			return dx * dx + dy * dy < b.radius * b.radius;
 		}
 	}
 }

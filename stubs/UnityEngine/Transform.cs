@@ -43,7 +43,7 @@ namespace UnityEngine
 			return new Vector3(b.x == 0f ? 0f : a.x / b.x, b.y == 0f ? 0f : a.y / b.y, b.z == 0f ? 0f : a.z / b.z);
 		}
 
-		public Vector3 TransformPoint(Vector3 p) { return position + rotation * Mul(lossyScale, p); }
+		internal Vector3 TransformPoint(Vector3 p) { return position + rotation * Mul(lossyScale, p); }
 
 		public Vector3 InverseTransformPoint(Vector3 p) { return Div(Quaternion.Inverse(rotation) * (p - position), lossyScale); }
 

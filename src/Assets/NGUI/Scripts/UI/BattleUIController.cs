@@ -73,13 +73,25 @@ public class BattleUIController : MonoBehaviour
     void Start()
     {
         EventDelegate.Add(buyAmmo.AddMissingComponent<UIButton>().onClick, OnBuyAmmoClick);
+        BattleScene.UpdatePrice += RefreshPrice;
+        RefreshPrice();
     }
 
     void OnDestroy()
     {
+        BattleScene.UpdatePrice -= RefreshPrice;
         if (Instance == this)
         {
             Instance = null;
+        }
+    }
+
+    void RefreshPrice()
+    {
+        PriceIcon price = priceIcon.GetComponent<PriceIcon>();
+        if (price != null)
+        {
+            price.UpdatePrice();
         }
     }
 
