@@ -8,7 +8,7 @@ using UnityEngine;
 
 static class Program
 {
-	const string Help = "commands: tap <obj> | press <obj> | release <obj> | call Class.Method [obj] | axis <name> <value> | key <KeyCode> down|up | wait <seconds> | show | quit";
+	const string Help = "commands: tap <obj> | press <obj> | release <obj> | call Class.Method [obj] | axis <name> <value> | type <obj> <text> | key <KeyCode> down|up | wait <seconds> | show | quit";
 
 	static void Main(string[] args)
 	{
@@ -50,6 +50,7 @@ static class Program
 			case "release": UICamera.Press(Find(arg), false); break;
 			case "call": Call(arg, w.Length > 2 ? w[2] : null); break;
 			case "axis": Input.SetAxis(arg, float.Parse(w[2], CultureInfo.InvariantCulture)); break;
+			case "type": Find(arg).GetComponent<UIInput>().value = string.Join(" ", w, 2, w.Length - 2); break;
 			case "key": Input.SetKey((KeyCode)Enum.Parse(typeof(KeyCode), arg, true), w[2] == "down"); break;
 			case "wait": Engine.Run(float.Parse(arg, CultureInfo.InvariantCulture)); return true;
 			case "show": Show(); return true;

@@ -11,6 +11,7 @@ public class EventDelegate
 
 	[SerializeField] MonoBehaviour mTarget;
 	[SerializeField] string mMethodName;
+	[SerializeField] UnityEngine.Object mArg;
 	public bool oneShot = false;
 	[NonSerialized] Callback mCachedCallback;
 	[NonSerialized] bool mRawDelegate;
@@ -18,6 +19,8 @@ public class EventDelegate
 	public EventDelegate() { }
 	public EventDelegate(Callback call) { Set(call); }
 	public EventDelegate(MonoBehaviour target, string methodName) { mTarget = target; mMethodName = methodName; }
+	// a handler with the one parameter NGUI's inspector sets (Parameter.obj)
+	public EventDelegate(MonoBehaviour target, string methodName, UnityEngine.Object arg) : this(target, methodName) { mArg = arg; }
 
 	void Set(Callback call)
 	{
@@ -33,9 +36,9 @@ public class EventDelegate
 		if (mTarget == null || string.IsNullOrEmpty(mMethodName)) return false;
 		MethodInfo m = null;
 		for (Type t = mTarget.GetType(); m == null && t != null; t = t.BaseType)
-			m = t.GetMethod(mMethodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+			m = t.GetMethod(mMethodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, mArg != null ? new[] { mArg.GetType() } : Type.EmptyTypes, null);
 		if (m == null) return false;
-		m.Invoke(mTarget, null);
+		m.Invoke(mTarget, mArg != null ? new object[] { mArg } : null);
 		return true;
 	}
 
@@ -95,7 +98,7 @@ public class EventDelegate
 		}
 		foreach (EventDelegate del in list)
 			if (del != null && del.Equals(ev)) return;
-		EventDelegate copy = new EventDelegate(ev.mTarget, ev.mMethodName);
+		EventDelegate copy = new EventDelegate(ev.mTarget, ev.mMethodName, ev.mArg);
 		copy.oneShot = oneShot;
 		list.Add(copy);
 	}

@@ -149,7 +149,7 @@ public class Weapon : MonoBehaviour {
                 //近身攻击
                 var list = new System.Collections.Generic.SortedList<float, Character>();
                 Character[] targets = null;
-                if(hero is Hero) {
+                if(hero is Hero || hero is Mech) {
                     targets = BattleScene.Instance.GetEnemies();
                 } else {
                     targets = new Character[] {

@@ -68,6 +68,10 @@ public class BattleUIController : MonoBehaviour
         buyAmmo.SetActive(false);
         changeWeaponButton.SetActive(false);
         damageEffect.SetActive(false);
+        if (GameRunningData.Instance.FinishedGuideZoneID.Contains(28))
+        {
+            mechControl.Init();
+        }
     }
 
     void Start()
