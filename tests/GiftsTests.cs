@@ -157,7 +157,7 @@ public class GiftsTests
 		int left = GiftTimeCount.GetWeekendTime();
 		Assert.InRange(left, 1, 59 * 60);
 		Engine.Run(1f);
-		Assert.Equal(Util.ToTimeMinutes(left), Text("Icons/Weekend/timeCount"));
+		Assert.Equal(Util.ToTimeMinutes(GiftTimeCount.GetWeekendTime()), Text("Icons/Weekend/timeCount"));
 		System.Threading.Thread.Sleep(1100);
 		Engine.Run(1f);
 		Assert.True(GiftTimeCount.GetWeekendTime() < left);
