@@ -3,6 +3,7 @@
 using System;
 using System.IO;
 using UnityEngine;
+using Xunit;
 
 static class Fresh
 {
@@ -44,5 +45,65 @@ static class Fresh
 	public static GameObject Child(string path)
 	{
 		return GameObject.Find("/" + Application.loadedLevelName).transform.Find(path).gameObject;
+	}
+
+	// a saved game at that level (and what `setup` sets) started and taken from the main menu to the level hub
+	public static GameRunningData ToLevel(int currLevel, Action setup = null)
+	{
+		Start(() =>
+		{
+			GameRunningData.Instance.CurrLevel = currLevel;
+			if (setup != null)
+				setup();
+			GameRunningData.Save();
+		});
+		return Play("Level");
+	}
+
+	// the day already rolled over and its award taken
+	public static void Today()
+	{
+		GameRunningData.Instance.ShowDailyAwards = Util.GetCurrentTime();
+		GameRunningData.Instance.DailyAwardsHasReceived = true;
+	}
+
+	// the main menu's start, then the scene it leads to (checked if named)
+	public static GameRunningData Play(string scene = null)
+	{
+		Scene<MainmenuUIControler>().Invoke_StartGame();
+		Engine.Run(6f);
+		if (scene != null)
+			Assert.Equal(scene, Application.loadedLevelName);
+		return GameRunningData.Instance;
+	}
+
+	// a tap, then `wait` seconds run (0: one frame)
+	public static void Tap(string path, float wait = 0.5f)
+	{
+		Tap(Child(path), wait);
+	}
+
+	public static void Tap(GameObject go, float wait = 0.5f)
+	{
+		UICamera.Tap(go);
+		if (wait > 0)
+			Engine.Run(wait);
+		else
+			Engine.Step();
+	}
+
+	public static string Text(string path)
+	{
+		return Child(path).GetComponent<UILabel>().text;
+	}
+
+	public static bool Active(string path)
+	{
+		return Child(path).activeInHierarchy;
+	}
+
+	public static T[] Items<T>(string grid) where T : Component
+	{
+		return Child(grid).GetComponentsInChildren<T>();
 	}
 }

@@ -1,46 +1,19 @@
 using System;
 using UnityEngine;
 using Xunit;
+using static Fresh;
 
 public class GiftsTests
 {
 	// a saved game at level 2, started and taken to the level hub
 	static GameRunningData Hub(int gems = 0, Action setup = null)
 	{
-		Fresh.Start(() =>
+		return ToLevel(2, () =>
 		{
-			GameRunningData.Instance.CurrLevel = 2;
 			GameRunningData.Instance.GemSize = gems;
 			if (setup != null)
 				setup();
-			GameRunningData.Save();
 		});
-		Fresh.Scene<MainmenuUIControler>().Invoke_StartGame();
-		Engine.Run(6f);
-		Assert.Equal("Level", Application.loadedLevelName);
-		return GameRunningData.Instance;
-	}
-
-	// the object at that path under the scene's root (Fresh.Child would take any active object named like the scene)
-	static GameObject Child(string path)
-	{
-		return GameObject.Find("/" + Application.loadedLevelName).transform.Find(path).gameObject;
-	}
-
-	static void Tap(string path)
-	{
-		UICamera.Tap(Child(path));
-		Engine.Step();
-	}
-
-	static bool Active(string path)
-	{
-		return Child(path).activeInHierarchy;
-	}
-
-	static string Text(string path)
-	{
-		return Child(path).GetComponent<UILabel>().text;
 	}
 
 	static void BuyFailShown()
@@ -54,25 +27,25 @@ public class GiftsTests
 	{
 		GameRunningData data = Hub(60);
 		int medical = data.MedicalCount, grenades = data.GrenadesCount;
-		Tap("Buttons/Gift");
+		Tap("Buttons/Gift", 0);
 		Engine.Run(1f);
 		Assert.Equal("50", Text("Panels/Gift/GiftRoot/1/GemPrice"));
 		Assert.Equal(GlobalText.Lingqu, Text("Panels/Gift/GiftRoot/1/Ok/Label"));
 
-		Tap("Panels/Gift/GiftRoot/1/Ok");
+		Tap("Panels/Gift/GiftRoot/1/Ok", 0);
 		Assert.Equal(10, data.GemSize);
 		Assert.Equal(medical + 5, data.MedicalCount);
 		Assert.Equal(grenades + 5, data.GrenadesCount);
 		Engine.Run(2.5f);
 		Assert.Equal(GlobalText.GouMai, Text("Panels/Gift/GiftRoot/1/Ok/Label"));
 
-		Tap("Panels/Gift/GiftRoot/1/Ok");
+		Tap("Panels/Gift/GiftRoot/1/Ok", 0);
 		BuyFailShown();
 		Assert.Equal(10, data.GemSize);
 		Assert.Equal(medical + 5, data.MedicalCount);
 
 		PGIAPManager.PayAnswer = true;
-		Tap("Panels/Gift/GiftRoot/1/Ok");
+		Tap("Panels/Gift/GiftRoot/1/Ok", 0);
 		Assert.Equal(10 + 60 - 50, data.GemSize);
 		Assert.Equal(medical + 10, data.MedicalCount);
 	}
@@ -81,21 +54,21 @@ public class GiftsTests
 	public void GiftTabShowsTheRoleGiftAndTheSummerGift()
 	{
 		Hub();
-		Tap("Buttons/Gift");
+		Tap("Buttons/Gift", 0);
 		Engine.Run(1f);
 		Assert.False(Active("Panels/Gift/Left"));
-		Tap("Panels/Gift/Right");
+		Tap("Panels/Gift/Right", 0);
 		Assert.Equal("火箭炮", Text("Panels/Gift/GiftRoot/2/Gift1Text"));
 		Assert.Equal("熊头少女", Text("Panels/Gift/GiftRoot/2/Gift2Text"));
-		Tap("Panels/Gift/GiftRoot/2/Ok");
+		Tap("Panels/Gift/GiftRoot/2/Ok", 0);
 		BuyFailShown();
 		Assert.DoesNotContain(3, GameRunningData.Instance.CharactersBuyFlag);
 
-		Tap("Panels/Gift/Right");
+		Tap("Panels/Gift/Right", 0);
 		Assert.False(Active("Panels/Gift/Right"));
 		Assert.Equal("金币x30000", Text("Panels/Gift/GiftRoot/3/Gift1Text"));
 		PGIAPManager.PayAnswer = true;
-		Tap("Panels/Gift/GiftRoot/3/Ok");
+		Tap("Panels/Gift/GiftRoot/3/Ok", 0);
 		Assert.Equal(30000, GameRunningData.Instance.GoldSize);
 		Assert.Equal("Receive", GameRunningData.LoadData("Summer", string.Empty));
 	}
@@ -104,26 +77,26 @@ public class GiftsTests
 	public void CashGiftsFailUnpaidAndAPaidAnswerGrantsThem()
 	{
 		GameRunningData data = Hub();
-		Tap("Icons/Beginner");
+		Tap("Icons/Beginner", 0);
 		Assert.True(Active("GiftUIControl/Gifts/XINSHOU"));
 		Engine.Run(1.1f);
 		Assert.Matches("^0[23]:[0-5][0-9]$", Text("GiftUIControl/Gifts/XINSHOU/FreeTimeLeft"));
-		Tap("GiftUIControl/Gifts/XINSHOU/Ok");
+		Tap("GiftUIControl/Gifts/XINSHOU/Ok", 0);
 		BuyFailShown();
 		Assert.False(data.LuckyGiftIsBuy);
 		Assert.Equal(0, data.GoldSize);
 
 		PGIAPManager.PayAnswer = true;
-		Tap("GiftUIControl/Gifts/XINSHOU/Ok");
+		Tap("GiftUIControl/Gifts/XINSHOU/Ok", 0);
 		Assert.True(data.LuckyGiftIsBuy);
 		Assert.Equal(20000, data.GoldSize);
 		Assert.Equal(200, data.GemSize);
 		Assert.False(Active("GiftUIControl"));
 		Assert.False(Active("Icons/Beginner"));
 
-		Tap("Icons/Weekend");
+		Tap("Icons/Weekend", 0);
 		Assert.Equal("仅需12元。", Text("GiftUIControl/Gifts/ZHOUMO/Text5"));
-		Tap("GiftUIControl/Gifts/ZHOUMO/Ok");
+		Tap("GiftUIControl/Gifts/ZHOUMO/Ok", 0);
 		Assert.Equal(50000, data.GoldSize);
 		Assert.Equal("Receive", GameRunningData.LoadData("Weekend", string.Empty));
 		Assert.False(Active("Icons/Weekend"));
@@ -137,14 +110,12 @@ public class GiftsTests
 		Engine.Step();
 		ShopGiftItem item = Child("DialogUIControl/Dialogs/Shop/Gold/Grid").GetComponentInChildren<ShopGiftItem>();
 		Assert.Equal(11, item._buyData.Id);
-		UICamera.Tap(item.transform.Find("Price").gameObject);
-		Engine.Step();
+		Tap(item.transform.Find("Price").gameObject, 0);
 		BuyFailShown();
 		Assert.DoesNotContain(3, data.CharactersBuyFlag);
 
 		PGIAPManager.PayAnswer = true;
-		UICamera.Tap(item.transform.Find("Price").gameObject);
-		Engine.Step();
+		Tap(item.transform.Find("Price").gameObject, 0);
 		Assert.Contains(3, data.CharactersBuyFlag);
 		Assert.Contains(8, data.WeaponsBuyFlag);
 		Assert.Equal(100, data.GemSize);
@@ -171,28 +142,26 @@ public class GiftsTests
 		Assert.True(Active("DailyAwards"));
 		Assert.Equal("x1000", Text("DailyAwards/Days/1/Count"));
 		Assert.True(Active("DailyAwards/Days/1/CurrDay"));
-		Tap("DailyAwards/Receive");
+		Tap("DailyAwards/Receive", 0);
 		Assert.Equal(1000, data.GoldSize);
 		Assert.Equal(1, data.Last_Award_Which);
 		Assert.True(data.DailyAwardsHasReceived);
 		Assert.False(Active("DailyAwards"));
 
-		Tap("Buttons/DailyAwards");
+		Tap("Buttons/DailyAwards", 0);
 		Assert.Equal("明日奖励", Text("DailyAwards/Title"));
-		Tap("DailyAwards/Receive");
+		Tap("DailyAwards/Receive", 0);
 		Assert.Equal(1000, data.GoldSize);
 		Assert.Equal(1, data.Last_Award_Which);
 
 		data.ShowDailyAwards = int.Parse(DateTime.Now.AddDays(-1).ToString("yyyyMMdd"));
 		GameRunningData.Save();
 		Fresh.Restart();
-		Fresh.Scene<MainmenuUIControler>().Invoke_StartGame();
-		Engine.Run(6f);
-		data = GameRunningData.Instance;
+		data = Play();
 		Assert.True(Active("DailyAwards/Days/1/Get"));
 		Assert.True(Active("DailyAwards/Days/2/CurrDay"));
 		int grenades = data.GrenadesCount;
-		Tap("DailyAwards/Receive");
+		Tap("DailyAwards/Receive", 0);
 		Assert.Equal(grenades + 2, data.GrenadesCount);
 		Assert.Equal(2, data.Last_Award_Which);
 	}
@@ -204,7 +173,7 @@ public class GiftsTests
 		PGIAPManager.sharedInstance.Is360 = 1;
 		try
 		{
-			Tap("DailyAwards/Receive");
+			Tap("DailyAwards/Receive", 0);
 		}
 		finally
 		{
@@ -226,7 +195,7 @@ public class GiftsTests
 		Assert.Contains("通关", Text("Panels/Map/taskButton/taskText"));
 		Assert.Contains("领取奖励", Text("Panels/Map/taskButton/taskText"));
 		Assert.True(Active("Task/Button/SubmitButton"));
-		Tap("Task/Button/SubmitButton");
+		Tap("Task/Button/SubmitButton", 0);
 		Assert.Equal(500, data.GoldSize);
 		Task task = TaskControler.LoadTask();
 		Assert.Equal(2, task.taskId);
@@ -235,10 +204,10 @@ public class GiftsTests
 
 		for (int i = 0; i < 10; i++)
 			TaskControler.TypeKill(1);
-		Tap("Panels/Map/taskButton");
+		Tap("Panels/Map/taskButton", 0);
 		Assert.Equal("10/10", Text("Task/progressText"));
 		Assert.True(Active("Task/Type/Kill"));
-		Tap("Task/Button/SubmitButton");
+		Tap("Task/Button/SubmitButton", 0);
 		Assert.Equal(1300, data.GoldSize);
 		Assert.Equal(3, TaskControler.LoadTask().taskId);
 		Assert.True(Active("Task/Type/UpGrade"));
@@ -257,19 +226,19 @@ public class GiftsTests
 		{
 			TaskControler.SaveTask(new Task { taskId = 8 });
 		});
-		Tap("Panels/Map/taskButton");
-		Tap("Task/Button/GOButton");
+		Tap("Panels/Map/taskButton", 0);
+		Tap("Task/Button/GOButton", 0);
 		Assert.Equal("该关卡未解锁", Text("SimpleDialog/Items/Text/Label"));
 		Assert.False(Active("Quest"));
 
 		TaskControler.SaveTask(new Task { taskId = 4 });
-		Tap("Panels/Map/taskButton");
-		Tap("Task/Button/GOButton");
+		Tap("Panels/Map/taskButton", 0);
+		Tap("Task/Button/GOButton", 0);
 		Assert.True(Active("Quest"));
 
 		TaskControler.SaveTask(new Task { taskId = 3 });
-		Tap("Panels/Map/taskButton");
-		Tap("Task/Button/GOButton");
+		Tap("Panels/Map/taskButton", 0);
+		Tap("Task/Button/GOButton", 0);
 		Engine.Run(1f);
 		Assert.True(Active("Shop"));
 	}
@@ -283,28 +252,28 @@ public class GiftsTests
 			GameRunningData.Save();
 		});
 		GameRunningData data = GameRunningData.Instance;
-		Tap("SettingButton");
-		Tap("Setting/Exchange");
+		Tap("SettingButton", 0);
+		Tap("Setting/Exchange", 0);
 		UIInput input = Child("ExchangeUI/Exchange/Input").GetComponent<UIInput>();
 		input.value = "abc";
-		Tap("ExchangeUI/Exchange/Ok");
+		Tap("ExchangeUI/Exchange/Ok", 0);
 		Assert.Equal(GlobalText.DuiHuanError, Text("SimpleDialog/Items/Text/Label"));
 		Assert.True(Active("ExchangeUI/Exchange"));
 
 		input.value = "hjlsjsfx";
-		Tap("ExchangeUI/Exchange/Ok");
+		Tap("ExchangeUI/Exchange/Ok", 0);
 		Assert.True(Active("ExchangeUI/Success"));
 		Assert.False(Active("ExchangeUI/Exchange"));
 		Assert.True(data.GemSize == 100 || data.GoldSize == 10000 || Util.IsHaveWeapon(9));
 		int gold = data.GoldSize, gems = data.GemSize, weapons = data.WeaponsBuyFlag.Count;
 
-		Tap("ExchangeUI/Close");
+		Tap("ExchangeUI/Close", 0);
 		Fresh.Restart();
 		data = GameRunningData.Instance;
-		Tap("SettingButton");
-		Tap("Setting/Exchange");
+		Tap("SettingButton", 0);
+		Tap("Setting/Exchange", 0);
 		Assert.True(Active("ExchangeUI/Success"));
-		Tap("ExchangeUI/Exchange/Ok");
+		Tap("ExchangeUI/Exchange/Ok", 0);
 		Assert.Equal(new[] { gold, gems, weapons }, new[] { data.GoldSize, data.GemSize, data.WeaponsBuyFlag.Count });
 	}
 }

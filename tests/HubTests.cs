@@ -1,49 +1,10 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
+using static Fresh;
 
 public class HubTests
 {
-	// a saved game at that level, started and taken from the main menu to the level hub
-	static GameRunningData Hub(int currLevel, Action setup = null)
-	{
-		Fresh.Start(() =>
-		{
-			GameRunningData.Instance.CurrLevel = currLevel;
-			if (setup != null)
-				setup();
-			GameRunningData.Save();
-		});
-		Fresh.Scene<MainmenuUIControler>().Invoke_StartGame();
-		Engine.Run(6f);
-		Assert.Equal("Level", Application.loadedLevelName);
-		return GameRunningData.Instance;
-	}
-
-	// the day already rolled over and its award taken
-	static void Today()
-	{
-		GameRunningData.Instance.ShowDailyAwards = Util.GetCurrentTime();
-		GameRunningData.Instance.DailyAwardsHasReceived = true;
-	}
-
-	static void Tap(string path)
-	{
-		UICamera.Tap(Fresh.Child(path));
-		Engine.Run(0.5f);
-	}
-
-	static bool Active(string path)
-	{
-		return Fresh.Child(path).activeInHierarchy;
-	}
-
-	static string Text(string path)
-	{
-		return Fresh.Child(path).GetComponent<UILabel>().text;
-	}
-
 	static void InBattle(int levelId)
 	{
 		Engine.Run(6f);
@@ -56,7 +17,7 @@ public class HubTests
 	[Fact]
 	public void HubStartRollsTheDayAndShowsTopBarTabsAndDailyAward()
 	{
-		GameRunningData data = Hub(2, () => GameRunningData.SaveTJLTypeCountData(1, -3));
+		GameRunningData data = ToLevel(2, () => GameRunningData.SaveTJLTypeCountData(1, -3));
 		Assert.Equal(2, Util.GetTJLTypeCount(1));
 		Assert.Equal(2, Util.GetTJLTypeCount(2));
 		Assert.Equal(Util.GetCurrentTime(), data.ShowDailyAwards);
@@ -65,8 +26,8 @@ public class HubTests
 		Assert.Equal("东城区", Text("m_Day"));
 		Assert.Equal(FightingControler.GetAllFighting().ToString(), Text("m_Fighting"));
 		Assert.Equal(data.GoldSize.ToString(), Text("m_Price/goldLabel"));
-		Assert.Equal(Fresh.Scene<ShopUIControler>().m_PanelWeapon.GetPromptCount().ToString(), Text("m_WeaponPrompt"));
-		Assert.Equal(-10000, Fresh.Child("Buttons/Rank").transform.localPosition.x);
+		Assert.Equal(Scene<ShopUIControler>().m_PanelWeapon.GetPromptCount().ToString(), Text("m_WeaponPrompt"));
+		Assert.Equal(-10000, Child("Buttons/Rank").transform.localPosition.x);
 
 		Tap("Buttons/Gift");
 		Assert.True(Active("Panels/Gift"));
@@ -86,7 +47,7 @@ public class HubTests
 	[Fact]
 	public void NewWeaponDialogShowsOnceAndLeadsToTheShop()
 	{
-		Hub(6, Today);
+		ToLevel(6, Today);
 		Assert.True(Active("DialogUIControl/Dialogs/weapon"));
 		Assert.Equal("火箭炮", Text("DialogUIControl/Dialogs/weapon/WeaponName"));
 		Tap("DialogUIControl/Dialogs/weapon/Ok");
@@ -94,15 +55,14 @@ public class HubTests
 		Assert.True(Active("Shop"));
 
 		Fresh.Restart();
-		Fresh.Scene<MainmenuUIControler>().Invoke_StartGame();
-		Engine.Run(6f);
+		Play();
 		Assert.False(Active("DialogUIControl/Dialogs/weapon"));
 	}
 
 	[Fact]
 	public void GuideOfTheLevelTalksUntilTapped()
 	{
-		Hub(9, Today);
+		ToLevel(9, Today);
 		Assert.Equal("天降副本开放了。", Text("Guide/Mask/GirlSay/Right/GirlText"));
 		Tap("Guide");
 		Assert.False(Active("Guide/Mask"));
@@ -112,7 +72,7 @@ public class HubTests
 	[Fact]
 	public void MapPagesZonesWithScoresNewMarksAndLocks()
 	{
-		Hub(6, () =>
+		ToLevel(6, () =>
 		{
 			Today();
 			GameRunningData.Instance.LevelScore = new Dictionary<int, int> { { 1, 3 }, { 2, 0 } };
@@ -136,13 +96,13 @@ public class HubTests
 		Assert.True(Active("Quest"));
 		Assert.Equal("1-5 屠宰场", Text("Quest/Info/m_Title"));
 		Engine.Run(1f);
-		Assert.Equal(5, Fresh.Child("Quest/Info/m_BossParent").GetComponentInChildren<Zombie>().id);
+		Assert.Equal(5, Child("Quest/Info/m_BossParent").GetComponentInChildren<Zombie>().id);
 	}
 
 	[Fact]
 	public void SpecialModesAreLockedBelowLevel9()
 	{
-		Hub(4, Today);
+		ToLevel(4, Today);
 		Assert.True(Active("Panels/Map/Main/Special/Lock"));
 		Tap("Panels/Map/Main/Special");
 		Assert.Equal(GlobalText.TJLTips, Text("SimpleDialog/Items/Text/Label"));
@@ -152,7 +112,7 @@ public class HubTests
 	[Fact]
 	public void TicketsPerTypeAndTheResetOfferForAnEmptyType()
 	{
-		GameRunningData data = Hub(9, () =>
+		GameRunningData data = ToLevel(9, () =>
 		{
 			Today();
 			GameRunningData.Instance.GemSize = 30;
@@ -179,7 +139,7 @@ public class HubTests
 	[Fact]
 	public void SpecialBriefingTabsAndEntrySpendATicket()
 	{
-		Hub(9, () =>
+		ToLevel(9, () =>
 		{
 			Today();
 			GameRunningData.Save("GoldLevel_Record", new Dictionary<int, int> { { 1000101, 500 } });
@@ -204,7 +164,7 @@ public class HubTests
 	[Fact]
 	public void AcceptingAStreetLoadsItsBattle()
 	{
-		Hub(2, Today);
+		ToLevel(2, Today);
 		Tap(Pins + "2");
 		Assert.Equal("1-2 商业街", Text("Quest/Info/m_Title"));
 		Tap("Quest/Accept");
@@ -215,7 +175,7 @@ public class HubTests
 	[Fact]
 	public void TrialHeroUsesAreCountedThenItIsOfferedForSale()
 	{
-		Hub(2, Today);
+		ToLevel(2, Today);
 		GameRunningData.Save("LevelTiralRoleCount", new Dictionary<int, int> { { 3, 3 } });
 		Tap(Pins + "3");
 		Tap("Quest/Accept");
@@ -228,8 +188,7 @@ public class HubTests
 		InBattle(3);
 
 		Fresh.Restart();
-		Fresh.Scene<MainmenuUIControler>().Invoke_StartGame();
-		Engine.Run(6f);
+		Play();
 		Tap(Pins + "3");
 		Tap("Quest/Accept");
 		Assert.Equal("试用次数：3", Text("DialogUIControl/Dialogs/TrialNewRole/Count"));
@@ -242,8 +201,8 @@ public class HubTests
 	[Fact]
 	public void PowerBelowTheRecommendationAsksFirst()
 	{
-		Hub(7, Today);
-		Assert.Equal(-6, Fresh.Child("Buttons/Rank").transform.localPosition.x);
+		ToLevel(7, Today);
+		Assert.Equal(-6, Child("Buttons/Rank").transform.localPosition.x);
 		Tap(Pins + "8");
 		Assert.True(DataManager.Levels.GetObject(8).RecommendedFighting > FightingControler.GetAllFighting());
 		Assert.True(Active("Quest/Info/Tishi/NotEnough"));

@@ -2,55 +2,31 @@ using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Fresh;
 
 public class MedalsTests
 {
 	// a saved game at level 7 (rank and slot open), taken from the main menu to the level hub
 	static GameRunningData Hub(Action setup = null)
 	{
-		Fresh.Start(() =>
+		return ToLevel(7, () =>
 		{
-			GameRunningData.Instance.CurrLevel = 7;
 			GameRunningData.Instance.GoldSize = 5000;
 			GameRunningData.Instance.GemSize = 100;
 			if (setup != null)
 				setup();
-			GameRunningData.Save();
 		});
-		return ToHub();
-	}
-
-	// from the main menu to the level hub; a new process has no handlers left in static events
-	// (MainButton.OnGroupButtonClick) by an earlier run's objects
-	static GameRunningData ToHub(bool restart = false)
-	{
-		foreach (Type t in typeof(GameUIControler).Assembly.GetTypes())
-			foreach (var f in t.GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
-				if (typeof(Delegate).IsAssignableFrom(f.FieldType) && !f.IsInitOnly && !t.ContainsGenericParameters)
-					f.SetValue(null, null);
-		if (restart)
-			Fresh.Restart();
-		Fresh.Scene<MainmenuUIControler>().Invoke_StartGame();
-		Engine.Run(6f);
-		Assert.Equal("Level", Application.loadedLevelName);
-		return GameRunningData.Instance;
 	}
 
 	static void Tap(GameObject go, float wait = 0.5f)
 	{
 		Assert.True(go.activeInHierarchy, go.name);
-		UICamera.Tap(go);
-		Engine.Run(wait);
+		Fresh.Tap(go, wait);
 	}
 
 	static void Tap(string path, float wait = 1f)
 	{
-		Tap(Fresh.Child(path), wait);
-	}
-
-	static T[] Items<T>(string grid) where T : Component
-	{
-		return Fresh.Child(grid).GetComponentsInChildren<T>();
+		Tap(Child(path), wait);
 	}
 
 	static AchievementItem Medal(string grid, int id)
@@ -68,7 +44,7 @@ public class MedalsTests
 		});
 		Tap("Buttons/Medal");
 		const string grid = "Panels/Medal/Achievement/Grid";
-		Assert.Equal("3", Fresh.Child("Panels/Medal/Tabs/Achievement/Point").GetComponent<UILabel>().text);
+		Assert.Equal("3", Text("Panels/Medal/Tabs/Achievement/Point"));
 
 		AchievementItem play = Medal(grid, 5);
 		Assert.False(play._ReceiveButton.activeSelf);
@@ -84,7 +60,7 @@ public class MedalsTests
 		Assert.Equal(new[] { 1, 3 }, data.ReceivedAchievement);
 		Assert.Equal("500", Medal(grid, 2)._ProgressGameObject.transform.Find("Target").GetComponent<UILabel>().text.TrimStart('/'));
 		Assert.DoesNotContain(Items<AchievementItem>(grid), i => i._achievementData.Id == 1);
-		Assert.Equal("1", Fresh.Child("Panels/Medal/Tabs/Achievement/Point").GetComponent<UILabel>().text);
+		Assert.Equal("1", Text("Panels/Medal/Tabs/Achievement/Point"));
 	}
 
 	[Fact]
@@ -131,16 +107,17 @@ public class MedalsTests
 		Assert.InRange(RankUIControler.myRank, 11, 19);
 		Assert.Equal(RankUIControler.myRank.ToString(), Me()._Id.text);
 		Assert.Equal("我", Me()._Name.text);
-		Assert.Equal(RankUIControler.myRank.ToString(), Fresh.Child("Panels/Rank/MyRank").GetComponent<UILabel>().text);
+		Assert.Equal(RankUIControler.myRank.ToString(), Text("Panels/Rank/MyRank"));
 		string[] rivals = DataManager.PlayerNames.Objects.Where(n => n.Type == 2).Select(n => n.Name).ToArray();
 		Assert.All(rows.Take(5), r => Assert.Contains(r._Name.text, rivals));
-		Assert.Equal(GameRunningData.LoadData("WarZone", ""), Fresh.Child("Panels/Rank/WarZone").GetComponent<UILabel>().text);
+		Assert.Equal(GameRunningData.LoadData("WarZone", ""), Text("Panels/Rank/WarZone"));
 		Assert.EndsWith("区", GameRunningData.LoadData("WarZone", ""));
 
 		int[] before = GameRunningData.Load<System.Collections.Generic.List<RankBean>>("RankList20", null).Select(b => b._fighting).ToArray();
 		GameRunningData.Instance.ShowDailyAwards = 0;
 		GameRunningData.Save();
-		ToHub(true);
+		Fresh.Restart();
+		Play("Level");
 		Tap("Buttons/Rank", 3f);
 		int[] after = GameRunningData.Load<System.Collections.Generic.List<RankBean>>("RankList20", null).Select(b => b._fighting).ToArray();
 		Assert.Equal(20, after.Length);
@@ -168,14 +145,14 @@ public class MedalsTests
 		Assert.False(items[1]._Right.Find("Receive").gameObject.activeSelf);
 
 		Tap("Panels/Rank/Reward/Tabs/Daily");
-		Assert.Equal("x1000", Fresh.Child("Panels/Rank/Reward/Daily/Glory/3").GetComponent<UILabel>().text);
+		Assert.Equal("x1000", Text("Panels/Rank/Reward/Daily/Glory/3"));
 		gold = data.GoldSize;
 		Tap("Panels/Rank/Reward/Daily/Glory/Get");
 		Assert.Equal(gold + 1000, data.GoldSize);
 		Assert.Equal(gems + 10, data.GemSize);
 		Assert.Equal(1, data.MedicalCount);
-		Assert.False(Fresh.Child("Panels/Rank/Reward/Daily/Glory/Get").activeSelf);
-		Assert.True(Fresh.Child("Panels/Rank/Reward/Daily/Glory/ISGet").activeSelf);
+		Assert.False(Child("Panels/Rank/Reward/Daily/Glory/Get").activeSelf);
+		Assert.True(Child("Panels/Rank/Reward/Daily/Glory/ISGet").activeSelf);
 
 		Tap("Buttons/Map");
 		Tap("Buttons/Rank", 3f);
@@ -183,7 +160,7 @@ public class MedalsTests
 		Assert.Equal(new[] { "Get", "Get" }, Items<GloryItem>("Panels/Rank/Reward/Glory/Grid").Take(2)
 			.Select(i => i._Right.Cast<Transform>().Single(c => c.gameObject.activeSelf).name));
 		Tap("Panels/Rank/Reward/Tabs/Daily");
-		Assert.True(Fresh.Child("Panels/Rank/Reward/Daily/Glory/ISGet").activeSelf);
+		Assert.True(Child("Panels/Rank/Reward/Daily/Glory/ISGet").activeSelf);
 		Assert.Equal(gold + 1000, data.GoldSize);
 	}
 
@@ -196,8 +173,8 @@ public class MedalsTests
 		Tap("Panels/Rank/Toggle");
 		Assert.All(Items<GloryItem>("Panels/Rank/Reward/Glory/Grid"), i => Assert.True(i._Right.Find("Lock").gameObject.activeSelf));
 		Tap("Panels/Rank/Reward/Tabs/Daily");
-		Assert.False(Fresh.Child("Panels/Rank/Reward/Daily/Glory").activeSelf);
-		Assert.Equal(GlobalText.GloryTipText, Fresh.Child("Panels/Rank/Reward/Daily/Tip").GetComponent<UILabel>().text);
+		Assert.False(Child("Panels/Rank/Reward/Daily/Glory").activeSelf);
+		Assert.Equal(GlobalText.GloryTipText, Text("Panels/Rank/Reward/Daily/Tip"));
 	}
 
 	[Fact]
@@ -206,12 +183,12 @@ public class MedalsTests
 		Hub(() => GameRunningData.SaveData("Fighting", 70000));
 		Tap("Buttons/Rank", 3f);
 		Tap(Me().mine);
-		UIInput input = Fresh.Child("DialogUIControl/Dialogs/EditName/Input").GetComponent<UIInput>();
+		UIInput input = Child("DialogUIControl/Dialogs/EditName/Input").GetComponent<UIInput>();
 		Assert.Equal("我", input.value);
 
 		input.value = " 老王 ";
 		Tap("DialogUIControl/Dialogs/EditName/Ok");
-		Assert.False(Fresh.Child("DialogUIControl/Dialogs/EditName").activeSelf);
+		Assert.False(Child("DialogUIControl/Dialogs/EditName").activeSelf);
 		Assert.Equal("老王", GameRunningData.LoadData("RankName", ""));
 		Assert.Equal(" 老王 ", Me()._Name.text);
 
@@ -223,7 +200,8 @@ public class MedalsTests
 			Tap("DialogUIControl/Dialogs/EditName/Ok");
 			Assert.Equal("老王", GameRunningData.LoadData("RankName", ""));
 		}
-		ToHub(true);
+		Fresh.Restart();
+		Play("Level");
 		Tap("Buttons/Rank", 3f);
 		Assert.Equal("老王", Me()._Name.text);
 	}
@@ -246,18 +224,18 @@ public class MedalsTests
 	{
 		GameRunningData data = Hub();
 		Tap("Buttons/Slot");
-		Assert.True(Fresh.Child("Panels/Slot/Slots/0/Button/Free").activeSelf);
-		Assert.Equal(6, Fresh.Child("Panels/Slot/Slots/0/Reel").transform.childCount);
+		Assert.True(Child("Panels/Slot/Slots/0/Button/Free").activeSelf);
+		Assert.Equal(6, Child("Panels/Slot/Slots/0/Reel").transform.childCount);
 
 		int[] before = Stock(data);
 		Tap("Panels/Slot/Slots/0/Button", 0.1f);
-		Assert.True(Fresh.Child("Panels/Slot/Slots/0").GetComponent<Slot>().scrollFlag);
+		Assert.True(Child("Panels/Slot/Slots/0").GetComponent<Slot>().scrollFlag);
 		Engine.Run(5f);
-		Assert.False(Fresh.Child("Panels/Slot/Slots/0").GetComponent<Slot>().scrollFlag);
+		Assert.False(Child("Panels/Slot/Slots/0").GetComponent<Slot>().scrollFlag);
 		Granted(0, before, Stock(data), 0);
 		Assert.NotEqual(0, data.SlotTime[0]);
-		Assert.True(Fresh.Child("Panels/Slot/Slots/0/Button/Cash").activeSelf);
-		Assert.Matches("^(30:00|29:5[0-9])$", Fresh.Child("Panels/Slot/Slots/0/Time").GetComponent<UILabel>().text);
+		Assert.True(Child("Panels/Slot/Slots/0/Button/Cash").activeSelf);
+		Assert.Matches("^(30:00|29:5[0-9])$", Text("Panels/Slot/Slots/0/Time"));
 
 		before = Stock(data);
 		Tap("Panels/Slot/Slots/0/Button", 5f);
@@ -266,7 +244,7 @@ public class MedalsTests
 		data.SlotTime[0] -= 1800;
 		Engine.Run(1.1f);
 		Assert.Equal(0, data.SlotTime[0]);
-		Assert.True(Fresh.Child("Panels/Slot/Slots/0/Button/Free").activeSelf);
+		Assert.True(Child("Panels/Slot/Slots/0/Button/Free").activeSelf);
 	}
 
 	[Fact]
@@ -277,7 +255,7 @@ public class MedalsTests
 		foreach (int id in new[] { 1, 2 })
 		{
 			string path = "Panels/Slot/Slots/" + id;
-			Slot slot = Fresh.Child(path).GetComponent<Slot>();
+			Slot slot = Child(path).GetComponent<Slot>();
 			Tap(path + "/Button", 5f);
 			Assert.NotEqual(0, data.SlotTime[id]);
 			int gems = data.GemSize;
@@ -295,9 +273,9 @@ public class MedalsTests
 		GameRunningData data = Hub(() => GameRunningData.Instance.SlotTime[0] = (int)(DateTimeExtension.currenttimemillis(ServerTime.Instance.GetTime()) / 1000));
 		data.GoldSize = 500;
 		Tap("Buttons/Slot");
-		Assert.True(Fresh.Child("Panels/Slot/Slots/0/Button/Cash").activeSelf);
+		Assert.True(Child("Panels/Slot/Slots/0/Button/Cash").activeSelf);
 		Tap("Panels/Slot/Slots/0/Button", 0.1f);
-		Assert.False(Fresh.Child("Panels/Slot/Slots/0").GetComponent<Slot>().scrollFlag);
+		Assert.False(Child("Panels/Slot/Slots/0").GetComponent<Slot>().scrollFlag);
 		Assert.Equal(500, data.GoldSize);
 		Assert.True(GiftUIControl.Instance.gameObject.activeSelf);
 	}

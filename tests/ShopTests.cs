@@ -2,67 +2,28 @@ using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Fresh;
 
 public class ShopTests
 {
 	// a saved game at that level with that money, started into the Level hub
 	static void Hub(int currLevel, int gold, int gems, Action more = null)
 	{
-		Fresh.Start(() =>
+		ToLevel(currLevel, () =>
 		{
-			GameRunningData d = GameRunningData.Instance;
-			d.CurrLevel = currLevel;
-			d.GoldSize = gold;
-			d.GemSize = gems;
-			d.DailyAwardsHasReceived = true;
-			d.ShowDailyAwards = Util.GetCurrentTime();
+			GameRunningData.Instance.GoldSize = gold;
+			GameRunningData.Instance.GemSize = gems;
+			Today();
 			if (more != null)
 				more();
-			GameRunningData.Save();
 		});
-		Fresh.Scene<MainmenuUIControler>().Invoke_StartGame();
-		Engine.Run(6f);
-		Assert.Equal("Level", Application.loadedLevelName);
-	}
-
-	// the scene root by its path: GameObject.Find by name alone may meet an active child named like the scene
-	static GameObject Child(string path)
-	{
-		return GameObject.Find("/" + Application.loadedLevelName).transform.Find(path).gameObject;
-	}
-
-	static T Scene<T>() where T : Component
-	{
-		return GameObject.Find("/" + Application.loadedLevelName).GetComponentsInChildren<T>(true)[0];
-	}
-
-	static void Tap(string path)
-	{
-		UICamera.Tap(Child(path));
-		Engine.Run(0.5f);
-	}
-
-	static string Text(string path)
-	{
-		return Child(path).GetComponent<UILabel>().text;
-	}
-
-	static bool Shown(string path)
-	{
-		return Child(path).activeInHierarchy;
 	}
 
 	static GameRunningData Data { get { return GameRunningData.Instance; } }
 
-	static T[] Items<T>(string grid) where T : Component
-	{
-		return Child(grid).GetComponentsInChildren<T>();
-	}
-
 	static void SelectWeapon(int index)
 	{
-		UICamera.Tap(Items<WeaponItemScript>("Shop/Weapon/List/Grid")[index].gameObject);
-		Engine.Step();
+		Tap(Items<WeaponItemScript>("Shop/Weapon/List/Grid")[index].gameObject, 0);
 	}
 
 	[Fact]
@@ -70,8 +31,8 @@ public class ShopTests
 	{
 		Hub(6, 200000, 1000);
 		Tap("ShopEntry/Hero");
-		Assert.True(Shown("Shop/Hero"));
-		Assert.False(Shown("Panels"));
+		Assert.True(Active("Shop/Hero"));
+		Assert.False(Active("Panels"));
 		Assert.Equal(4, Items<HeroItemScript>("Shop/Hero/Items/Grid").Length);
 		Assert.Equal("巴雷特", Items<HeroItemScript>("Shop/Hero/Items/Grid")[1].hero_name.text);
 		Assert.Equal("60", Text("Shop/Hero/Info/m_healthText"));
@@ -84,7 +45,7 @@ public class ShopTests
 		Assert.Equal(1, Data.HeroId);
 		Assert.Equal(25, Data.Weapons[0].WeaponId);
 		Assert.Equal(190000, Data.GoldSize);
-		Assert.False(Shown("Shop/Hero/Buy"));
+		Assert.False(Active("Shop/Hero/Buy"));
 
 		Tap("Shop/Hero/Upgrade");
 		Assert.Equal("50000", Text("Shop/Hero/UpgradePanel/Upgrade/Price/goldLabel"));
@@ -117,7 +78,7 @@ public class ShopTests
 		Hub(2, 0, 0);
 		GameUIControler.m_pIns.m_ShopUIControler.InvokeOpenToHero();
 		Engine.Step();
-		Assert.False(Shown("Shop"));
+		Assert.False(Active("Shop"));
 
 		Hub(3, 5000, 0);
 		Tap("ShopEntry/Hero");
@@ -127,7 +88,7 @@ public class ShopTests
 		Assert.Equal("60000", Text("Shop/Hero/Buy/Price/goldLabel"));
 		Tap("Shop/Hero/Buy");
 		Assert.DoesNotContain(4, Data.CharactersBuyFlag);
-		Assert.True(Shown("DialogUIControl/Dialogs/Buy_Fail"));
+		Assert.True(Active("DialogUIControl/Dialogs/Buy_Fail"));
 		Assert.Equal(5000, Data.GoldSize);
 	}
 
@@ -139,7 +100,7 @@ public class ShopTests
 		Tap("Shop/Hero/Pre");
 		Assert.Equal("15/30", Text("Shop/Hero/DNA/Count"));
 		Tap("Shop/Hero/DNA/Button");
-		Assert.True(Shown("Shop/DNA"));
+		Assert.True(Active("Shop/DNA"));
 		Assert.Equal("5000", Text("Shop/DNA/Price/Gold"));
 		Tap("Shop/DNA/Build");
 		Assert.Contains(1, Data.CharactersBuyFlag);
@@ -150,7 +111,7 @@ public class ShopTests
 		Tap("Shop/Hero/Next");
 		Tap("Shop/Hero/Pre");
 		Tap("Shop/Hero/DNA/Button");
-		Assert.True(Shown("DialogUIControl/Dialogs/DNADUIHUAN"));
+		Assert.True(Active("DialogUIControl/Dialogs/DNADUIHUAN"));
 		Tap("DialogUIControl/Dialogs/DNADUIHUAN/Ok");
 		Assert.Equal(15800, Data.GoldSize);
 		Assert.Equal(0, FragmentUtils.GetHeroFragment(1));
@@ -187,7 +148,7 @@ public class ShopTests
 
 		Tap("Shop/Weapon/Info/Remove");
 		Assert.Null(Data.Weapons[1]);
-		Assert.True(Shown("Shop/Weapon/Info/Equip"));
+		Assert.True(Active("Shop/Weapon/Info/Equip"));
 		Tap("Shop/Weapon/Info/Equip");
 		Assert.Equal(5, Data.Weapons[1].WeaponId);
 
@@ -195,7 +156,7 @@ public class ShopTests
 			Tap("Shop/Weapon/Ammo");
 		Assert.Equal(5, GameRunningData.LoadWeaponAmmo(5).AmmoBox);
 		Assert.Equal(87500, Data.GoldSize);
-		Assert.False(Shown("Shop/Weapon/Ammo"));
+		Assert.False(Active("Shop/Weapon/Ammo"));
 
 		SelectWeapon(2);
 		Tap("Shop/Weapon/Info/Upgrade");
@@ -206,7 +167,7 @@ public class ShopTests
 		Assert.Equal(85500, Data.GoldSize);
 
 		Tap("Shop/Back");
-		Assert.True(Shown("Panels"));
+		Assert.True(Active("Panels"));
 		Assert.Equal(new[] { 26, 5, 401 }, Data.Weapons.Take(3).Select(w => w.WeaponId));
 	}
 
@@ -235,11 +196,11 @@ public class ShopTests
 		Tap("ShopEntry/Weapon");
 		SelectWeapon(7);
 		Assert.Equal(WeaponItemScript.WEAPON_STATE.LOCK_BUY, Items<WeaponItemScript>("Shop/Weapon/List/Grid")[7].m_weaponflag);
-		Assert.True(Shown("Shop/Weapon/Info/Lock"));
+		Assert.True(Active("Shop/Weapon/Info/Lock"));
 		Assert.Equal("200", Text("Shop/Weapon/Info/Buy/Price/gemLabel"));
 		Tap("Shop/Weapon/Info/Buy");
 		Assert.DoesNotContain(9, Data.WeaponsBuyFlag);
-		Assert.True(Shown("DialogUIControl/Dialogs/Buy_Fail"));
+		Assert.True(Active("DialogUIControl/Dialogs/Buy_Fail"));
 		Assert.Equal(100, Data.GemSize);
 	}
 
@@ -248,7 +209,7 @@ public class ShopTests
 	{
 		Hub(6, 100000, 600);
 		Tap("ShopEntry/Mech");
-		Assert.True(Shown("Shop/Mech"));
+		Assert.True(Active("Shop/Mech"));
 		Assert.Equal(-10000f, Child("Shop/Tabs/Mech").transform.localPosition.x);
 		Assert.Equal(MechIconScript.CHARACHER_TATE.EQUIP, Items<MechIconScript>("Shop/Mech/Icons/Grid")[0].m_characterflag);
 		Assert.Equal("铁甲战神", Items<MechItemScript>("Shop/Mech/Items/Grid")[0].mech_name.text);
@@ -266,7 +227,7 @@ public class ShopTests
 		Tap("Shop/Mech/Upgrade");
 		Assert.Equal("0/30", Text("Shop/Mech/UpgradePanel/m_DNA"));
 		Tap("Shop/Mech/UpgradePanel/Upgrade");
-		Assert.True(Shown("DialogUIControl/Dialogs/Get_Fragment"));
+		Assert.True(Active("DialogUIControl/Dialogs/Get_Fragment"));
 		Assert.False(Data.HerosUpgradesFlag.ContainsKey(51));
 		Tap("Shop/Mech/UpgradePanel/OneKey");
 		Assert.False(Data.HerosUpgradesFlag.ContainsKey(51));
@@ -297,7 +258,7 @@ public class ShopTests
 		Hub(6, 0, 0);
 		Tap("ShopEntry/Weapon");
 		Tap("Shop/Tabs/Gem");
-		Assert.True(Shown("DialogUIControl/Dialogs/Shop"));
+		Assert.True(Active("DialogUIControl/Dialogs/Shop"));
 		Assert.Equal(4, Items<ShopBuyItem>("DialogUIControl/Dialogs/Shop/Gold/Grid").Length);
 		Assert.Equal("6000", Pack(2).transform.Find("Gold").GetComponent<UILabel>().text);
 		Tap("DialogUIControl/Dialogs/Shop/Tabs/Gem");
@@ -306,8 +267,7 @@ public class ShopTests
 		PGIAPManager.OnBillingStart += SeeSpinner;
 		try
 		{
-			UICamera.Tap(Pack(3).gameObject);
-			Engine.Step();
+			Tap(Pack(3).gameObject, 0);
 			Assert.True(spinner);
 		}
 		finally
@@ -315,21 +275,18 @@ public class ShopTests
 			PGIAPManager.OnBillingStart -= SeeSpinner;
 		}
 		Assert.False(Scene<LoadingMaskPanel>().maskObject.activeSelf);
-		Assert.True(Shown("DialogUIControl/Dialogs/Buy_Fail"));
+		Assert.True(Active("DialogUIControl/Dialogs/Buy_Fail"));
 		Assert.Equal(0, Data.GemSize);
 		Tap("DialogUIControl/Dialogs/Buy_Fail/Close");
 
 		PGIAPManager.PayAnswer = true;
-		UICamera.Tap(Pack(1).gameObject);
-		Engine.Step();
+		Tap(Pack(1).gameObject, 0);
 		Assert.Equal(120, Data.GemSize);
 		Assert.True(Data.UniquePayingUser);
-		UICamera.Tap(Pack(3).gameObject);
-		Engine.Step();
+		Tap(Pack(3).gameObject, 0);
 		Assert.Equal(420, Data.GemSize);
 		Tap("DialogUIControl/Dialogs/Shop/Tabs/Gold");
-		UICamera.Tap(Pack(2).gameObject);
-		Engine.Step();
+		Tap(Pack(2).gameObject, 0);
 		Assert.Equal(6000, Data.GoldSize);
 	}
 
@@ -347,10 +304,10 @@ public class ShopTests
 
 		Tap("Shop/Consumables/Medical");
 		Assert.Equal(5, Data.MedicalCount);
-		Assert.True(Shown("DialogUIControl/Dialogs/BuyGold"));
+		Assert.True(Active("DialogUIControl/Dialogs/BuyGold"));
 		Assert.Equal("x6000", Text("DialogUIControl/Dialogs/BuyGold/Count"));
 		Tap("DialogUIControl/Dialogs/BuyGold/Ok");
-		Assert.True(Shown("DialogUIControl/Dialogs/Buy_Fail"));
+		Assert.True(Active("DialogUIControl/Dialogs/Buy_Fail"));
 		Assert.Equal(2000, Data.GoldSize);
 
 		Tap("Shop/Consumables/Ammo");
@@ -365,9 +322,7 @@ public class ShopTests
 	public void ConsumablesAreNotSoldInBattle()
 	{
 		Fresh.Start();
-		Fresh.Scene<MainmenuUIControler>().Invoke_StartGame();
-		Engine.Run(6f);
-		Assert.Equal("Battle", Application.loadedLevelName);
+		Play("Battle");
 		Data.GoldSize = 10000;
 		int medkits = Data.MedicalCount;
 		Scene<BuyItem>().OnClick();
