@@ -1,0 +1,278 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class EndTests
+{
+	// a saved game (the tutorial done) enters a level as the briefing does
+	static BattleScene Battle(int levelId, int gold = 0, int gems = 0)
+	{
+		Fresh.Start(() =>
+		{
+			GameRunningData.Instance.CurrLevel = 0;
+			GameRunningData.Instance.GoldSize = gold;
+			GameRunningData.Instance.GemSize = gems;
+			GameRunningData.Save();
+		});
+		GameRunningData.Instance.isGuide = false;
+		GameRunningData.Instance.LevelId = levelId;
+		Loading.Instance.ApplicationLoadLevel("Battle", 1);
+		Engine.Run(6f);
+		Assert.Equal("Battle", Application.loadedLevelName);
+		TalkingDataGA.Calls.Clear();
+		return BattleScene.Instance;
+	}
+
+	// the player kills what comes until the quest is done, the plane takes the hero out and the result runs;
+	// a weapon offer (one time in ten) is closed
+	static void Win(BattleScene battle)
+	{
+		for (int i = 0; i < 120 && !battle.quest.isFinished; i++)
+		{
+			foreach (Zombie z in battle.GetEnemies().OfType<Zombie>().Where(z => !z.Dying).ToArray())
+				z.Die();
+			Engine.Run(0.5f);
+		}
+		Engine.Run(8f);
+		if (GiftUIControl.Instance.gameObject.activeSelf)
+			Tap("GiftUIControl/Close");
+	}
+
+	static void Die(BattleScene battle)
+	{
+		battle.hero.TakeDamage(battle.hero.lifeMax * 100f, 0, true);
+		Engine.Run(3f);
+	}
+
+	static GameObject Child(string path)
+	{
+		return Fresh.Child(path);
+	}
+
+	static string Text(string path)
+	{
+		return Child(path).GetComponent<UILabel>().text;
+	}
+
+	static void Tap(string path, float wait = 1f)
+	{
+		UICamera.Tap(Child(path));
+		Engine.Run(wait);
+	}
+
+	static bool Recorded(string call)
+	{
+		return TalkingDataGA.Calls.Any(c => c.StartsWith(call));
+	}
+
+	// touch to continue: back to the hub
+	static void Continue()
+	{
+		Assert.True(Child("Stats/Touch").activeSelf);
+		Tap("Stats", 6f);
+		Assert.Equal("Level", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void WinningScoresTheRewardAdvancesTheLevelAndSaves()
+	{
+		BattleScene battle = Battle(1, 0, 0);
+		Win(battle);
+		Assert.True(Child("Stats/Win").activeSelf);
+		Assert.False(Child("Stats/Lose").activeSelf);
+		Assert.True(Child("Stats/Win/Score/S").activeSelf);
+		Assert.False(Child("Stats/Win/Score/C").activeSelf);
+		Assert.Equal("300+300", Text("Stats/Win/Coin"));
+		Assert.Equal("100%", Text("Stats/Win/Life"));
+		GameRunningData data = GameRunningData.Instance;
+		Assert.True(data.LastResult);
+		Assert.Equal(1, data.CurrLevel);
+		Assert.Equal(600, data.GoldSize);
+		Assert.Equal(20, data.GemSize);
+		Assert.Equal(3, data.LevelScore[1]);
+		Assert.True(Recorded("TDGAMission.OnCompleted 1"));
+		Fresh.Restart();
+		Assert.Equal(1, GameRunningData.Instance.CurrLevel);
+		Assert.Equal(3, GameRunningData.Instance.LevelScore[1]);
+		Assert.Equal(600, GameRunningData.Instance.GoldSize);
+	}
+
+	[Fact]
+	public void TheCardDrawGrantsTwoCardsThenGoesOnToTouchToContinue()
+	{
+		BattleScene battle = Battle(1, 0, 0);
+		Win(battle);
+		Assert.True(Child("Stats/EndSlot").activeSelf);
+		Assert.Equal("免费抽取", Text("Stats/EndSlot/GeneralPrice"));
+		Tap("Stats/EndSlot/General/General1");
+		Assert.Equal("X200抽取", Text("Stats/EndSlot/GeneralPrice"));
+		Tap("Stats/EndSlot/High/High1");
+		Assert.Equal("X20抽取", Text("Stats/EndSlot/HighPrice"));
+		EndSlotUI[] drawn = Child("Stats/EndSlot").GetComponentsInChildren<EndSlotUI>().Where(c => c.isUse).ToArray();
+		Assert.Equal(new[] { "General1", "High1" }, drawn.Select(c => c.name));
+		foreach (EndSlotUI card in drawn)
+			Assert.NotEmpty(card.GetComponentsInChildren<UILabel>().First().text);
+		Assert.True(Recorded("TalkingDataGA.OnEvent EndSlot1Complete"));
+		Assert.True(Recorded("TalkingDataGA.OnEvent EndSlot4Complete"));
+		Tap("Stats/EndSlot/Close");
+		Assert.False(Child("Stats/EndSlot").activeSelf);
+		Continue();
+	}
+
+	[Fact]
+	public void ADrawWithoutEnoughGoldOffersGoldInsteadOfACard()
+	{
+		BattleScene battle = Battle(1, 0, 0);
+		Win(battle);
+		Tap("Stats/EndSlot/General/General1");
+		GameRunningData.Instance.GoldSize = 100;
+		Tap("Stats/EndSlot/General/General2");
+		Assert.Equal(100, GameRunningData.Instance.GoldSize);
+		Assert.False(Child("Stats/EndSlot/General/General2").GetComponent<EndSlotUI>().isUse);
+		Assert.True(Child("GiftUIControl/Gifts/XINSHOU").activeInHierarchy);
+		Assert.Equal("X200抽取", Text("Stats/EndSlot/GeneralPrice"));
+	}
+
+	[Fact]
+	public void DyingOffersTheReviveAndUnpaidItEndsOnTheLoseScreen()
+	{
+		BattleScene battle = Battle(2, 0, 0);
+		Die(battle);
+		Assert.True(Child("GiftUIControl/Gifts/FUHUO").activeInHierarchy);
+		Assert.Equal(0f, Time.timeScale);
+		Tap("GiftUIControl/Gifts/FUHUO/Ok");
+		Assert.True(Child("DialogUIControl/Dialogs/Buy_Fail").activeSelf);
+		Assert.True(Recorded("TalkingDataGA.OnEvent Defined_FailedIAP"));
+		Tap("GiftUIControl/Close", 3f);
+		Assert.True(Child("Stats/Lose").activeSelf);
+		Assert.False(Child("Stats/Win").activeSelf);
+		Assert.False(battle.hero.gameObject.activeSelf);
+		Assert.False(GameRunningData.Instance.LastResult);
+		Assert.Equal(battle.levelData.MissionTips, Text("Stats/Lose/Content"));
+		Assert.True(Child("Stats/Lose/Recommend").activeSelf);
+		Assert.True(Recorded("TDGAMission.OnFailed 2"));
+		Continue();
+		Assert.Equal(0, GameRunningData.Instance.CurrLevel);
+	}
+
+	[Fact]
+	public void APaidReviveSendsTheFighterAndTheHeroComesBackFullAndInvincible()
+	{
+		BattleScene battle = Battle(2, 0, 0);
+		Hero hero = (Hero)battle.hero;
+		hero.weapons[1].Ammo = 0;
+		hero.weapons[1].AmmoBox = 0;
+		Die(battle);
+		PGIAPManager.PayAnswer = true;
+		Tap("GiftUIControl/Gifts/FUHUO/Ok", 0.1f);
+		Assert.False(GiftUIControl.Instance.gameObject.activeSelf);
+		Assert.NotNull(battle.enemiesRoot.GetComponentInChildren<ResurrectionFighter>());
+		Engine.Run(6f);
+		Assert.False(hero.Dying);
+		Assert.Equal(hero.lifeMax, hero.life);
+		Assert.True(hero.weapons[1].Ammo > 0 && hero.weapons[1].AmmoBox > 0);
+		Assert.Contains(hero.weapons, w => w != null && w.WeaponId == 9);
+		Assert.False(hero.TakeDamage(hero.lifeMax, 0, true));
+		Assert.Equal(hero.lifeMax, hero.life);
+		Assert.False(Child("Stats").activeSelf);
+		Assert.True(Recorded("TalkingDataGA.OnEvent Finish_GiftIAP"));
+	}
+
+	[Fact]
+	public void TheGoldLevelPaysGoldByScore()
+	{
+		BattleScene battle = Battle(1000101, 0, 0);
+		QuestObjective_Gold gold = Assert.IsType<QuestObjective_Gold>(battle.quest.objectives);
+		gold.CountScore(300f);
+		battle.PlayTime = gold.timeCount;
+		Engine.Run(12f);
+		Assert.True(Child("Stats/Gold").activeSelf);
+		Assert.False(Child("Stats/Win").activeSelf);
+		int paid = gold.GoldByScore() * (Mathf.Clamp(gold.bossLifeStage - 1, 0, 2) + 1);
+		Assert.True(paid > 0);
+		Assert.Equal(paid, GameRunningData.Instance.GoldSize);
+		Assert.Equal(paid.ToString(), Text("Stats/Gold/Coin"));
+		Assert.Equal(paid, GameRunningData.Load<System.Collections.Generic.Dictionary<int, int>>("GoldLevel_Record", null)[1000101]);
+		Assert.True(Recorded("TDGAMission.OnCompleted 1000101"));
+		Continue();
+	}
+
+	[Fact]
+	public void PauseShowsTheQuestFreezesTimeAndBackLeavesForTheHub()
+	{
+		BattleScene battle = Battle(2, 0, 0);
+		Tap("HUD/PauseButton");
+		Assert.Equal(0f, Time.timeScale);
+		Assert.Equal("1-2 商业街", Text("Pause/Info/m_Title"));
+		Tap("Pause/Continue");
+		Assert.False(Child("Pause").activeSelf);
+		Assert.Equal(1f, Time.timeScale);
+		GameRunningData.Instance.LevelHeroId = 3;
+		Tap("HUD/PauseButton");
+		Tap("Pause/Back", 6f);
+		Assert.Equal("Level", Application.loadedLevelName);
+		Assert.Equal(GameRunningData.Instance.HeroId, GameRunningData.Instance.LevelHeroId);
+		Assert.Equal(26, Util.GetOriginalID(GameRunningData.Instance.Weapons[0].WeaponId));
+	}
+
+	// a new player: every guide step answered as it asks (a tap, or its input), the zombies near the hero killed
+	// but the tutorial's huge zombie, which strikes at the screen and runs off for the finale
+	[Fact]
+	public void ANewGamePlaysTheTutorialThroughToTheHub()
+	{
+		Fresh.Start();
+		TalkingDataGA.Calls.Clear();
+		Tap("StartButton", 6f);
+		Assert.Equal("Battle", Application.loadedLevelName);
+		Assert.True(Recorded("TDGAMission.OnBegin -1"));
+		bool finale = false, highlighted = false;
+		for (int t = 0; t < 400 && Application.loadedLevelName == "Battle"; t++)
+		{
+			GuideUIControler guide = GuideUIControler.m_pIns;
+			Input.SetAxis("Horizontal", 1f);
+			if (guide.currGuide != null && guide.currGuide.CopyButton != "")
+			{
+				Transform copy = Child("HUD/Guide/CopyButton/" + guide.currGuide.CopyButton).transform;
+				Assert.True(Child("HUD/Guide/Arrow/FingerAnim").activeSelf);
+				Assert.Equal(copy.position.x, guide.Arrow.position.x, 2);
+				UICamera.Tap(copy.gameObject);
+				highlighted = true;
+			}
+			else if (guide.currGuide != null && guide.currGuide.TouchScreen)
+				UICamera.Tap(Child("HUD/Guide/Mask"));
+			else if (guide.currGuide != null && guide.currGuide.SimInput != "")
+				Input.SetAxis(guide.currGuide.SimInput, 1f);
+			if (Child("Stats").activeSelf)
+			{
+				if (GiftUIControl.Instance.gameObject.activeSelf)
+					UICamera.Tap(Child("GiftUIControl/Close"));
+				UICamera.Tap(Child("Stats"));
+			}
+			finale |= BattleScene.Instance.GetComponent<GuideLevel>() != null;
+			Hero hero = BattleScene.Instance.GetHero();
+			Loot_Weapon loot = BattleScene.Instance.enemiesRoot.GetComponentInChildren<Loot_Weapon>();
+			Input.SetAxis("Vertical", loot == null ? 0f : Mathf.Clamp(loot.transform.position.y - hero.transform.position.y, -1f, 1f));
+			foreach (Zombie z in BattleScene.Instance.GetEnemies().OfType<Zombie>().Where(z => !z.Dying && z.id != 1202 && Mathf.Abs(z.transform.position.x - hero.transform.position.x) < 3f).ToArray())
+				z.Die();
+			Engine.Run(0.5f);
+			Input.SetAxis("Fire", 0f);
+		}
+		Input.SetAxis("Horizontal", 0f);
+		Input.SetAxis("Vertical", 0f);
+		Engine.Run(3f);
+		Assert.True(finale && highlighted);
+		Assert.Equal("Level", Application.loadedLevelName);
+		GameRunningData data = GameRunningData.Instance;
+		Assert.Equal(0, data.CurrLevel);
+		int[] zones = { 2, 4, 11, 12, 87, 88, 89, 20, 22, 79, 81 };
+		Assert.Equal(zones, zones.Where(data.FinishedGuideZoneID.Contains));
+		Assert.True(Recorded("TDGAMission.OnCompleted 0"));
+		Assert.Equal("这里是地图，选择街道开始战斗。", Fresh.Child("Guide").GetComponentsInChildren<UILabel>().First(l => l.name == "GirlText").text);
+		Engine.Run(1f);
+		Tap("Guide/Mask");
+		Tap("Guide/Mask");
+		Assert.Null(GuideUIControler.m_pIns.currGuide);
+		Assert.Contains(92, data.FinishedGuideZoneID);
+	}
+
+}
