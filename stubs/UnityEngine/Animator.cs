@@ -97,18 +97,25 @@ namespace UnityEngine
 			r.enteredStep = s_Step;
 		}
 
+		// a trigger set again while its state plays waits until the state is past its last event (its clip's end here)
 		public void SetTrigger(string name)
 		{
-			R.triggers.Add(name);
-			if (HasEvents(name)) Enter(name, 0f);
+			Run r = R;
+			r.triggers.Add(name);
+			if (!HasEvents(name)) return;
+			float end = 0f;
+			foreach (Event e in Events)
+				if (e.state == name) end = Mathf.Max(end, e.time);
+			if (r.state != name || r.time > end) Enter(name, 0f);
 		}
 
 		public void ResetTrigger(string name) { R.triggers.Remove(name); }
 
 		public void SetBool(string name, bool value)
 		{
+			bool was = GetBool(name);
 			R.bools[name] = value;
-			if (value && HasEvents(name)) Enter(name, 0f);
+			if (value && HasEvents(name) && !(was && R.state == name)) Enter(name, 0f);
 		}
 
 		public bool GetBool(string name)
