@@ -33,7 +33,7 @@ public class EndTests
 				z.Die();
 			Engine.Run(0.5f);
 		}
-		Engine.Run(8f);
+		Engine.Run(12f);
 		if (GiftUIControl.Instance.gameObject.activeSelf)
 			Tap("GiftUIControl/Close");
 	}

@@ -199,7 +199,8 @@ public class ExtrasTests
 	}
 
 	[Fact]
-	public void EscapeCountsItsTimeAndNearingTheDistanceCallsThePlane()
+	// the plane lands at the evacuation point when the hero is 10 short; reaching it before the plane's end wins
+	public void EscapeCountsItsTimeAndThePlaneAtTheDistanceTakesTheHeroWhoReachesIt()
 	{
 		Hero hero = Battle(3);
 		Assert.Equal("57", BattleScene.Instance.quest.objectives.GetStatusText());
@@ -212,6 +213,11 @@ public class ExtrasTests
 		Assert.True(BattleScene.Instance.missionComplete.activeSelf);
 		Assert.Equal(21.2f, BattleScene.Instance.missionComplete.transform.position.x, 2);
 		Assert.False(BattleScene.Instance.quest.isFinished);
+		Walk(1f, 4.5f);
+		Engine.Run(0.1f);
+		Assert.True(BattleScene.Instance.quest.isFinished);
+		Engine.Run(3f);
+		Assert.True(Fresh.Child("Stats/Win").activeInHierarchy);
 	}
 
 	[Fact]

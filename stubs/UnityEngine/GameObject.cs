@@ -62,7 +62,7 @@ namespace UnityEngine
 			if (parentActive && m_InScene)
 			{
 				if (value) Engine.Activate(this);
-				else Engine.Deactivate(this);
+				else { Engine.Deactivate(this); Physics2D.Forget(); }
 			}
 		}
 

@@ -15,6 +15,16 @@ namespace UnityEngine
 
 		internal static void Reset() { contacts.Clear(); }
 
+		// a collider made inactive leaves its contacts (no Exit), so on re-activation it enters again, as in Unity
+		internal static void Forget()
+		{
+			foreach (long key in new List<long>(contacts.Keys))
+			{
+				Contact c = contacts[key];
+				if (c.a == null || c.b == null || !c.a.gameObject.activeInHierarchy || !c.b.gameObject.activeInHierarchy) contacts.Remove(key);
+			}
+		}
+
 		internal static void Step()
 		{
 			float dt = Time.deltaTime;

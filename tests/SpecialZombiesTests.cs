@@ -1,0 +1,137 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class SpecialZombiesTests
+{
+	static Hero Battle(int levelId)
+	{
+		Fresh.Start(() =>
+		{
+			GameRunningData.Instance.CurrLevel = 10;
+			GameRunningData.Instance.FinishedGuideZoneID.Add(28);
+			GameRunningData.Save();
+		});
+		GameRunningData.Instance.isGuide = false;
+		GameRunningData.Instance.LevelId = levelId;
+		Loading.Instance.ApplicationLoadLevel("Battle", 1);
+		Engine.Run(6f);
+		return BattleScene.Instance.GetHero();
+	}
+
+	static T Enemy<T>(float seconds = 20f) where T : Zombie
+	{
+		for (float t = 0; t < seconds; t += 0.5f)
+		{
+			T z = BattleScene.Instance.GetEnemies().OfType<T>().FirstOrDefault(e => !e.Dying);
+			if (z != null)
+				return z;
+			Engine.Run(0.5f);
+		}
+		return null;
+	}
+
+	static void Alone(Hero hero, Zombie z, float dx)
+	{
+		foreach (Zombie o in BattleScene.Instance.GetEnemies().OfType<Zombie>().Where(o => o != z))
+			o.transform.position = new Vector3(hero.transform.position.x - 40f, o.transform.position.y, 0f);
+		z.transform.position = hero.transform.position + new Vector3(dx, 0f, 0f);
+	}
+
+	[Fact]
+	public void ZombieSoldierFiresOncePerShotClip()
+	{
+		Hero hero = Battle(7);
+		Soldier s = Enemy<Soldier>();
+		Assert.Equal("2101", s.weapon.name);
+		float life = hero.life;
+		for (int i = 0; i < 8; i++)
+		{
+			Alone(hero, s, 3f);
+			Engine.Run(0.5f);
+		}
+		// one 8-damage shot per 0.8 s clip, not one a frame
+		Assert.InRange(life - hero.life, 20f, 60f);
+	}
+
+	[Fact]
+	public void GatlinShieldsItselfAtHalfLifeAndTheMechSoldierShellsTheHero()
+	{
+		Hero hero = Battle(9);
+		Soldier_Gatlin g = Enemy<Soldier_Gatlin>();
+		g.TakeDamage(g.lifeMax * 0.6f);
+		Engine.Step();
+		Assert.True(g.isShield);
+		Assert.True(g._ExtraPrefab.ContainsKey(PoolManager.shieldFilePath));
+		float life = g.life;
+		g.TakeDamage(50f);
+		Assert.True(g.life >= life);
+		Engine.Run(3.5f);
+		Assert.False(g.isShield);
+		life = g.life;
+		g.TakeDamage(50f);
+		Assert.True(g.life < life);
+
+		Soldier_Mech m = Enemy<Soldier_Mech>();
+		float heroLife = hero.life;
+		bool shell = false;
+		for (int i = 0; i < 16; i++)
+		{
+			Alone(hero, m, 4f);
+			Engine.Run(0.25f);
+			shell |= BattleScene.Instance.enemiesRoot.GetComponentInChildren<MainBattery_Zombie>() != null;
+		}
+		Assert.True(shell);
+		Assert.True(hero.life < heroLife);
+	}
+
+	[Fact]
+	public void ButcherRemainsPoisonTheHeroAndTheMechanicsRobotsBlowUpUncounted()
+	{
+		Hero hero = Battle(7);
+		Zombie_Butcher b = Enemy<Zombie_Butcher>();
+		Alone(hero, b, 0.5f);
+		float life = hero.life;
+		b.Die();
+		Engine.Run(2f);
+		Assert.NotNull(BattleScene.Instance.enemiesRoot.GetComponentInChildren<ButcherBoom>());
+		Assert.InRange(life - hero.life, 1f, hero.lifeMax * 0.02f);
+
+		Zombie_Mechanic mech = Enemy<Zombie_Mechanic>();
+		SmallRobots r = null;
+		for (int i = 0; i < 40 && r == null; i++)
+		{
+			Alone(hero, mech, 3f);
+			Engine.Run(0.25f);
+			r = BattleScene.Instance.GetEnemies().OfType<SmallRobots>().FirstOrDefault(e => !e.Dying);
+		}
+		Assert.Equal("Spawn", mech.skills.Single().id);
+		Assert.NotNull(r);
+		float kills = BattleScene.Instance.quest.objectives.counter;
+		life = hero.life;
+		for (int i = 0; i < 20 && !r.Dying; i++)
+		{
+			Alone(hero, r, 0.6f);
+			Engine.Run(0.25f);
+		}
+		Assert.True(r.Dying);
+		Assert.True(hero.life < life);
+		Assert.Equal(kills, BattleScene.Instance.quest.objectives.counter);
+	}
+
+	[Fact]
+	public void NurseBossRunsFromTheHeroWhenNoZombieIsNearHim()
+	{
+		Hero hero = Battle(9);
+		ZombieNurseBoss n = Enemy<ZombieNurseBoss>();
+		for (int i = 0; i < 30 && n.castingSkill == null; i++)
+		{
+			Alone(hero, n, 1.5f);
+			Engine.Step();
+		}
+		Assert.Equal("runAway", n.castingSkill.id);
+		float x = n.transform.position.x;
+		Engine.Run(1f);
+		Assert.True(n.transform.position.x > x + 0.5f);
+	}
+}
