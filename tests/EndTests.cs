@@ -7,20 +7,13 @@ public class EndTests
 	// a saved game (the tutorial done) enters a level as the briefing does
 	static BattleScene Battle(int levelId, int gold = 0, int gems = 0)
 	{
-		Fresh.Start(() =>
+		BattleScene battle = Fresh.ToBattle(0, levelId, () =>
 		{
-			GameRunningData.Instance.CurrLevel = 0;
 			GameRunningData.Instance.GoldSize = gold;
 			GameRunningData.Instance.GemSize = gems;
-			GameRunningData.Save();
 		});
-		GameRunningData.Instance.isGuide = false;
-		GameRunningData.Instance.LevelId = levelId;
-		Loading.Instance.ApplicationLoadLevel("Battle", 1);
-		Engine.Run(6f);
-		Assert.Equal("Battle", Application.loadedLevelName);
 		TalkingDataGA.Calls.Clear();
-		return BattleScene.Instance;
+		return battle;
 	}
 
 	// the player kills what comes until the quest is done, the plane takes the hero out and the result runs;

@@ -7,21 +7,13 @@ public class ExtrasTests
 	// a saved game (the mech guide done) enters a level as the briefing does
 	static Hero Battle(int levelId, int gems = 0, int grenades = 0, int medkits = 0)
 	{
-		Fresh.Start(() =>
+		return Fresh.ToBattle(10, levelId, () =>
 		{
-			GameRunningData.Instance.CurrLevel = 10;
 			GameRunningData.Instance.GemSize = gems;
 			GameRunningData.Instance.GrenadesCount = grenades;
 			GameRunningData.Instance.MedicalCount = medkits;
 			GameRunningData.Instance.FinishedGuideZoneID.Add(28);
-			GameRunningData.Save();
-		});
-		GameRunningData.Instance.isGuide = false;
-		GameRunningData.Instance.LevelId = levelId;
-		Loading.Instance.ApplicationLoadLevel("Battle", 1);
-		Engine.Run(6f);
-		Assert.Equal("Battle", Application.loadedLevelName);
-		return BattleScene.Instance.GetHero();
+		}).GetHero();
 	}
 
 	static Zombie[] Zombies(int id = 0)

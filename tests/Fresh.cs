@@ -60,6 +60,24 @@ static class Fresh
 		return Play("Level");
 	}
 
+	// a saved game at that level (and what `setup` sets) sent into a battle level as the briefing sends it, guides off
+	public static BattleScene ToBattle(int currLevel, int levelId, Action setup = null)
+	{
+		Start(() =>
+		{
+			GameRunningData.Instance.CurrLevel = currLevel;
+			if (setup != null)
+				setup();
+			GameRunningData.Save();
+		});
+		GameRunningData.Instance.isGuide = false;
+		GameRunningData.Instance.LevelId = levelId;
+		Loading.Instance.ApplicationLoadLevel("Battle", 1);
+		Engine.Run(6f);
+		Assert.Equal("Battle", Application.loadedLevelName);
+		return BattleScene.Instance;
+	}
+
 	// the day already rolled over and its award taken
 	public static void Today()
 	{

@@ -6,17 +6,7 @@ public class SpecialZombiesTests
 {
 	static Hero Battle(int levelId)
 	{
-		Fresh.Start(() =>
-		{
-			GameRunningData.Instance.CurrLevel = 10;
-			GameRunningData.Instance.FinishedGuideZoneID.Add(28);
-			GameRunningData.Save();
-		});
-		GameRunningData.Instance.isGuide = false;
-		GameRunningData.Instance.LevelId = levelId;
-		Loading.Instance.ApplicationLoadLevel("Battle", 1);
-		Engine.Run(6f);
-		return BattleScene.Instance.GetHero();
+		return Fresh.ToBattle(10, levelId, () => GameRunningData.Instance.FinishedGuideZoneID.Add(28)).GetHero();
 	}
 
 	static T Enemy<T>(float seconds = 20f) where T : Zombie
