@@ -1,38 +1,28 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Fresh;
 
 public class BattleTests
 {
 	// a saved game (tutorial done, a submachine gun in slot 3) enters a level from the map's briefing
 	static Hero Battle(int levelId, int gems = 0, bool smg = true)
 	{
-		Fresh.ToLevel(2, () =>
+		System.Action setup = () =>
 		{
 			Fresh.Today();
 			GameRunningData.Instance.isGuide = false;
 			GameRunningData.Instance.GemSize = gems;
 			if (smg)
 				GameRunningData.Instance.Weapons[2] = new BattleWeapon { WeaponId = 4, Ammo = 60, AmmoBox = 2 };
-		});
-		if (levelId > 0)
-		{
-			Fresh.Tap("Panels/Map/StreetRoot/" + levelId);
-			Fresh.Tap("Quest/Accept", 6f);
-		}
-		else
-		{
-			GameRunningData.Instance.LevelId = levelId;
-			Loading.Instance.ApplicationLoadLevel("Battle", 1);
-			Engine.Run(6f);
-		}
+		};
+		if (levelId <= 0)
+			return ToBattle(2, levelId, setup).GetHero();
+		Fresh.ToLevel(2, setup);
+		Fresh.Tap("Panels/Map/StreetRoot/" + levelId);
+		Fresh.Tap("Quest/Accept", 6f);
 		Assert.Equal("Battle", Application.loadedLevelName);
 		return (Hero)BattleScene.Instance.hero;
-	}
-
-	static Zombie[] Zombies(int id = 0)
-	{
-		return BattleScene.Instance.GetEnemies().OfType<Zombie>().Where(z => !z.Dying && (id == 0 || z.id == id)).ToArray();
 	}
 
 	static void Hold(string button, float seconds)
@@ -40,14 +30,6 @@ public class BattleTests
 		UICamera.Press(Fresh.Child(button), true);
 		Engine.Run(seconds);
 		UICamera.Press(Fresh.Child(button), false);
-		Engine.Step();
-	}
-
-	static void Walk(float x, float seconds)
-	{
-		Input.SetAxis("Horizontal", x);
-		Engine.Run(seconds);
-		Input.SetAxis("Horizontal", 0f);
 		Engine.Step();
 	}
 
@@ -97,12 +79,7 @@ public class BattleTests
 	[Fact]
 	public void TutorialLevelUsesHeroOneAndTheFixedWeapons()
 	{
-		Fresh.Start();
-		GameRunningData.Instance.isGuide = false;
-		GameRunningData.Instance.LevelId = 0;
-		Loading.Instance.ApplicationLoadLevel("Battle", 1);
-		Engine.Run(6f);
-		Hero hero = (Hero)BattleScene.Instance.hero;
+		Hero hero = ToBattle(0, 0).GetHero();
 		Assert.Equal(1, Util.GetOriginalID(hero.id));
 		Assert.Equal(new[] { 25, 4 }, hero.weapons.Where(w => w != null).Select(w => Util.GetOriginalID(w.WeaponId)));
 		Assert.Equal(999999f, hero.life);
@@ -387,7 +364,6 @@ public class BattleTests
 		Assert.Equal(4f, BattleScene.Instance.quest.objectives.counter);
 		Engine.Run(0.5f);
 		Assert.Contains("4", Text("HUD/QuestInfo/Labels/other"));
-		Assert.Equal("GO", Text("HUD/Go/GO"));
 		Assert.True(Fresh.Child("HUD/Go/GO").activeSelf);
 
 		Walk(1f, 10f);

@@ -181,11 +181,10 @@ public class EndTests
 		Engine.Run(12f);
 		Assert.True(Child("Stats/Gold").activeSelf);
 		Assert.False(Child("Stats/Win").activeSelf);
-		int paid = gold.GoldByScore() * (Mathf.Clamp(gold.bossLifeStage - 1, 0, 2) + 1);
-		Assert.True(paid > 0);
-		Assert.Equal(paid, GameRunningData.Instance.GoldSize);
-		Assert.Equal(paid.ToString(), Text("Stats/Gold/Coin"));
-		Assert.Equal(paid, GameRunningData.Load<System.Collections.Generic.Dictionary<int, int>>("GoldLevel_Record", null)[1000101]);
+		// 300 damage scores 15 (5%), a tenth of it is 1 gold, times 3 for the boss's life stage
+		Assert.Equal(3, GameRunningData.Instance.GoldSize);
+		Assert.Equal("3", Text("Stats/Gold/Coin"));
+		Assert.Equal(3, GameRunningData.Load<System.Collections.Generic.Dictionary<int, int>>("GoldLevel_Record", null)[1000101]);
 		Assert.True(Recorded("TDGAMission.OnCompleted 1000101"));
 		Continue();
 	}

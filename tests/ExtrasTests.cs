@@ -1,26 +1,10 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Fresh;
 
 public class ExtrasTests
 {
-	// a saved game (the mech guide done) enters a level as the briefing does
-	static Hero Battle(int levelId, int gems = 0, int grenades = 0, int medkits = 0)
-	{
-		return Fresh.ToBattle(10, levelId, () =>
-		{
-			GameRunningData.Instance.GemSize = gems;
-			GameRunningData.Instance.GrenadesCount = grenades;
-			GameRunningData.Instance.MedicalCount = medkits;
-			GameRunningData.Instance.FinishedGuideZoneID.Add(28);
-		}).GetHero();
-	}
-
-	static Zombie[] Zombies(int id = 0)
-	{
-		return BattleScene.Instance.GetEnemies().OfType<Zombie>().Where(z => !z.Dying && (id == 0 || z.id == id)).ToArray();
-	}
-
 	static void Press(string button, float seconds = 0.1f)
 	{
 		UICamera.Press(Fresh.Child(button), true);
@@ -129,14 +113,6 @@ public class ExtrasTests
 		Assert.IsType<Mech>(BattleScene.Instance.hero);
 		Engine.Run(25f);
 		Assert.IsType<Mech>(BattleScene.Instance.hero);
-	}
-
-	static void Walk(float x, float seconds)
-	{
-		Input.SetAxis("Horizontal", x);
-		Engine.Run(seconds);
-		Input.SetAxis("Horizontal", 0f);
-		Engine.Step();
 	}
 
 	static void KillStage(int stage)

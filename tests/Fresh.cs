@@ -2,6 +2,7 @@
 // then the MainMenu scene loaded and run for its first frames, as play/ does.
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -47,8 +48,8 @@ static class Fresh
 		return GameObject.Find("/" + Application.loadedLevelName).transform.Find(path).gameObject;
 	}
 
-	// a saved game at that level (and what `setup` sets) started and taken from the main menu to the level hub
-	public static GameRunningData ToLevel(int currLevel, Action setup = null)
+	// a saved game at that level (and what `setup` sets) started
+	static void Saved(int currLevel, Action setup)
 	{
 		Start(() =>
 		{
@@ -57,25 +58,52 @@ static class Fresh
 				setup();
 			GameRunningData.Save();
 		});
+	}
+
+	// a saved game at that level (and what `setup` sets) started and taken from the main menu to the level hub
+	public static GameRunningData ToLevel(int currLevel, Action setup = null)
+	{
+		Saved(currLevel, setup);
 		return Play("Level");
 	}
 
 	// a saved game at that level (and what `setup` sets) sent into a battle level as the briefing sends it, guides off
 	public static BattleScene ToBattle(int currLevel, int levelId, Action setup = null)
 	{
-		Start(() =>
-		{
-			GameRunningData.Instance.CurrLevel = currLevel;
-			if (setup != null)
-				setup();
-			GameRunningData.Save();
-		});
+		Saved(currLevel, setup);
 		GameRunningData.Instance.isGuide = false;
 		GameRunningData.Instance.LevelId = levelId;
 		Loading.Instance.ApplicationLoadLevel("Battle", 1);
 		Engine.Run(6f);
 		Assert.Equal("Battle", Application.loadedLevelName);
 		return BattleScene.Instance;
+	}
+
+	// a saved game (the mech guide done) enters a level as the briefing does
+	public static Hero Battle(int levelId, int gems = 0, int grenades = 0, int medkits = 0)
+	{
+		return ToBattle(10, levelId, () =>
+		{
+			GameRunningData.Instance.GemSize = gems;
+			GameRunningData.Instance.GrenadesCount = grenades;
+			GameRunningData.Instance.MedicalCount = medkits;
+			GameRunningData.Instance.FinishedGuideZoneID.Add(28);
+		}).GetHero();
+	}
+
+	// the battle's living zombies (of that id)
+	public static Zombie[] Zombies(int id = 0)
+	{
+		return BattleScene.Instance.GetEnemies().OfType<Zombie>().Where(z => !z.Dying && (id == 0 || z.id == id)).ToArray();
+	}
+
+	// the Horizontal axis held that long
+	public static void Walk(float x, float seconds)
+	{
+		Input.SetAxis("Horizontal", x);
+		Engine.Run(seconds);
+		Input.SetAxis("Horizontal", 0f);
+		Engine.Step();
 	}
 
 	// the day already rolled over and its award taken

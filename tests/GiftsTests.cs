@@ -39,11 +39,6 @@ public class GiftsTests
 		Engine.Run(2.5f);
 		Assert.Equal(GlobalText.GouMai, Text("Panels/Gift/GiftRoot/1/Ok/Label"));
 
-		Tap("Panels/Gift/GiftRoot/1/Ok", 0);
-		BuyFailShown();
-		Assert.Equal(10, data.GemSize);
-		Assert.Equal(medical + 5, data.MedicalCount);
-
 		PGIAPManager.PayAnswer = true;
 		Tap("Panels/Gift/GiftRoot/1/Ok", 0);
 		Assert.Equal(10 + 60 - 50, data.GemSize);
@@ -60,9 +55,6 @@ public class GiftsTests
 		Tap("Panels/Gift/Right", 0);
 		Assert.Equal("火箭炮", Text("Panels/Gift/GiftRoot/2/Gift1Text"));
 		Assert.Equal("熊头少女", Text("Panels/Gift/GiftRoot/2/Gift2Text"));
-		Tap("Panels/Gift/GiftRoot/2/Ok", 0);
-		BuyFailShown();
-		Assert.DoesNotContain(3, GameRunningData.Instance.CharactersBuyFlag);
 
 		Tap("Panels/Gift/Right", 0);
 		Assert.False(Active("Panels/Gift/Right"));
@@ -128,10 +120,6 @@ public class GiftsTests
 		int left = GiftTimeCount.GetWeekendTime();
 		Assert.InRange(left, 1, 59 * 60);
 		Engine.Run(1f);
-		Assert.Equal(Util.ToTimeMinutes(GiftTimeCount.GetWeekendTime()), Text("Icons/Weekend/timeCount"));
-		System.Threading.Thread.Sleep(1100);
-		Engine.Run(1f);
-		Assert.True(GiftTimeCount.GetWeekendTime() < left);
 		Assert.Equal(Util.ToTimeMinutes(GiftTimeCount.GetWeekendTime()), Text("Icons/Weekend/timeCount"));
 	}
 

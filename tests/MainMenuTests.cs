@@ -48,22 +48,10 @@ public class MainMenuTests
 	}
 
 	[Fact]
-	public void SavedGameStartsTheLevelHub()
+	public void SavedGameStartsTheLevelHubThroughTheLoadingScreen()
 	{
 		SavedGame(2);
 		Assert.Equal(2, GameRunningData.Instance.CurrLevel);
-
-		Tap("StartButton");
-		Engine.Run(6f);
-
-		Assert.Equal("Level", Application.loadedLevelName);
-		Assert.NotNull(GameUIControler.m_pIns);
-	}
-
-	[Fact]
-	public void LoadingScreenShowsBetweenScenes()
-	{
-		SavedGame(2);
 		Assert.False(Shown("Loading"));
 
 		Tap("StartButton");
@@ -79,6 +67,7 @@ public class MainMenuTests
 
 		Engine.Run(4f);
 		Assert.Equal("Level", Application.loadedLevelName);
+		Assert.NotNull(GameUIControler.m_pIns);
 	}
 
 	[Fact]

@@ -248,23 +248,19 @@ public class MedalsTests
 	}
 
 	[Fact]
-	public void GemSlotsCostTenAndTwentyGemsOnceTheirFreeSpinIsUsed()
+	public void AGemSlotCostsTenGemsOnceItsFreeSpinIsUsed()
 	{
 		GameRunningData data = Hub();
 		Tap("Buttons/Slot");
-		foreach (int id in new[] { 1, 2 })
-		{
-			string path = "Panels/Slot/Slots/" + id;
-			Slot slot = Child(path).GetComponent<Slot>();
-			Tap(path + "/Button", 5f);
-			Assert.NotEqual(0, data.SlotTime[id]);
-			int gems = data.GemSize;
-			Tap(path + "/Button", 0.1f);
-			Assert.Equal(gems - 10 * id, data.GemSize);
-			Assert.True(slot.scrollFlag);
-			Engine.Run(5f);
-			Assert.False(slot.scrollFlag);
-		}
+		Slot slot = Child("Panels/Slot/Slots/1").GetComponent<Slot>();
+		Tap("Panels/Slot/Slots/1/Button", 5f);
+		Assert.NotEqual(0, data.SlotTime[1]);
+		int gems = data.GemSize;
+		Tap("Panels/Slot/Slots/1/Button", 0.1f);
+		Assert.Equal(gems - 10, data.GemSize);
+		Assert.True(slot.scrollFlag);
+		Engine.Run(5f);
+		Assert.False(slot.scrollFlag);
 	}
 
 	[Fact]

@@ -1,14 +1,10 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Fresh;
 
 public class SceneryTests
 {
-	static Hero Battle(int levelId)
-	{
-		return Fresh.ToBattle(10, levelId, () => GameRunningData.Instance.FinishedGuideZoneID.Add(28)).GetHero();
-	}
-
 	static T[] Scenery<T>() where T : Character
 	{
 		return BattleScene.Instance.enemiesRoot.GetComponentsInChildren<T>();

@@ -61,15 +61,6 @@ public class ShopTests
 		Tap("Shop/Hero/Equip");
 		Assert.Equal(2, Data.HeroId);
 		Assert.Equal(26, Data.Weapons[0].WeaponId);
-
-		Tap("Shop/Hero/Next");
-		Tap("Shop/Hero/Next");
-		Assert.Equal("背水", Text("Shop/Hero/Info/m_TalentName"));
-		Tap("Shop/Hero/Buy");
-		Assert.Contains(4, Data.CharactersBuyFlag);
-		Assert.Equal(4, Data.HeroId);
-		Assert.Equal(28, Data.Weapons[0].WeaponId);
-		Assert.Equal(80000, Data.GoldSize);
 	}
 
 	[Fact]

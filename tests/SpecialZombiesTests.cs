@@ -1,14 +1,10 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Fresh;
 
 public class SpecialZombiesTests
 {
-	static Hero Battle(int levelId)
-	{
-		return Fresh.ToBattle(10, levelId, () => GameRunningData.Instance.FinishedGuideZoneID.Add(28)).GetHero();
-	}
-
 	static T Enemy<T>(float seconds = 20f) where T : Zombie
 	{
 		for (float t = 0; t < seconds; t += 0.5f)
