@@ -70,6 +70,21 @@ public class HubTests
 	}
 
 	[Fact]
+	public void GuideOfLevel1LeadsThroughItsCopiesToBuyTheSmg()
+	{
+		GameRunningData data = ToLevel(1, () => GameRunningData.Instance.GoldSize = 3000);
+		Assert.Equal("商店开放了，去看看新武器吧。", Text("Guide/Mask/GirlSay/Left/GirlText"));
+		Tap("Guide/CopyButton/Weapon");
+		Assert.True(Active("Shop/Weapon"));
+		Assert.Equal("冲锋枪", Text("Shop/Weapon/Info/m_nameText"));
+		Tap("Guide/CopyButton/Buy");
+		Assert.True(Util.IsHaveWeapon(4));
+		Assert.Equal(0, data.GoldSize);
+		Assert.Null(GuideUIControler.m_pIns.currGuide);
+		Assert.Contains(3, data.FinishedGuideZoneID);
+	}
+
+	[Fact]
 	public void MapPagesZonesWithScoresNewMarksAndLocks()
 	{
 		ToLevel(6, () =>
