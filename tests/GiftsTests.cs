@@ -243,28 +243,38 @@ public class GiftsTests
 		Assert.True(Active("Shop"));
 	}
 
-	[Fact]
-	public void ExchangeCodeGrantsOnePickOncePerInstallAndWrongCodesAreRefused()
+	// a new install with a saved game, that code typed into the exchange of the main menu's settings
+	static GameRunningData Exchange(string code)
 	{
 		Fresh.Start(() =>
 		{
 			GameRunningData.Instance.CurrLevel = 2;
 			GameRunningData.Save();
 		});
-		GameRunningData data = GameRunningData.Instance;
 		Tap("SettingButton", 0);
 		Tap("Setting/Exchange", 0);
-		UIInput input = Child("ExchangeUI/Exchange/Input").GetComponent<UIInput>();
-		input.value = "abc";
+		Child("ExchangeUI/Exchange/Input").GetComponent<UIInput>().value = code;
 		Tap("ExchangeUI/Exchange/Ok", 0);
+		return GameRunningData.Instance;
+	}
+
+	[Fact]
+	public void ExchangeCodeGrantsOnePickOncePerInstallAndWrongCodesAreRefused()
+	{
+		Exchange("abc");
 		Assert.Equal(GlobalText.DuiHuanError, Text("SimpleDialog/Items/Text/Label"));
 		Assert.True(Active("ExchangeUI/Exchange"));
 
-		input.value = "hjlsjsfx";
-		Tap("ExchangeUI/Exchange/Ok", 0);
+		// the weapon is one pick in ten: new installs until the right code gives it
+		GameRunningData data = Exchange("hjlsjsfx");
+		for (int i = 0; i < 200 && !Util.IsHaveWeapon(9); i++)
+		{
+			Assert.True(data.GemSize == 100 || data.GoldSize == 10000);
+			data = Exchange("hjlsjsfx");
+		}
 		Assert.True(Active("ExchangeUI/Success"));
 		Assert.False(Active("ExchangeUI/Exchange"));
-		Assert.True(data.GemSize == 100 || data.GoldSize == 10000 || Util.IsHaveWeapon(9));
+		Assert.Equal("激光枪", Text("SimpleDialog/Items/Weapon/Text"));
 		int gold = data.GoldSize, gems = data.GemSize, weapons = data.WeaponsBuyFlag.Count;
 
 		Tap("ExchangeUI/Close", 0);
