@@ -66,13 +66,19 @@ static class Program
 		return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
 	}
 
-	// an active object by its full path, the end of its path, or its name
+	// an active object by its full path, the end of its path, or its name; `<obj>#n` the n-th of them in the order `show` lists
 	static GameObject Find(string what)
 	{
+		int hash = what.LastIndexOf('#'), n = 0;
+		if (hash > 0 && int.TryParse(what.Substring(hash + 1), out n))
+			what = what.Substring(0, hash);
 		Transform[] all = UnityEngine.Object.FindObjectsOfType<Transform>();
-		Transform t = all.FirstOrDefault(x => PathOf(x) == what)
-			?? all.FirstOrDefault(x => PathOf(x).EndsWith("/" + what))
-			?? all.FirstOrDefault(x => x.name == what);
+		Func<Func<Transform, bool>, Transform> pick = f => n > 0
+			? all.Where(f).OrderBy(x => PathOf(x), StringComparer.Ordinal).ElementAtOrDefault(n - 1)
+			: all.FirstOrDefault(f);
+		Transform t = pick(x => PathOf(x) == what)
+			?? pick(x => PathOf(x).EndsWith("/" + what))
+			?? pick(x => x.name == what);
 		if (t == null)
 			throw new ArgumentException("no active object " + what);
 		return t.gameObject;
@@ -99,10 +105,17 @@ static class Program
 	static void Show()
 	{
 		Console.WriteLine("[" + Application.loadedLevelName + "] " + Time.realtimeSinceStartup.ToString("0.0", CultureInfo.InvariantCulture) + "s");
-		// labels the game parks far off the screen (SimpleDialog, TaskUIController) are not on it
+		// labels the game parks far off the screen (SimpleDialog, TaskUIController) are not on it; the n-th of one path is path#n
+		string last = null;
+		int n = 0;
 		foreach (UILabel l in UnityEngine.Object.FindObjectsOfType<UILabel>().OrderBy(l => PathOf(l.transform), StringComparer.Ordinal))
+		{
+			string path = PathOf(l.transform);
+			n = path == last ? n + 1 : 1;
+			last = path;
 			if (!string.IsNullOrEmpty(l.text) && Mathf.Abs(l.transform.position.x) < 10000 && Mathf.Abs(l.transform.position.y) < 10000)
-				Console.WriteLine("  " + PathOf(l.transform) + ": " + l.text.Replace("\n", " "));
+				Console.WriteLine("  " + path + (n > 1 ? "#" + n : "") + ": " + l.text.Replace("\n", " "));
+		}
 		foreach (Character c in UnityEngine.Object.FindObjectsOfType<Character>())
 			Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "  {0} {1} at ({2:0.0}, {3:0.0}) life {4:0}/{5:0}",
 				c.GetType().Name, c.id, c.transform.position.x, c.transform.position.y, c.life, c.lifeMax));
