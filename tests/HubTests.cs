@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using static Fresh;
@@ -28,11 +29,15 @@ public class HubTests
 		Assert.Equal(data.GoldSize.ToString(), Text("m_Price/goldLabel"));
 		Assert.Equal(Scene<ShopUIControler>().m_PanelWeapon.GetPromptCount().ToString(), Text("m_WeaponPrompt"));
 		Assert.Equal(-10000, Child("Buttons/Rank").transform.localPosition.x);
+		Assert.Equal(new[] { "地图", "成就", "礼包", "幸运抽奖" }, new[] { "Map", "Medal", "Gift", "Slot" }.Select(b => Text("Buttons/" + b)));
 
 		Tap("Buttons/Gift");
 		Assert.True(Active("Panels/Gift"));
 		Assert.False(Active("Panels/Map"));
 		Assert.Equal(GlobalText.Gift, Text("m_Day"));
+		Assert.True(Active("Buttons/Slot/Lock"));
+		Tap("Buttons/Slot");
+		Assert.False(Active("Panels/Slot"));
 		Tap("Buttons/Rank");
 		Assert.Equal(string.Format(GlobalText.UnLockTips, "2-2"), Text("SimpleDialog/Items/Text/Label"));
 		Assert.False(Active("Panels/Rank"));
