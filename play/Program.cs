@@ -80,7 +80,7 @@ static class Program
 			?? pick(x => PathOf(x).EndsWith("/" + what))
 			?? pick(x => x.name == what);
 		if (t == null)
-			throw new ArgumentException("no active object " + what);
+			throw new ArgumentException("no active object " + what + (n > 0 ? "#" + n : ""));
 		return t.gameObject;
 	}
 
