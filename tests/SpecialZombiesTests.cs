@@ -109,6 +109,32 @@ public class SpecialZombiesTests
 		Assert.Equal(kills, BattleScene.Instance.quest.objectives.counter);
 	}
 
+	// the hero's blade on one zombie kept alone before him, then time for its loot to come to him
+	static void Slay(Hero hero, Zombie z)
+	{
+		Input.SetAxis("Fire", 1f);
+		for (int i = 0; i < 80 && !z.Dying; i++)
+		{
+			Alone(hero, z, 0.5f);
+			Engine.Run(0.25f);
+		}
+		Input.SetAxis("Fire", 0f);
+		Engine.Run(2f);
+	}
+
+	[Fact]
+	public void TheHospitalsMechanicsDropAGemAndItsSoldiersAGrenadeThatTheHeroPicksUp()
+	{
+		Hero hero = Battle(7);
+		int gems = GameRunningData.Instance.GemSize, grenades = GameRunningData.Instance.GrenadesCount;
+		Slay(hero, Enemy<Zombie_Mechanic>());
+		Assert.Equal(gems + 5, GameRunningData.Instance.GemSize);
+		Assert.Equal((gems + 5).ToString(), Fresh.Text("HUD/Price/Gem"));
+		Slay(hero, Enemy<Soldier>());
+		Assert.Equal(grenades + 1, GameRunningData.Instance.GrenadesCount);
+		Assert.Equal((grenades + 1).ToString(), Fresh.Text("HUD/Grenade/Count"));
+	}
+
 	[Fact]
 	public void NurseBossRunsFromTheHeroWhenNoZombieIsNearHim()
 	{
