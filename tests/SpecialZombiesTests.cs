@@ -136,6 +136,22 @@ public class SpecialZombiesTests
 	}
 
 	[Fact]
+	public void TheGiantsNestsHugeZombieDiesIntoTheGuideToTheNewArea()
+	{
+		// a player past the tutorial, with the hero and the blade upgraded
+		Hero hero = Fresh.ToBattle(10, 9, () =>
+		{
+			GameRunningData.Instance.FinishedGuideZoneID.AddRange(new[] { 21, 28 });
+			GameRunningData.Instance.HerosUpgradesFlag[2] = 229;
+			GameRunningData.Instance.WeaponsUpgradesFlag[26] = 2629;
+		}).GetHero();
+		GameRunningData.Instance.isGuide = true;
+		Slay(hero, Enemy<Zombie_Huge>());
+		Assert.Equal(91, GuideUIControler.m_pIns.ZoneID);
+		Assert.Equal("新的区域，注意四周。", Fresh.Text("HUD/Guide/Mask/GirlSay/Right/GirlText"));
+	}
+
+	[Fact]
 	public void NurseBossRunsFromTheHeroWhenNoZombieIsNearHim()
 	{
 		Hero hero = Battle(9);
