@@ -105,6 +105,48 @@ public class SpecialZombiesTests
 		Assert.Equal(kills, BattleScene.Instance.quest.objectives.counter);
 	}
 
+	// the hero's blade on one zombie kept alone before him, then time for its loot to come to him
+	static void Slay(Hero hero, Zombie z)
+	{
+		Input.SetAxis("Fire", 1f);
+		for (int i = 0; i < 80 && !z.Dying; i++)
+		{
+			Alone(hero, z, 0.5f);
+			Engine.Run(0.25f);
+		}
+		Input.SetAxis("Fire", 0f);
+		Engine.Run(2f);
+	}
+
+	[Fact]
+	public void TheHospitalsMechanicsDropAGemAndItsSoldiersAGrenadeThatTheHeroPicksUp()
+	{
+		Hero hero = Battle(7);
+		int gems = GameRunningData.Instance.GemSize, grenades = GameRunningData.Instance.GrenadesCount;
+		Slay(hero, Enemy<Zombie_Mechanic>());
+		Assert.Equal(gems + 5, GameRunningData.Instance.GemSize);
+		Assert.Equal((gems + 5).ToString(), Fresh.Text("HUD/Price/Gem"));
+		Slay(hero, Enemy<Soldier>());
+		Assert.Equal(grenades + 1, GameRunningData.Instance.GrenadesCount);
+		Assert.Equal((grenades + 1).ToString(), Fresh.Text("HUD/Grenade/Count"));
+	}
+
+	[Fact]
+	public void TheGiantsNestsHugeZombieDiesIntoTheGuideToTheNewArea()
+	{
+		// a player past the tutorial, with the hero and the blade upgraded
+		Hero hero = Fresh.ToBattle(10, 9, () =>
+		{
+			GameRunningData.Instance.FinishedGuideZoneID.AddRange(new[] { 21, 28 });
+			GameRunningData.Instance.HerosUpgradesFlag[2] = 229;
+			GameRunningData.Instance.WeaponsUpgradesFlag[26] = 2629;
+		}).GetHero();
+		GameRunningData.Instance.isGuide = true;
+		Slay(hero, Enemy<Zombie_Huge>());
+		Assert.Equal(91, GuideUIControler.m_pIns.ZoneID);
+		Assert.Equal("新的区域，注意四周。", Fresh.Text("HUD/Guide/Mask/GirlSay/Right/GirlText"));
+	}
+
 	[Fact]
 	public void NurseBossRunsFromTheHeroWhenNoZombieIsNearHim()
 	{
