@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Animator (with AnimatorStateInfo, AnimatorUpdateMode): parameters, current state, `entry` state on start, animation events from the prefab's `events=State@seconds:Method,...`.
+// Stand-in for UnityEngine.Animator (with AnimatorStateInfo, AnimatorUpdateMode): parameters, current state, `entry` state on start and after its object is deactivated, animation events from the prefab's `events=State@seconds:Method,...`.
 using System.Collections.Generic;
 using System.Globalization;
 
@@ -110,6 +110,9 @@ namespace UnityEngine
 		}
 
 		public void ResetTrigger(string name) { R.triggers.Remove(name); }
+
+		// deactivating its object sends it back to its entry state with default parameters, as Unity does
+		internal void Rebind() { m_Run = null; }
 
 		public void SetBool(string name, bool value)
 		{

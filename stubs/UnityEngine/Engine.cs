@@ -182,6 +182,7 @@ namespace UnityEngine
 		{
 			foreach (Component c in go.m_Components.ToArray())
 			{
+				if (c is Animator) ((Animator)c).Rebind();
 				MonoBehaviour mb = c as MonoBehaviour;
 				if ((object)mb == null) continue;
 				StopCoroutines(mb);
