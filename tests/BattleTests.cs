@@ -91,6 +91,7 @@ public class BattleTests
 		Assert.NotNull(CameraBG.sharedInstance);
 		Assert.Equal(new Vector2(0, 20), Camera.main.GetComponent<CameraFollower>().rangeX);
 		Assert.Same(BattleUIController.Instance.lifeBar, hero.lifeBar);
+		Assert.False(Fresh.Child("HUD/Guide/Mask").activeSelf);
 		Assert.Contains("8", Text("HUD/QuestInfo/Labels/other"));
 	}
 

@@ -136,6 +136,8 @@ public class EndTests
 		Tap("GiftUIControl/Gifts/FUHUO/Ok");
 		Assert.True(Child("DialogUIControl/Dialogs/Buy_Fail").activeSelf);
 		Assert.True(Recorded("TalkingDataGA.OnEvent Defined_FailedIAP"));
+		Tap("DialogUIControl/Dialogs/Buy_Fail/Close");
+		Assert.False(Child("DialogUIControl/Dialogs/Buy_Fail").activeSelf);
 		Tap("GiftUIControl/Close", 3f);
 		Assert.True(Child("Stats/Lose").activeSelf);
 		Assert.False(Child("Stats/Win").activeSelf);
@@ -218,6 +220,9 @@ public class EndTests
 		Tap("StartButton", 6f);
 		Assert.Equal("Battle", Application.loadedLevelName);
 		Assert.True(Recorded("TDGAMission.OnBegin -1"));
+		Tap("HUD/PauseButton");
+		Assert.Equal("0-0 新手教学", Text("Pause/Info/m_Title"));
+		Tap("Pause/Continue");
 		bool finale = false, highlighted = false;
 		for (int t = 0; t < 400 && Application.loadedLevelName == "Battle"; t++)
 		{

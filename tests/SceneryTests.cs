@@ -96,7 +96,7 @@ public class SceneryTests
 		Assert.True(cam.orthographicSize < size);
 		Engine.Run(1.2f);
 		Assert.Equal(1f, Time.timeScale);
-		Assert.Equal(2.4f, cam.orthographicSize);
+		Assert.Equal(size, cam.orthographicSize);
 	}
 
 	[Fact]
