@@ -41,20 +41,20 @@ public class ExtrasTests
 	}
 
 	[Fact]
-	public void GrenadeHurtsZombiesAroundAndMedkitHeals()
+	public void GrenadeHurtsZombiesAheadAndMedkitHeals()
 	{
 		Hero hero = Battle(2, grenades: 1, medkits: 1);
 		Assert.Equal("1", Text("HUD/Grenade/Count"));
-		Zombie near = Zombies().First(), far = Zombies().First(z => z != near);
+		Zombie near = Zombies().First(), behind = Zombies().First(z => z != near);
 		near.transform.position = hero.transform.position + new Vector3(1f, 0f, 0f);
-		far.transform.position = hero.transform.position + new Vector3(8f, 0f, 0f);
-		float nearLife = near.life, farLife = far.life;
+		behind.transform.position = hero.transform.position + new Vector3(-1f, 0f, 0f);
+		float nearLife = near.life, behindLife = behind.life;
 		Press("HUD/Grenade");
 		Assert.Equal(0, GameRunningData.Instance.GrenadesCount);
 		Assert.Equal("0", Text("HUD/Grenade/Count"));
 		Engine.Run(0.6f);
 		Assert.True(near.Dying || near.life <= nearLife - near.lifeMax * 0.48f);
-		Assert.Equal(farLife, far.life);
+		Assert.Equal(behindLife, behind.life);
 
 		hero.life = hero.lifeMax * 0.2f;
 		Press("HUD/Medical");
@@ -92,11 +92,19 @@ public class ExtrasTests
 		z.transform.position = mech.transform.position + new Vector3(2f, 0f, 0f);
 		Press("HUD/Fire", 1f);
 		Assert.True(z.Dying || z.life < z.lifeMax);
+		Zombie ahead = Zombies().First(o => o != z);
+		ahead.transform.position = mech.transform.position + new Vector3(5f, 0f, 0f);
 		Engine.Run(0.2f);
 		Press("HUD/Dao", 0.1f);
 		Assert.Equal("9", Text("HUD/MechUI/Battery"));
+		Engine.Run(0.6f);
+		Assert.True(ahead.Dying || ahead.life <= ahead.lifeMax * 0.52f);
+		Zombie beside = Zombies().First();
+		beside.transform.position = mech.transform.position + new Vector3(1f, 0f, 0f);
+		Engine.Run(3f);
+		Assert.True(mech.life < mech.lifeMax);
 
-		Engine.Run(20f);
+		Engine.Run(17f);
 		Assert.Same(hero, BattleScene.Instance.hero);
 		Assert.Equal(scale, hero.transform.localScale);
 		Assert.False(Fresh.Child("HUD/MechUI").activeSelf);
