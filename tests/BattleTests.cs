@@ -25,14 +25,6 @@ public class BattleTests
 		return (Hero)BattleScene.Instance.hero;
 	}
 
-	static void Hold(string button, float seconds)
-	{
-		UICamera.Press(Fresh.Child(button), true);
-		Engine.Run(seconds);
-		UICamera.Press(Fresh.Child(button), false);
-		Engine.Step();
-	}
-
 	static void StopSpawners()
 	{
 		foreach (CharacterSpawner spawner in BattleScene.Instance.GetComponents<CharacterSpawner>())
@@ -50,11 +42,6 @@ public class BattleTests
 			}
 			Engine.Run(0.5f);
 		}
-	}
-
-	static string Text(string path)
-	{
-		return Fresh.Child(path).GetComponent<UILabel>().text;
 	}
 
 	[Fact]

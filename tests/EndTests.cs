@@ -1,6 +1,7 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Fresh;
 
 public class EndTests
 {
@@ -22,35 +23,19 @@ public class EndTests
 	{
 		for (int i = 0; i < 120 && !battle.quest.isFinished; i++)
 		{
-			foreach (Zombie z in battle.GetEnemies().OfType<Zombie>().Where(z => !z.Dying).ToArray())
+			foreach (Zombie z in Zombies())
 				z.Die();
 			Engine.Run(0.5f);
 		}
 		Engine.Run(12f);
 		if (GiftUIControl.Instance.gameObject.activeSelf)
-			Tap("GiftUIControl/Close");
+			Tap("GiftUIControl/Close", 1f);
 	}
 
 	static void Die(BattleScene battle)
 	{
 		battle.hero.TakeDamage(battle.hero.lifeMax * 100f, 0, true);
 		Engine.Run(3f);
-	}
-
-	static GameObject Child(string path)
-	{
-		return Fresh.Child(path);
-	}
-
-	static string Text(string path)
-	{
-		return Child(path).GetComponent<UILabel>().text;
-	}
-
-	static void Tap(string path, float wait = 1f)
-	{
-		UICamera.Tap(Child(path));
-		Engine.Run(wait);
 	}
 
 	static bool Recorded(string call)
@@ -97,9 +82,9 @@ public class EndTests
 		Win(battle);
 		Assert.True(Child("Stats/EndSlot").activeSelf);
 		Assert.Equal("免费抽取", Text("Stats/EndSlot/GeneralPrice"));
-		Tap("Stats/EndSlot/General/General1");
+		Tap("Stats/EndSlot/General/General1", 1f);
 		Assert.Equal("X200抽取", Text("Stats/EndSlot/GeneralPrice"));
-		Tap("Stats/EndSlot/High/High1");
+		Tap("Stats/EndSlot/High/High1", 1f);
 		Assert.Equal("X20抽取", Text("Stats/EndSlot/HighPrice"));
 		EndSlotUI[] drawn = Child("Stats/EndSlot").GetComponentsInChildren<EndSlotUI>().Where(c => c.isUse).ToArray();
 		Assert.Equal(new[] { "General1", "High1" }, drawn.Select(c => c.name));
@@ -107,7 +92,7 @@ public class EndTests
 			Assert.NotEmpty(card.GetComponentsInChildren<UILabel>().First().text);
 		Assert.True(Recorded("TalkingDataGA.OnEvent EndSlot1Complete"));
 		Assert.True(Recorded("TalkingDataGA.OnEvent EndSlot4Complete"));
-		Tap("Stats/EndSlot/Close");
+		Tap("Stats/EndSlot/Close", 1f);
 		Assert.False(Child("Stats/EndSlot").activeSelf);
 		Continue();
 	}
@@ -117,9 +102,9 @@ public class EndTests
 	{
 		BattleScene battle = Battle(1, 0, 0);
 		Win(battle);
-		Tap("Stats/EndSlot/General/General1");
+		Tap("Stats/EndSlot/General/General1", 1f);
 		GameRunningData.Instance.GoldSize = 100;
-		Tap("Stats/EndSlot/General/General2");
+		Tap("Stats/EndSlot/General/General2", 1f);
 		Assert.Equal(100, GameRunningData.Instance.GoldSize);
 		Assert.False(Child("Stats/EndSlot/General/General2").GetComponent<EndSlotUI>().isUse);
 		Assert.True(Child("GiftUIControl/Gifts/XINSHOU").activeInHierarchy);
@@ -133,10 +118,10 @@ public class EndTests
 		Die(battle);
 		Assert.True(Child("GiftUIControl/Gifts/FUHUO").activeInHierarchy);
 		Assert.Equal(0f, Time.timeScale);
-		Tap("GiftUIControl/Gifts/FUHUO/Ok");
+		Tap("GiftUIControl/Gifts/FUHUO/Ok", 1f);
 		Assert.True(Child("DialogUIControl/Dialogs/Buy_Fail").activeSelf);
 		Assert.True(Recorded("TalkingDataGA.OnEvent Defined_FailedIAP"));
-		Tap("DialogUIControl/Dialogs/Buy_Fail/Close");
+		Tap("DialogUIControl/Dialogs/Buy_Fail/Close", 1f);
 		Assert.False(Child("DialogUIControl/Dialogs/Buy_Fail").activeSelf);
 		Tap("GiftUIControl/Close", 3f);
 		Assert.True(Child("Stats/Lose").activeSelf);
@@ -195,14 +180,14 @@ public class EndTests
 	public void PauseShowsTheQuestFreezesTimeAndBackLeavesForTheHub()
 	{
 		BattleScene battle = Battle(2, 0, 0);
-		Tap("HUD/PauseButton");
+		Tap("HUD/PauseButton", 1f);
 		Assert.Equal(0f, Time.timeScale);
 		Assert.Equal("1-2 商业街", Text("Pause/Info/m_Title"));
-		Tap("Pause/Continue");
+		Tap("Pause/Continue", 1f);
 		Assert.False(Child("Pause").activeSelf);
 		Assert.Equal(1f, Time.timeScale);
 		GameRunningData.Instance.LevelHeroId = 3;
-		Tap("HUD/PauseButton");
+		Tap("HUD/PauseButton", 1f);
 		Tap("Pause/Back", 6f);
 		Assert.Equal("Level", Application.loadedLevelName);
 		Assert.Equal(GameRunningData.Instance.HeroId, GameRunningData.Instance.LevelHeroId);
@@ -219,9 +204,9 @@ public class EndTests
 		Tap("StartButton", 6f);
 		Assert.Equal("Battle", Application.loadedLevelName);
 		Assert.True(Recorded("TDGAMission.OnBegin -1"));
-		Tap("HUD/PauseButton");
+		Tap("HUD/PauseButton", 1f);
 		Assert.Equal("0-0 新手教学", Text("Pause/Info/m_Title"));
-		Tap("Pause/Continue");
+		Tap("Pause/Continue", 1f);
 		bool finale = false, highlighted = false;
 		for (int t = 0; t < 400 && Application.loadedLevelName == "Battle"; t++)
 		{
@@ -266,8 +251,8 @@ public class EndTests
 		Assert.True(Recorded("TDGAMission.OnCompleted 0"));
 		Assert.Equal("这里是地图，选择街道开始战斗。", Fresh.Child("Guide").GetComponentsInChildren<UILabel>().First(l => l.name == "GirlText").text);
 		Engine.Run(1f);
-		Tap("Guide/Mask");
-		Tap("Guide/Mask");
+		Tap("Guide/Mask", 1f);
+		Tap("Guide/Mask", 1f);
 		Assert.Null(GuideUIControler.m_pIns.currGuide);
 		Assert.Contains(92, data.FinishedGuideZoneID);
 	}

@@ -5,25 +5,6 @@ using static Fresh;
 
 public class ExtrasTests
 {
-	static void Press(string button, float seconds = 0.1f)
-	{
-		UICamera.Press(Fresh.Child(button), true);
-		Engine.Run(seconds);
-		UICamera.Press(Fresh.Child(button), false);
-		Engine.Step();
-	}
-
-	static void Tap(string path, float seconds = 0.5f)
-	{
-		UICamera.Tap(Fresh.Child(path));
-		Engine.Run(seconds);
-	}
-
-	static string Text(string path)
-	{
-		return Fresh.Child(path).GetComponent<UILabel>().text;
-	}
-
 	[Fact]
 	public void GrenadeHurtsZombiesAheadAndMedkitHeals()
 	{
@@ -33,7 +14,7 @@ public class ExtrasTests
 		near.transform.position = hero.transform.position + new Vector3(1f, 0f, 0f);
 		behind.transform.position = hero.transform.position + new Vector3(-1f, 0f, 0f);
 		float nearLife = near.life, behindLife = behind.life;
-		Press("HUD/Grenade");
+		Hold("HUD/Grenade");
 		Assert.Equal(0, GameRunningData.Instance.GrenadesCount);
 		Assert.Equal("0", Text("HUD/Grenade/Count"));
 		Engine.Run(0.6f);
@@ -41,7 +22,7 @@ public class ExtrasTests
 		Assert.Equal(behindLife, behind.life);
 
 		hero.life = hero.lifeMax * 0.2f;
-		Press("HUD/Medical");
+		Hold("HUD/Medical");
 		Assert.Equal(0, GameRunningData.Instance.MedicalCount);
 		Assert.InRange(hero.life, hero.lifeMax * 0.69f, hero.lifeMax);
 		Assert.Equal("0", Text("HUD/Medical/Count"));
@@ -54,7 +35,7 @@ public class ExtrasTests
 		Zombie near = Zombies().First();
 		near.transform.position = hero.transform.position + new Vector3(1f, 0f, 0f);
 		float life = near.life;
-		Press("HUD/Grenade");
+		Hold("HUD/Grenade");
 		Engine.Run(0.6f);
 		Assert.Equal(0, GameRunningData.Instance.GrenadesCount);
 		Assert.Equal(life, near.life);
@@ -74,12 +55,12 @@ public class ExtrasTests
 		Assert.Equal("10", Text("HUD/MechUI/Battery"));
 		Zombie z = Zombies().First();
 		z.transform.position = mech.transform.position + new Vector3(2f, 0f, 0f);
-		Press("HUD/Fire", 1f);
+		Hold("HUD/Fire", 1f);
 		Assert.True(z.Dying || z.life < z.lifeMax);
 		Zombie ahead = Zombies().First(o => o != z);
 		ahead.transform.position = mech.transform.position + new Vector3(5f, 0f, 0f);
 		Engine.Run(0.2f);
-		Press("HUD/Dao", 0.1f);
+		Hold("HUD/Dao", 0.1f);
 		Assert.Equal("9", Text("HUD/MechUI/Battery"));
 		Engine.Run(0.6f);
 		Assert.True(ahead.Dying || ahead.life <= ahead.lifeMax * 0.52f);
@@ -263,7 +244,7 @@ public class ExtrasTests
 		Soldier_Logistics soldier = BattleScene.Instance.GetEnemies().OfType<Soldier_Logistics>().Single();
 		Assert.Same(BattleUIController.Instance._bossBlood, soldier.lifeBar);
 		soldier.transform.position = hero.transform.position + new Vector3(2f, 0f, 0f);
-		Press("HUD/Fire", 0.3f);
+		Hold("HUD/Fire", 0.3f);
 		Assert.True(gold.scoreCount > 0);
 		Assert.Equal(((int)gold.scoreCount).ToString(), Text("HUD/Score/Number"));
 		soldier.TakeDamage(soldier.life);

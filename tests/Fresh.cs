@@ -49,7 +49,7 @@ static class Fresh
 	}
 
 	// a saved game at that level (and what `setup` sets) started
-	static void Saved(int currLevel, Action setup)
+	public static void Saved(int currLevel, Action setup = null)
 	{
 		Start(() =>
 		{
@@ -136,6 +136,15 @@ static class Fresh
 			Engine.Run(wait);
 		else
 			Engine.Step();
+	}
+
+	// a held button: pressed, `seconds` run, released, then one frame
+	public static void Hold(string button, float seconds = 0.1f)
+	{
+		UICamera.Press(Child(button), true);
+		Engine.Run(seconds);
+		UICamera.Press(Child(button), false);
+		Engine.Step();
 	}
 
 	public static string Text(string path)

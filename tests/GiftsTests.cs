@@ -234,11 +234,7 @@ public class GiftsTests
 	// a new install with a saved game, that code typed into the exchange of the main menu's settings
 	static GameRunningData Exchange(string code)
 	{
-		Fresh.Start(() =>
-		{
-			GameRunningData.Instance.CurrLevel = 2;
-			GameRunningData.Save();
-		});
+		Saved(2);
 		Tap("SettingButton", 0);
 		Tap("Setting/Exchange", 0);
 		Child("ExchangeUI/Exchange/Input").GetComponent<UIInput>().value = code;

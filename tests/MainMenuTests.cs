@@ -1,34 +1,13 @@
 using UnityEngine;
 using Xunit;
+using static Fresh;
 
 public class MainMenuTests
 {
-	static void SavedGame(int currLevel, int lastAward = 0)
-	{
-		Fresh.Start(() =>
-		{
-			GameRunningData.Instance.CurrLevel = currLevel;
-			GameRunningData.Instance.Last_Award_Which = lastAward;
-			GameRunningData.Save();
-		});
-	}
-
 	static void Tap(string path)
 	{
-		GameObject button = Fresh.Child(path);
-		Assert.True(button.activeInHierarchy, path + " is not on the screen");
-		UICamera.Tap(button);
-		Engine.Step();
-	}
-
-	static bool Shown(string path)
-	{
-		return Fresh.Child(path).activeInHierarchy;
-	}
-
-	static string Label(string path)
-	{
-		return Fresh.Child(path).GetComponent<UILabel>().text;
+		Assert.True(Active(path), path + " is not on the screen");
+		Fresh.Tap(path, 0);
 	}
 
 	[Fact]
@@ -50,9 +29,9 @@ public class MainMenuTests
 	[Fact]
 	public void SavedGameStartsTheLevelHubThroughTheLoadingScreen()
 	{
-		SavedGame(2);
+		Saved(2);
 		Assert.Equal(2, GameRunningData.Instance.CurrLevel);
-		Assert.False(Shown("Loading"));
+		Assert.False(Active("Loading"));
 
 		Tap("StartButton");
 		Loading loading = Loading.Instance;
@@ -73,74 +52,74 @@ public class MainMenuTests
 	[Fact]
 	public void SettingsToggleMusicAndSoundAndShowAboutAndInstructions()
 	{
-		SavedGame(2);
-		Assert.False(Shown("Setting"));
+		Saved(2);
+		Assert.False(Active("Setting"));
 		Tap("SettingButton");
-		Assert.True(Shown("Setting/Music/MON"));
-		Assert.False(Shown("Setting/Music/MOFF"));
-		Assert.False(Shown("Setting/AboutButton"));
+		Assert.True(Active("Setting/Music/MON"));
+		Assert.False(Active("Setting/Music/MOFF"));
+		Assert.False(Active("Setting/AboutButton"));
 
 		Tap("Setting/Music");
 		Assert.Equal(0f, AudioManager.Instance.audio.volume);
 		Assert.Equal(0f, PlayerPrefs.GetFloat("Music", 1f));
-		Assert.True(Shown("Setting/Music/MOFF"));
+		Assert.True(Active("Setting/Music/MOFF"));
 		Tap("Setting/Sound");
 		Assert.Equal(0f, NGUITools.soundVolume);
 		Assert.Equal(0f, PlayerPrefs.GetFloat("Sound", 1f));
-		Assert.True(Shown("Setting/Sound/SOFF"));
+		Assert.True(Active("Setting/Sound/SOFF"));
 
 		Fresh.Restart();
 		Assert.Equal(0f, AudioManager.Instance.audio.volume);
 		PGIAPManager.sharedInstance.MobileType = 3;
 		Tap("SettingButton");
-		Assert.True(Shown("Setting/Music/MOFF"));
+		Assert.True(Active("Setting/Music/MOFF"));
 		Tap("Setting/Music");
 		Tap("Setting/Sound");
 		Assert.Equal(1f, AudioManager.Instance.audio.volume);
 		Assert.Equal(1f, PlayerPrefs.GetFloat("Music", 0f));
 		Assert.Equal(1f, NGUITools.soundVolume);
-		Assert.True(Shown("Setting/Sound/SON"));
+		Assert.True(Active("Setting/Sound/SON"));
 
 		Tap("Setting/AboutButton");
-		Assert.True(Shown("Setting/About"));
+		Assert.True(Active("Setting/About"));
 		Tap("Setting/About/Back");
-		Assert.False(Shown("Setting/About"));
+		Assert.False(Active("Setting/About"));
 
 		Tap("Setting/InstructionButton");
-		Assert.True(Shown("Setting/Instruction/Pages/1"));
-		Assert.False(Shown("Setting/Instruction/Left"));
+		Assert.True(Active("Setting/Instruction/Pages/1"));
+		Assert.False(Active("Setting/Instruction/Left"));
 		Tap("Setting/Instruction/Right");
 		Tap("Setting/Instruction/Right");
-		Assert.True(Shown("Setting/Instruction/Pages/3"));
-		Assert.False(Shown("Setting/Instruction/Pages/1"));
-		Assert.False(Shown("Setting/Instruction/Right"));
+		Assert.True(Active("Setting/Instruction/Pages/3"));
+		Assert.False(Active("Setting/Instruction/Pages/1"));
+		Assert.False(Active("Setting/Instruction/Right"));
 		Tap("Setting/Instruction/Left");
-		Assert.Equal("2/3", Label("Setting/Instruction/Tips/2"));
-		Assert.True(Shown("Setting/Instruction/Tips/2"));
+		Assert.Equal("2/3", Text("Setting/Instruction/Tips/2"));
+		Assert.True(Active("Setting/Instruction/Tips/2"));
 		Tap("Setting/Instruction/Back");
 		Tap("Setting/Back");
-		Assert.False(Shown("Setting"));
+		Assert.False(Active("Setting"));
 	}
 
 	[Fact]
 	public void EscapeShowsTheExitDialogWithTomorrowsAward()
 	{
-		SavedGame(2, 2);
-		Assert.False(Shown("Exit"));
+		Saved(2, () => GameRunningData.Instance.Last_Award_Which = 2);
+		Assert.False(Active("Exit"));
 
 		Input.SetKey(KeyCode.Escape, true);
 		Engine.Run(1.2f);
 		Input.SetKey(KeyCode.Escape, false);
 		Engine.Step();
 
-		Assert.True(Shown("Exit"));
+		Assert.True(Active("Exit"));
 		Assert.Equal(3, Fresh.Scene<DailyAwardsUI>().Day);
 		DailyAwardsData day3 = DataManager.DailyAwardsDatas.GetObject(3);
-		Assert.Equal(day3.Text, Label("Exit/DailyAwardsUI/Name"));
-		Assert.Equal("x" + day3.Amount, Label("Exit/DailyAwardsUI/Count"));
+		Assert.Equal(day3.Text, Text("Exit/DailyAwardsUI/Name"));
+		Assert.Equal("x" + day3.Amount, Text("Exit/DailyAwardsUI/Count"));
 
 		Tap("Exit/Back");
-		Assert.False(Shown("Exit"));
+		Assert.False(Active("Exit"));
 		Assert.False(Engine.QuitRequested);
 
 		Input.SetKey(KeyCode.Escape, true);
@@ -152,17 +131,17 @@ public class MainMenuTests
 	[Fact]
 	public void ExitButtonOffersTheBeginnerPackThenQuits()
 	{
-		SavedGame(2);
+		Saved(2);
 		Assert.Equal(1, PGIAPManager.sharedInstance.ShowOpenGift);
 		Tap("ExitButton");
 		Assert.False(Engine.QuitRequested);
-		Assert.True(Shown("GiftUIControl/Gifts/XINSHOU"));
-		Assert.Equal(DataManager.GiftDatas.GetObject(1).Gift1Text, Label("GiftUIControl/Gifts/XINSHOU/Gift1Text"));
+		Assert.True(Active("GiftUIControl/Gifts/XINSHOU"));
+		Assert.Equal(DataManager.GiftDatas.GetObject(1).Gift1Text, Text("GiftUIControl/Gifts/XINSHOU/Gift1Text"));
 
 		Tap("GiftUIControl/Close");
 		Assert.True(Engine.QuitRequested);
 
-		SavedGame(2);
+		Saved(2);
 		PGIAPManager.sharedInstance.ShowOpenGift = 0;
 		Tap("ExitButton");
 		Assert.True(Engine.QuitRequested);
@@ -175,23 +154,23 @@ public class MainMenuTests
 		Input.SetKey(KeyCode.Escape, true);
 		Engine.Run(1.2f);
 		Assert.True(Engine.QuitRequested);
-		Assert.False(Shown("Exit"));
+		Assert.False(Active("Exit"));
 	}
 
 	[Fact]
 	public void ComplaintPanelShowsItsFiveTexts()
 	{
 		Fresh.Start();
-		Assert.False(Shown("Tousu"));
+		Assert.False(Active("Tousu"));
 
 		Tap("TousuButton");
-		Assert.True(Shown("Tousu"));
-		Assert.Equal(GlobalText.TousuText1, Label("Tousu/Text1"));
-		Assert.Equal(GlobalText.TousuText2, Label("Tousu/Text2"));
-		Assert.Equal(GlobalText.TousuText3, Label("Tousu/Text3"));
-		Assert.Equal(GlobalText.TousuText4, Label("Tousu/Text4"));
-		Assert.Equal(GlobalText.TousuText5, Label("Tousu/Text5"));
+		Assert.True(Active("Tousu"));
+		Assert.Equal(GlobalText.TousuText1, Text("Tousu/Text1"));
+		Assert.Equal(GlobalText.TousuText2, Text("Tousu/Text2"));
+		Assert.Equal(GlobalText.TousuText3, Text("Tousu/Text3"));
+		Assert.Equal(GlobalText.TousuText4, Text("Tousu/Text4"));
+		Assert.Equal(GlobalText.TousuText5, Text("Tousu/Text5"));
 		Tap("Tousu/Back");
-		Assert.False(Shown("Tousu"));
+		Assert.False(Active("Tousu"));
 	}
 }

@@ -6,12 +6,10 @@ public class SaveTests
 	[Fact]
 	public void SaveThenLoadRestoresAChangedGame()
 	{
-		Fresh.Start(() =>
+		Fresh.Saved(3, () =>
 		{
 			GameRunningData.Instance.GoldSize = 4321;
-			GameRunningData.Instance.CurrLevel = 3;
 			GameRunningData.Instance.WeaponsBuyFlag.Add(4);
-			GameRunningData.Save();
 		});
 
 		Assert.Equal(4321, GameRunningData.Instance.GoldSize);
@@ -22,12 +20,10 @@ public class SaveTests
 	[Fact]
 	public void LoadWipesProgressWhileCurrLevelIsBelowZero()
 	{
-		Fresh.Start(() =>
+		Fresh.Saved(-1, () =>
 		{
 			GameRunningData.Instance.GoldSize = 500;
-			GameRunningData.Instance.CurrLevel = -1;
 			GameRunningData.SaveData("Fighting", 900);
-			GameRunningData.Save();
 		});
 
 		Assert.Equal(-2, GameRunningData.Instance.CurrLevel);
