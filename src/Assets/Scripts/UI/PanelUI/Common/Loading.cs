@@ -62,7 +62,6 @@ public class Loading : MonoBehaviour {
         tipPic.RandomOneChildActive();
         if (!string.IsNullOrEmpty(levelName))
         {
-            PoolManager.Instance.Clear();
             Time.timeScale = 1;
             StartCoroutine(StartLoadingAnim(levelName));
         }
@@ -111,6 +110,7 @@ public class Loading : MonoBehaviour {
             SetLoadingPercentage(displayProgress);
             yield return new WaitForEndOfFrame();
         }
+        PoolManager.Instance.Clear();
         op.allowSceneActivation = true;
     }
 }
