@@ -34,6 +34,7 @@ static class Fresh
 	{
 		Engine.Reset(PrefsFile);
 		GameRunningData.Instance = null;
+		PoolManager.Instance.Clear();
 		PGIAPManager.PayAnswer = false;
 	}
 
