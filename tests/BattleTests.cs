@@ -323,6 +323,22 @@ public class BattleTests
 		Assert.Null(BattleScene.Instance.gameObject.GetComponents<CharacterSpawner>().FirstOrDefault(c => c == spawner));
 	}
 
+	// street 1 shot through from the Fire axis once its spawners are full: a body goes back to its pool and is given out at once,
+	// more kills than zombie objects (some were killed again after reuse), and no body stays in the street
+	[Fact]
+	public void ZombiesShotDeadGoBackToTheirPoolAndDieAgainWhenTakenFromItAgain()
+	{
+		Battle(1);
+		Engine.Run(10f);
+		Input.SetAxis("Fire", -1f);
+		Engine.Run(25f);
+		Input.SetAxis("Fire", 0f);
+		Engine.Run(1.5f);
+		Zombie[] all = BattleScene.Instance.enemiesRoot.GetComponentsInChildren<Zombie>(true);
+		Assert.True(BattleScene.Instance.quest.objectives.counter > all.Length);
+		Assert.DoesNotContain(all, z => z.Dying && z.gameObject.activeSelf);
+	}
+
 	[Fact]
 	public void LootOfGoldGemsAndAMedKitIsPickedUpWhenTheHeroComesNear()
 	{
