@@ -101,7 +101,7 @@ public class BattleTests
 		Input.SetAxis("Vertical", 0f);
 		Assert.Equal(hero.moveRange.xMin, hero.transform.position.x, 2);
 		Assert.Equal(BattleScene.Instance.moveRangeYMin, hero.transform.position.y, 2);
-		Walk(1f, 20f);
+		RollOn(1f, 20f);
 		Assert.Equal(23.6f, hero.transform.position.x, 2);
 	}
 
@@ -191,7 +191,7 @@ public class BattleTests
 		Input.SetAxis("Vertical", Mathf.Sign(dy));
 		Engine.Run(Mathf.Abs(dy) / (hero.moveSpeed * 0.67f));
 		Input.SetAxis("Vertical", 0f);
-		Walk(1f, 4f);
+		WalkKilling(1f, 4f);
 		Assert.Equal(401, hero.weapons[2].WeaponId);
 		Assert.Equal(2, hero.weaponIndex);
 		Assert.Equal("冲锋枪", Text("HUD/Switch/Name"));
@@ -310,9 +310,12 @@ public class BattleTests
 		CharacterSpawner spawner = BattleScene.Instance.gameObject.AddComponent<CharacterSpawner>();
 		spawner.parent = BattleScene.Instance.enemiesRoot;
 		spawner.data = new LevelSpawnerData { ZombieId = 1201, AttackMode = "Passive", StartX = 5, MinInterval = 1, MaxInterval = 1, DistanceX = 4, Capacity = 1, Count = 2, Probability = 1 };
+		Input.SetAxis("Vertical", -1f);
 		Engine.Run(2f);
+		Input.SetAxis("Vertical", 0f);
 		Assert.Empty(Zombies(1201));
-		Walk(1f, 3f);
+		for (int i = 0; i < 30 && Zombies(1201).Length == 0; i++)
+			Walk(1f, 0.1f);
 		Zombie spawned = Zombies(1201).Single();
 		Assert.Equal(ZombieAttackMode.Passive, spawned.attackMode);
 		Engine.Run(2f);
@@ -367,7 +370,9 @@ public class BattleTests
 		Assert.Contains("4", Text("HUD/QuestInfo/Labels/other"));
 		Assert.True(Fresh.Child("HUD/Go/GO").activeSelf);
 
-		Walk(1f, 10f);
+		Input.SetAxis("Vertical", -1f);
+		RollOn(1f, 15f);
+		Input.SetAxis("Vertical", 0f);
 		Assert.Equal(1, BattleScene.Instance.currHeroStage);
 		Assert.Equal(new Vector2(20, 40), Camera.main.GetComponent<CameraFollower>().rangeX);
 		Assert.Equal(43.6f, hero.moveRange.xMax, 2);

@@ -138,7 +138,7 @@ public class ExtrasTests
 	{
 		Hero hero = Battle(5);
 		KillStage(0);
-		Walk(1f, 10f);
+		WalkKilling(1f, 10f);
 		Zombie boss = null;
 		for (int i = 0; i < 40 && boss == null; i++)
 		{
@@ -181,15 +181,15 @@ public class ExtrasTests
 		Hero hero = Battle(3);
 		Assert.Equal("57", BattleScene.Instance.quest.objectives.GetStatusText());
 		Assert.Contains("57", Text("HUD/QuestInfo/Labels/escape/Count"));
-		Walk(1f, 4f);
+		WalkKilling(1f, 4f);
 		Assert.Contains("53", Text("HUD/QuestInfo/Labels/escape/Count"));
 		Assert.False(BattleScene.Instance.missionComplete.activeSelf);
-		Walk(1f, 1.5f);
+		WalkKilling(1f, 1.5f);
 		Assert.InRange(hero.transform.position.x, 10f, 20f);
 		Assert.True(BattleScene.Instance.missionComplete.activeSelf);
 		Assert.Equal(21.2f, BattleScene.Instance.missionComplete.transform.position.x, 2);
 		Assert.False(BattleScene.Instance.quest.isFinished);
-		Walk(1f, 4.5f);
+		WalkKilling(1f, 4.5f);
 		Engine.Run(0.1f);
 		Assert.True(BattleScene.Instance.quest.isFinished);
 		Engine.Run(3f);

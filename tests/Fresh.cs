@@ -106,6 +106,33 @@ static class Fresh
 		Engine.Step();
 	}
 
+	// the Horizontal axis held that long, the Roll axis pressed again and again: the hero rolls through the zombies in its way
+	public static void RollOn(float x, float seconds)
+	{
+		Input.SetAxis("Horizontal", x);
+		for (float t = 0; t < seconds; t += 0.1f)
+		{
+			Input.SetAxis("Roll", Input.GetAxis("Roll") > 0f ? 0f : 1f);
+			Engine.Run(0.1f);
+		}
+		Input.SetAxis("Roll", 0f);
+		Walk(x, 0f);
+	}
+
+	// the Horizontal axis held that long, each zombie that stands in the hero's way killed (as its gun would)
+	public static void WalkKilling(float x, float seconds)
+	{
+		Transform hero = BattleScene.Instance.hero.transform;
+		Input.SetAxis("Horizontal", x);
+		for (float t = 0; t < seconds; t += 0.1f)
+		{
+			foreach (Zombie z in Zombies().Where(z => Mathf.Abs(z.transform.position.x - hero.position.x - x * 0.5f) < 0.6f))
+				z.Die();
+			Engine.Run(0.1f);
+		}
+		Walk(x, 0f);
+	}
+
 	// the day already rolled over and its award taken
 	public static void Today()
 	{

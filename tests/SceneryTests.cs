@@ -100,6 +100,7 @@ public class SceneryTests
 	{
 		Battle(10);
 		Warning warning = null;
+		Input.SetAxis("Vertical", -1f);
 		for (int i = 0; i < 80 && warning == null; i++)
 		{
 			foreach (Zombie z in BattleScene.Instance.GetEnemies().OfType<Zombie>().Where(z => !z.Dying && z.id != 5))
@@ -109,6 +110,7 @@ public class SceneryTests
 			warning = (Warning)Object.FindObjectOfType(typeof(Warning));
 		}
 		Input.SetAxis("Horizontal", 0f);
+		Input.SetAxis("Vertical", 0f);
 		Assert.NotNull(warning);
 		Assert.Equal(0f, Time.timeScale);
 		Assert.Same(BattleUIController.Instance.uiCamera.transform.parent, warning.transform.parent);

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Physics2D: each fixed step moves bodies by velocity and sends OnTrigger*2D/OnCollision*2D for overlapping colliders.
+// Stand-in for UnityEngine.Physics2D: each fixed step moves bodies by velocity and sends OnTrigger*2D/OnCollision*2D for overlapping colliders, and keeps a body's solid collider out of solid colliders without a body.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -54,6 +54,7 @@ namespace UnityEngine
 					bool trigger = a.isTrigger || b.isTrigger;
 					if (!trigger && sa.body == null && sb.body == null) continue;
 					if (!Overlap(sa, sb) || ReferenceEquals(sa.go, sb.go) || (sa.body != null && ReferenceEquals(sa.body, sb.body))) continue;
+					if (!trigger && (sa.body == null) != (sb.body == null)) PushOut(ref shape[sa.body != null ? i : j], sa.body != null ? sb : sa);
 					long key = Key(a, b);
 					Contact old;
 					Contact c = new Contact { a = a, b = b, trigger = trigger };
@@ -118,6 +119,16 @@ namespace UnityEngine
 				radius = box != null ? -1f : ((CircleCollider2D)c).radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Abs(s.y));
 				half = box != null ? new Vector2(Mathf.Abs(box.size.x * s.x) / 2f, Mathf.Abs(box.size.y * s.y) / 2f) : new Vector2(radius, radius);
 			}
+		}
+
+		// a body's solid collider is moved out of a solid collider without a body, the shorter way (as boxes)
+		static void PushOut(ref Shape a, Shape b)
+		{
+			float dx = a.center.x - b.center.x, dy = a.center.y - b.center.y;
+			float px = a.half.x + b.half.x - Mathf.Abs(dx), py = a.half.y + b.half.y - Mathf.Abs(dy);
+			Vector2 d = px < py ? new Vector2(dx < 0f ? -px : px, 0f) : new Vector2(0f, dy < 0f ? -py : py);
+			a.body.transform.position += (Vector3)d;
+			a.center += d;
 		}
 
 		static bool Overlap(Shape a, Shape b)
