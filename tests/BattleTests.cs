@@ -371,7 +371,7 @@ public class BattleTests
 		Assert.True(Fresh.Child("HUD/Go/GO").activeSelf);
 
 		Input.SetAxis("Vertical", -1f);
-		RollOn(1f, 15f);
+		RollOn(1f, 20f);
 		Input.SetAxis("Vertical", 0f);
 		Assert.Equal(1, BattleScene.Instance.currHeroStage);
 		Assert.Equal(new Vector2(20, 40), Camera.main.GetComponent<CameraFollower>().rangeX);

@@ -25,12 +25,33 @@ public class SceneryTests
 		Assert.Equal(new Vector2(3f, -0.5f), (Vector2)arrow.transform.position);
 		Assert.Equal(1.5f, arrow.transform.localScale.x);
 
+		// walking right into the roadblock (its box begins at 5.5, the hero is 0.35 wide; the zombies on the way killed), then rolling into it: it stops the hero
+		for (int i = 0; i < 40; i++)
+		{
+			foreach (Zombie zombie in Zombies())
+				zombie.Die();
+			Walk(1f, 0.1f);
+		}
+		Assert.InRange(hero.transform.position.x, 5f, 5.33f);
+		Assert.Equal(hero.lifeMax, hero.life);
+		Input.SetAxis("Horizontal", 1f);
+		UICamera.Press(Fresh.Child("HUD/Roll"), true);
+		Engine.Step();
+		Assert.Equal(HeroState.Rolling, hero.heroState);
+		UICamera.Press(Fresh.Child("HUD/Roll"), false);
+		Walk(1f, 0.6f);
+		Assert.Equal(HeroState.Other, hero.heroState);
+		Assert.InRange(hero.transform.position.x, 5f, 5.33f);
+		Assert.Equal(hero.lifeMax, hero.life);
+
 		block.TakeDamage(250f);
 		Assert.True(block.Dying);
 		Engine.Run(1f);
 		Assert.DoesNotContain(block, Scenery<Roadblock>().Where(r => r.gameObject.activeInHierarchy));
 
-		Zombie z = BattleScene.Instance.GetEnemies().OfType<Zombie>().First(o => !o.Dying);
+		Zombie z;
+		while ((z = Zombies().FirstOrDefault()) == null)
+			Engine.Run(0.5f);
 		z.transform.position = barrel.transform.position + new Vector3(0.5f, 0f, 0f);
 		hero.transform.position = barrel.transform.position + new Vector3(-1f, 0f, 0f);
 		float life = hero.life, zombieLife = z.life, carLife = car.life;
