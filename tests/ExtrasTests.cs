@@ -92,6 +92,10 @@ public class ExtrasTests
 		Assert.Same(hero, BattleScene.Instance.hero);
 		Assert.Equal(scale, hero.transform.localScale);
 		Assert.False(Fresh.Child("HUD/MechUI").activeSelf);
+		Assert.False(hero.collider2D.isTrigger);
+		float x = hero.transform.position.x;
+		Walk(-1f, 0.5f);
+		Assert.True(hero.transform.position.x < x);
 		Engine.Run(20f);
 		Tap("HUD/MechControl");
 		Assert.Same(hero, BattleScene.Instance.hero);
