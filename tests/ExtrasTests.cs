@@ -73,6 +73,10 @@ public class ExtrasTests
 		Assert.Same(hero, BattleScene.Instance.hero);
 		Assert.Equal(scale, hero.transform.localScale);
 		Assert.False(Fresh.Child("HUD/MechUI").activeSelf);
+		Assert.False(hero.collider2D.isTrigger);
+		float x = hero.transform.position.x;
+		Walk(-1f, 0.5f);
+		Assert.True(hero.transform.position.x < x);
 		Engine.Run(20f);
 		Tap("HUD/MechControl");
 		Assert.Same(hero, BattleScene.Instance.hero);
@@ -119,7 +123,7 @@ public class ExtrasTests
 	{
 		Hero hero = Battle(5);
 		KillStage(0);
-		Walk(1f, 10f);
+		WalkKilling(1f, 10f);
 		Zombie boss = null;
 		for (int i = 0; i < 40 && boss == null; i++)
 		{
@@ -162,15 +166,15 @@ public class ExtrasTests
 		Hero hero = Battle(3);
 		Assert.Equal("57", BattleScene.Instance.quest.objectives.GetStatusText());
 		Assert.Contains("57", Text("HUD/QuestInfo/Labels/escape/Count"));
-		Walk(1f, 4f);
+		WalkKilling(1f, 4f);
 		Assert.Contains("53", Text("HUD/QuestInfo/Labels/escape/Count"));
 		Assert.False(BattleScene.Instance.missionComplete.activeSelf);
-		Walk(1f, 1.5f);
+		WalkKilling(1f, 1.5f);
 		Assert.InRange(hero.transform.position.x, 10f, 20f);
 		Assert.True(BattleScene.Instance.missionComplete.activeSelf);
 		Assert.Equal(21.2f, BattleScene.Instance.missionComplete.transform.position.x, 2);
 		Assert.False(BattleScene.Instance.quest.isFinished);
-		Walk(1f, 4.5f);
+		WalkKilling(1f, 4.5f);
 		Engine.Run(0.1f);
 		Assert.True(BattleScene.Instance.quest.isFinished);
 		Engine.Run(3f);
