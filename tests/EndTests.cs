@@ -17,17 +17,17 @@ public class EndTests
 		return battle;
 	}
 
-	// the player kills what comes until the quest is done, the plane takes the hero out and the result runs;
+	// the player kills what comes until the plane takes the hero out, and the result runs;
 	// a weapon offer (one time in ten) is closed
 	static void Win(BattleScene battle)
 	{
-		for (int i = 0; i < 120 && !battle.quest.isFinished; i++)
+		for (int i = 0; i < 120 && !battle.isComplete; i++)
 		{
 			foreach (Zombie z in Zombies())
 				z.Die();
 			Engine.Run(0.5f);
 		}
-		Engine.Run(12f);
+		Engine.Run(6f);
 		if (GiftUIControl.Instance.gameObject.activeSelf)
 			Tap("GiftUIControl/Close", 1f);
 	}

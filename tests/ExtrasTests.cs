@@ -177,7 +177,7 @@ public class ExtrasTests
 		WalkKilling(1f, 4.5f);
 		Engine.Run(0.1f);
 		Assert.True(BattleScene.Instance.quest.isFinished);
-		Engine.Run(3f);
+		Engine.Run(11f);
 		Assert.True(Fresh.Child("Stats/Win").activeInHierarchy);
 	}
 

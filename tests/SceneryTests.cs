@@ -75,6 +75,10 @@ public class SceneryTests
 	public void PoisonGasFollowsTheCameraHurtsTheHeroAndARevivalClearsItForAWhile()
 	{
 		Hero hero = Battle(8);
+		// the gas comes when the escape's countdown (毒气爆发) runs out
+		Away(hero, 50f);
+		Assert.Empty(BattleScene.Instance.scenePoisonGas);
+		Away(hero, 12f);
 		Trap_PoisonGas gas = BattleScene.Instance.enemiesRoot.GetComponentInChildren<Trap_PoisonGas>();
 		Assert.Same(gas, BattleScene.Instance.scenePoisonGas.Single());
 		Assert.Equal(Camera.main.transform.position.x - 4f, gas.transform.position.x, 2);
