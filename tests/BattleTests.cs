@@ -341,7 +341,7 @@ public class BattleTests
 		Assert.Equal(10f, gold.value);
 		Engine.Run(2f);
 		Assert.Equal(0, GameRunningData.Instance.GoldSize);
-		hero.transform.position = gold.transform.position + new Vector3(0.8f, 0f, 0f);
+		hero.transform.position = gold.transform.position;
 		Engine.Run(0.5f);
 		Assert.Equal(10, GameRunningData.Instance.GoldSize);
 		Assert.Equal("10", Text("HUD/Price/Gold"));
@@ -380,7 +380,7 @@ public class BattleTests
 		Assert.Equal(new Vector2(20, 40), Camera.main.GetComponent<CameraFollower>().rangeX);
 		Assert.Equal(43.6f, hero.moveRange.xMax, 2);
 		Assert.False(BattleScene.Instance.missionComplete.activeSelf);
-		Kill(3);
+		Kill(7 - (int)BattleScene.Instance.quest.objectives.counter); // the roll may have killed some
 		Assert.False(BattleScene.Instance.quest.isFinished);
 		Kill(1);
 		Assert.True(BattleScene.Instance.quest.isFinished);

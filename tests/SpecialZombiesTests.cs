@@ -115,6 +115,7 @@ public class SpecialZombiesTests
 			Engine.Run(0.25f);
 		}
 		Input.SetAxis("Fire", 0f);
+		Walk(1f, 0.2f); // a step towards its loot
 		Engine.Run(2f);
 	}
 
