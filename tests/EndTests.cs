@@ -234,7 +234,7 @@ public class EndTests
 			Hero hero = BattleScene.Instance.GetHero();
 			Loot_Weapon loot = BattleScene.Instance.enemiesRoot.GetComponentInChildren<Loot_Weapon>();
 			Input.SetAxis("Vertical", loot == null ? 0f : Mathf.Clamp(loot.transform.position.y - hero.transform.position.y, -1f, 1f));
-			foreach (Zombie z in BattleScene.Instance.GetEnemies().OfType<Zombie>().Where(z => !z.Dying && z.id != 1202 && Mathf.Abs(z.transform.position.x - hero.transform.position.x) < 3f).ToArray())
+			foreach (Zombie z in BattleScene.Instance.GetEnemies().OfType<Zombie>().Where(z => guide.currGuide == null && !z.Dying && z.id != 1202 && Mathf.Abs(z.transform.position.x - hero.transform.position.x) < 3f).ToArray())
 				z.Die();
 			Engine.Run(0.5f);
 			Input.SetAxis("Fire", 0f);
