@@ -214,6 +214,7 @@ public class EndTests
 			Input.SetAxis("Horizontal", 1f);
 			if (guide.currGuide != null && guide.currGuide.CopyButton != "")
 			{
+				Engine.Step(); // the guide's Update places the arrow
 				Transform copy = Child("HUD/Guide/CopyButton/" + guide.currGuide.CopyButton).transform;
 				Assert.True(Child("HUD/Guide/Arrow/FingerAnim").activeSelf);
 				Assert.Equal(copy.position.x, guide.Arrow.position.x, 2);
@@ -234,7 +235,10 @@ public class EndTests
 			Hero hero = BattleScene.Instance.GetHero();
 			Loot_Weapon loot = BattleScene.Instance.enemiesRoot.GetComponentInChildren<Loot_Weapon>();
 			Input.SetAxis("Vertical", loot == null ? 0f : Mathf.Clamp(loot.transform.position.y - hero.transform.position.y, -1f, 1f));
-			foreach (Zombie z in BattleScene.Instance.GetEnemies().OfType<Zombie>().Where(z => guide.currGuide == null && !z.Dying && z.id != 1202 && Mathf.Abs(z.transform.position.x - hero.transform.position.x) < 3f).ToArray())
+			// as a player fires: once a guide step is over, and the fire step comes as a zombie nears
+			System.Collections.Generic.List<int> done = GameRunningData.Instance.FinishedGuideZoneID;
+			bool fireStepDue = GameRunningData.Instance.LevelId == -1 && done.Contains(4) && !done.Contains(11);
+			foreach (Zombie z in BattleScene.Instance.GetEnemies().OfType<Zombie>().Where(z => guide.currGuide == null && !fireStepDue && !z.Dying && z.id != 1202 && Mathf.Abs(z.transform.position.x - hero.transform.position.x) < 3f).ToArray())
 				z.Die();
 			Engine.Run(0.5f);
 			Input.SetAxis("Fire", 0f);
