@@ -238,8 +238,9 @@ public class EndTests
 			// as a player fires: once a guide step is over, and the fire step comes as a zombie nears
 			System.Collections.Generic.List<int> done = GameRunningData.Instance.FinishedGuideZoneID;
 			bool fireStepDue = GameRunningData.Instance.LevelId == -1 && done.Contains(4) && !done.Contains(11);
-			foreach (Zombie z in BattleScene.Instance.GetEnemies().OfType<Zombie>().Where(z => guide.currGuide == null && !fireStepDue && !z.Dying && z.id != 1202 && Mathf.Abs(z.transform.position.x - hero.transform.position.x) < 3f).ToArray())
-				z.Die();
+			if (guide.currGuide == null && !fireStepDue)
+				foreach (Zombie z in BattleScene.Instance.GetEnemies().OfType<Zombie>().Where(z => !z.Dying && z.id != 1202 && Mathf.Abs(z.transform.position.x - hero.transform.position.x) < 3f).ToArray())
+					z.Die();
 			Engine.Run(0.5f);
 			Input.SetAxis("Fire", 0f);
 		}
