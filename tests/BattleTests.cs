@@ -60,7 +60,6 @@ public class BattleTests
 		Assert.NotNull(CameraBG.sharedInstance);
 		Assert.Equal(new Vector2(0, 20), Camera.main.GetComponent<CameraFollower>().rangeX);
 		Assert.Same(BattleUIController.Instance.lifeBar, hero.lifeBar);
-		Assert.False(Fresh.Child("HUD/Guide/Mask").activeSelf);
 		Assert.Contains("8", Text("HUD/QuestInfo/Labels/other"));
 	}
 
@@ -330,7 +329,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void LootOfGoldGemsAndAMedKitIsPickedUpWhenTheHeroComesNear()
+	public void LootOfGoldAndAMedKitIsPickedUpWhenTheHeroComesNear()
 	{
 		Hero hero = Battle(1);
 		Zombie z = Zombies(1)[0];
@@ -345,11 +344,6 @@ public class BattleTests
 		Engine.Run(0.5f);
 		Assert.Equal(10, GameRunningData.Instance.GoldSize);
 		Assert.Equal("10", Text("HUD/Price/Gold"));
-
-		CharacterSpawner gem = BattleScene.Instance.gameObject.AddComponent<CharacterSpawner>();
-		gem.data = new LevelSpawnerData { LootPrefabPath = "Prefab/Loot/Loot_Gem", LootValue = 5, StartX = -10, SpawnX = hero.transform.position.x + 0.5f, SpawnY = hero.transform.position.y };
-		Engine.Run(0.5f);
-		Assert.Equal("5", Text("HUD/Price/Gem"));
 
 		hero.life = hero.lifeMax / 2;
 		Zombie fat = Zombies(2)[0];

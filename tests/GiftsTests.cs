@@ -249,13 +249,14 @@ public class GiftsTests
 		Assert.Equal(GlobalText.DuiHuanError, Text("SimpleDialog/Items/Text/Label"));
 		Assert.True(Active("ExchangeUI/Exchange"));
 
-		// the weapon is one pick in ten: new installs until the right code gives it
+		// the weapon is one pick in ten: the code's other prizes at probability 0 while the right code is typed
+		SlotData[] others = DataManager.SlotDatas.Objects.FindAll(s => s.Id == 100 && s.Type != 7).ToArray();
+		float[] odds = Array.ConvertAll(others, s => s.Probability);
+		Array.ForEach(others, s => s.Probability = 0);
 		GameRunningData data = Exchange("hjlsjsfx");
-		for (int i = 0; i < 200 && !Util.IsHaveWeapon(9); i++)
-		{
-			Assert.True(data.GemSize == 100 || data.GoldSize == 10000);
-			data = Exchange("hjlsjsfx");
-		}
+		for (int i = 0; i < others.Length; i++)
+			others[i].Probability = odds[i];
+		Assert.True(Util.IsHaveWeapon(9));
 		Assert.True(Active("ExchangeUI/Success"));
 		Assert.False(Active("ExchangeUI/Exchange"));
 		Assert.Equal("激光枪", Text("SimpleDialog/Items/Weapon/Text"));

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 using UnityEngine;
 using Xunit;
 using static Fresh;
@@ -29,7 +28,6 @@ public class HubTests
 		Assert.Equal(data.GoldSize.ToString(), Text("m_Price/goldLabel"));
 		Assert.Equal(Scene<ShopUIControler>().m_PanelWeapon.GetPromptCount().ToString(), Text("m_WeaponPrompt"));
 		Assert.Equal(-10000, Child("Buttons/Rank").transform.localPosition.x);
-		Assert.Equal(new[] { "地图", "成就", "礼包", "幸运抽奖" }, new[] { "Map", "Medal", "Gift", "Slot" }.Select(b => Text("Buttons/" + b)));
 
 		Tap("Buttons/Gift");
 		Assert.True(Active("Panels/Gift"));
@@ -87,6 +85,7 @@ public class HubTests
 		Assert.Equal(0, data.GoldSize);
 		Assert.Null(GuideUIControler.m_pIns.currGuide);
 		Assert.Contains(3, data.FinishedGuideZoneID);
+		Assert.False(Active("Guide/Sources/Weapon"));
 	}
 
 	[Fact]

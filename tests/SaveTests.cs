@@ -31,4 +31,14 @@ public class SaveTests
 		Assert.Equal(200, GameRunningData.LoadData("Fighting", 200));
 		Assert.Equal(string.Empty, PlayerPrefs.GetString("GameRunningData", string.Empty));
 	}
+
+	[Fact]
+	public void ADamagedSaveIsDroppedAndTheMenuStartsANewGame()
+	{
+		Fresh.Start(() => PlayerPrefs.SetString("GameRunningData", "not a save!"));
+
+		Assert.Equal(string.Empty, PlayerPrefs.GetString("GameRunningData", string.Empty));
+		Fresh.Play("Battle");
+		Assert.Equal(-1, GameRunningData.Instance.LevelId);
+	}
 }

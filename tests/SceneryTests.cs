@@ -49,9 +49,10 @@ public class SceneryTests
 		Engine.Run(1f);
 		Assert.DoesNotContain(block, Scenery<Roadblock>().Where(r => r.gameObject.activeInHierarchy));
 
-		Zombie z;
-		while ((z = Zombies().FirstOrDefault()) == null)
+		Zombie z = null;
+		for (int i = 0; i < 40 && (z = Zombies().FirstOrDefault()) == null; i++)
 			Engine.Run(0.5f);
+		Assert.NotNull(z);
 		z.transform.position = barrel.transform.position + new Vector3(0.5f, 0f, 0f);
 		hero.transform.position = barrel.transform.position + new Vector3(-1f, 0f, 0f);
 		float life = hero.life, zombieLife = z.life, carLife = car.life;

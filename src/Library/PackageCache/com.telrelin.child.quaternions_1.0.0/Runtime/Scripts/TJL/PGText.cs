@@ -21,15 +21,22 @@ public class PGText
 
     public static string DecryptDES(string decryptString, string decryptKey)
     {
-        byte[] rgbKey = Encoding.UTF8.GetBytes(decryptKey.Substring(0, 8));
-        byte[] inputByteArray = Convert.FromBase64String(decryptString);
-        using (DES des = DES.Create())
+        try
         {
-            MemoryStream mStream = new MemoryStream();
-            CryptoStream cStream = new CryptoStream(mStream, des.CreateDecryptor(rgbKey, rgbKey), CryptoStreamMode.Write);
-            cStream.Write(inputByteArray, 0, inputByteArray.Length);
-            cStream.FlushFinalBlock();
-            return Encoding.UTF8.GetString(mStream.ToArray());
+            byte[] rgbKey = Encoding.UTF8.GetBytes(decryptKey.Substring(0, 8));
+            byte[] inputByteArray = Convert.FromBase64String(decryptString);
+            using (DES des = DES.Create())
+            {
+                MemoryStream mStream = new MemoryStream();
+                CryptoStream cStream = new CryptoStream(mStream, des.CreateDecryptor(rgbKey, rgbKey), CryptoStreamMode.Write);
+                cStream.Write(inputByteArray, 0, inputByteArray.Length);
+                cStream.FlushFinalBlock();
+                return Encoding.UTF8.GetString(mStream.ToArray());
+            }
+        }
+        catch (Exception)
+        {
+            return decryptString;
         }
     }
 }
