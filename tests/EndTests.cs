@@ -215,7 +215,7 @@ public class EndTests
 			if (guide.currGuide != null && guide.currGuide.CopyButton != "")
 			{
 				Engine.Step(); // the guide's Update places the arrow
-				Transform copy = Child("HUD/Guide/CopyButton/" + guide.currGuide.CopyButton.Replace("Sources/", "")).transform;
+				Transform copy = Child("HUD/Guide/CopyButton/" + System.IO.Path.GetFileName(guide.currGuide.CopyButton)).transform;
 				Assert.True(Child("HUD/Guide/Arrow/FingerAnim").activeSelf);
 				Assert.Equal(copy.position.x, guide.Arrow.position.x, 2);
 				UICamera.Tap(copy.gameObject);
