@@ -156,6 +156,26 @@ public class HubTests
 	}
 
 	[Fact]
+	public void AResetOfferClosedUnboughtIsNotGrantedByTheNextGift()
+	{
+		GameRunningData data = ToLevel(9, () =>
+		{
+			Today();
+			GameRunningData.Instance.GemSize = 50;
+			GameRunningData.SaveTJLTypeCountData(2, -2);
+		});
+		Tap("Guide");
+		Tap("Panels/Map/Main/Special");
+		Tap("Panels/Map/Left");
+		Tap(Pins + "10002/Type/2/Unlock");
+		Tap("GiftUIControl/Gifts/FUBEN/CloseButton");
+		Tap("Buttons/Gift");
+		Tap("Panels/Gift/GiftRoot/1/Ok", 0);
+		Assert.Equal(0, data.GemSize);
+		Assert.Equal(0, GameRunningData.GetTJLResetData(2));
+	}
+
+	[Fact]
 	public void SpecialBriefingTabsAndEntrySpendATicket()
 	{
 		ToLevel(9, () =>

@@ -173,7 +173,8 @@ public class ShopTests
 			Tap("Shop/Weapon/Info/Fragments/" + i);
 			Assert.Equal("2000", Text("Shop/DNA/Price/Gold"));
 			Tap("Shop/DNA/Build");
-			Assert.Equal(1, FragmentUtils.GetWeaponFragment(5)[i]);
+			// the fourth part builds the weapon and uses its parts up
+			Assert.Equal(i < 3 ? 1 : 0, FragmentUtils.GetWeaponFragment(5)[i]);
 		}
 		Assert.Contains(5, Data.WeaponsBuyFlag);
 		Assert.Equal(2000, Data.GoldSize);

@@ -49,14 +49,14 @@ public class HeroIconScript : MonoBehaviour
     public void SetCharacterState(CHARACHER_TATE characterflag)
     { 
         
-        if (characterflag == CHARACHER_TATE.LOCK)
+        if (characterflag == CHARACHER_TATE.LOCK && Head != null)
         {
             foreach (UI2DSprite r in Head.GetComponentsInChildren<UI2DSprite>())
             {
                 r.color = new Color(0.27f, 0.27f, 0.27f, 1.0f);
             }    
         }
-        if (m_characterflag == CHARACHER_TATE.LOCK && (characterflag != CHARACHER_TATE.LOCK))
+        if (m_characterflag == CHARACHER_TATE.LOCK && (characterflag != CHARACHER_TATE.LOCK) && Head != null)
         {
             foreach (UI2DSprite r in Head.GetComponentsInChildren<UI2DSprite>())
             {

@@ -45,11 +45,12 @@ public class GiftUIControl : MonoBehaviour
 
     public void OnCloseClick()
     {
-        if (Application.loadedLevelName.Equals("Battle"))
+        if (Application.loadedLevelName.Equals("Battle") && this.gameObject.activeSelf)
         {
             Time.timeScale = beforeTime;
         }
         this.gameObject.SetActive(false);
+        sucessCallback = null;
         if (closeCallback != null)
         {
             Action tempCloseCallback = closeCallback;
@@ -743,12 +744,12 @@ public class GiftUIControl : MonoBehaviour
         if (Util.CanBuy(0, _giftData.PriceGem))
         {
             GameRunningData.Instance.GemSize -= _giftData.PriceGem;
+            Action tempSucessCallback = sucessCallback;
             OnCloseClick();
             GetGiftSuccess(_giftData);
-            if (sucessCallback != null)
+            if (tempSucessCallback != null)
             {
-                sucessCallback();
-                sucessCallback = null;
+                tempSucessCallback();
             }
         }
     }
@@ -809,12 +810,12 @@ public class GiftUIControl : MonoBehaviour
         }
         
         closeCallback = null;
+        Action tempSucessCallback = sucessCallback;
         OnCloseClick();
         GetGiftSuccess(temp);
-        if (sucessCallback != null)
+        if (tempSucessCallback != null)
         {
-            sucessCallback();
-            sucessCallback = null;
+            tempSucessCallback();
         }
     }
 

@@ -157,7 +157,7 @@ public class TaskControler {
                 }
             }
             var unLockHeroID = newHero.Id;
-            var index = unLockHeroID;
+            var index = newHero.DisplayIndex;
             PanelHeroControler.selCharacterId = index - 1;
             GameUIControler.m_pIns.m_ShopUIControler.InvokeOpenToHero();
         }

@@ -146,6 +146,7 @@ public class FragmentUtils
                 }
                 if (flag)
                 {
+                    GameRunningData.Instance.WeaponFragments.Remove(ID);
                     Util.GetItem(Item_Type.Weapon, ID, 1, true);
 					//数据收集 解锁武器
 					CollectInfoManager.CollectUnlockWeapon(new string[]{ID.ToString()});

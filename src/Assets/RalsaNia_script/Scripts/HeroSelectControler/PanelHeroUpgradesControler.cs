@@ -66,7 +66,7 @@ public class PanelHeroUpgradesControler : MonoBehaviour
 		}
 		
 		if (FullHeroData.PrefabHeadPath != null) {
-			Transform _one = PoolManager.Instance.BorrowResource (FromHeroData.PrefabHeadPath).transform;
+			Transform _one = PoolManager.Instance.BorrowResource (FullHeroData.PrefabHeadPath).transform;
 			
 			m_one.AttachChild (_one, true);					
 			

@@ -25,6 +25,7 @@ public class DNADialog : MonoBehaviour {
 		FragmentID = _weaponData.Id*100 + which;
 		int[] list = FragmentUtils.GetWeaponFragment(_weaponData.Id);
 		if(list[which-1]==1){
+			gameObject.SetActive(false);
 			return;  //已经合成过该部件
 		}
 		for(int i=0;i<Root.childCount;i++){
