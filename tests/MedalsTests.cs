@@ -190,7 +190,7 @@ public class MedalsTests
 		Tap("DialogUIControl/Dialogs/EditName/Ok");
 		Assert.False(Child("DialogUIControl/Dialogs/EditName").activeSelf);
 		Assert.Equal("老王", GameRunningData.LoadData("RankName", ""));
-		Assert.Equal(" 老王 ", Me()._Name.text);
+		Assert.Equal("老王", Me()._Name.text);
 
 		foreach (string bad in new[] { "Fuck王", "   " })
 		{

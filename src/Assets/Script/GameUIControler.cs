@@ -265,7 +265,7 @@ public class GameUIControler : MonoBehaviour
                 }
             }
 
-            if (PGIAPManager.sharedInstance.ShowOpenGift == 1)
+            if (PGIAPManager.sharedInstance != null && PGIAPManager.sharedInstance.ShowOpenGift == 1)
             {
                 if (UnityEngine.Random.value < 0.5f)
                 {

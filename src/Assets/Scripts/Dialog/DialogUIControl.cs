@@ -200,6 +200,16 @@ public class DialogUIControl : MonoBehaviour
 				}
 				EventDelegate.Add(onClick, new EventDelegate(transform.GetComponent<DialogBean>(), "OnOkClick"));
 			}
+			else if (gameObject.name.Equals("Close"))
+			{
+				List<EventDelegate> onClick2 = gameObject.GetComponent<UIButton>().onClick;
+				onClick2.Clear();
+				if (onCloseClick != null)
+				{
+					EventDelegate.Add(onClick2, onCloseClick);
+				}
+				EventDelegate.Add(onClick2, new EventDelegate(transform.GetComponent<DialogBean>(), "OnCloseClick"));
+			}
 			else if (gameObject.name.Equals("Root"))
 			{
 				gameObject.transform.DestroyAllChild();

@@ -19,7 +19,7 @@ public class EditNameDialogBean : DialogBean
 		if (!FilterKeyWordsNode.CheckSensitiveWord(value) && !string.IsNullOrEmpty(value.Trim()))
 		{
 			GameRunningData.SaveData("RankName", value.Trim());
-			this.__rankname.text = value;
+			this.__rankname.text = value.Trim();
 		}
 		base.OnOkClick();
 	}

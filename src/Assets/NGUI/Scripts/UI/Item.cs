@@ -23,6 +23,7 @@ public class Item
         ExtraData = extraData;
         Num = num;
         Probability = probability;
+        Text = text;
     }
 
     public virtual void InitUI(Transform item_Transform, Transform parent, int pos)

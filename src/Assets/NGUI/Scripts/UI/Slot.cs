@@ -58,6 +58,13 @@ public class Slot : MonoBehaviour
         float sum = 0f;
         foreach (Item d in m_SlotData)
         {
+            if (SlotID == 2 &&
+                d.Type.Equals(Item_Type.Weapon) &&
+                d.ExtraData == 7 &&
+                GameRunningData.LoadData("akslot",0) < 30
+                ){
+                d.Probability = 0;
+            }
             sum += d.Probability;
         }
 
@@ -75,13 +82,6 @@ public class Slot : MonoBehaviour
             Item temp = m_SlotData[i];
 
             temp.Probability = temp.Probability / sum;
-            if (SlotID == 2 &&
-                temp.Type.Equals(Item_Type.Weapon) &&
-                temp.ExtraData == 7 &&
-                GameRunningData.LoadData("akslot",0) < 30
-                ){
-                temp.Probability = 0;
-            }
             temp.InitUI(item_Transform, Slot_Root, item_Space * i);
 
         }

@@ -75,7 +75,7 @@ public class StreetItem_TJL : MonoBehaviour
             else if (child.name.Equals("Point"))
             {
                 child.SetActive(!locked);
-                child.SetActive(Util.GetTJLTypeCount(type) > 0);
+                child.SetActive(!locked && Util.GetTJLTypeCount(type) > 0);
                 if (child.activeSelf)
                 {
                     child.GetComponent<UILabel>().text = Util.GetTJLTypeCount(type).ToString();
