@@ -307,6 +307,9 @@ public class PanelHeroControler : MonoBehaviour
 				} else {
 						qiDai.SetActive(false);
 						m_FavoriteWeaponText.gameObject.SetActive(true);
+						foreach (UI2DSprite item in m_FavoriteWeapon.GetComponentsInChildren<UI2DSprite>()) {
+								item.depth += 3;
+						}
 						m_Button_Equip.SetActive (_characterFlag.Equals (HeroIconScript.CHARACHER_TATE.NO_EQUIP));
 
 						if (_characterFlag.Equals (HeroIconScript.CHARACHER_TATE.EQUIP)) {
