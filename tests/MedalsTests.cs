@@ -165,6 +165,33 @@ public class MedalsTests
 	}
 
 	[Fact]
+	public void APlayerTrailingAllTwentyRivalsRanksAfterThemWhateverTheFighting()
+	{
+		Hub(() =>
+		{
+			GameRunningData.SaveData("Fighting", 95000);
+			GameRunningData.Save("RankList20", Enumerable.Range(1, 20).Select(i => new RankBean("对手" + i, 300000 - i)).ToList());
+		});
+		Tap("Buttons/Rank", 3f);
+		Assert.Equal("21", Me()._Id.text);
+		Assert.Equal("21", Text("Panels/Rank/MyRank"));
+		RankItem[] rows = Items<RankItem>("Panels/Rank/List/Grid").Where(r => r._Id.text != "").ToArray();
+		Assert.All(rows.Zip(rows.Skip(1), (a, b) => new[] { int.Parse(b._Id.text) - int.Parse(a._Id.text), int.Parse(a._Fighting.text) - int.Parse(b._Fighting.text) }),
+			step => Assert.True(step[0] > 0 && step[1] >= 0));
+	}
+
+	[Fact]
+	public void RankRewardsLeftAndReopenedMidListAreListedOnce()
+	{
+		Hub(() => GameRunningData.SaveData("Fighting", 70000));
+		Tap("Buttons/Rank", 3f);
+		Tap("Panels/Rank/Toggle", 0f);
+		Tap("Panels/Rank/Reward/Tabs/Daily", 0f);
+		Tap("Panels/Rank/Reward/Tabs/Glory");
+		Assert.Equal(new[] { 101, 102, 103, 104 }, Items<GloryItem>("Panels/Rank/Reward/Glory/Grid").Select(i => i._achievementData.Id).OrderBy(id => id));
+	}
+
+	[Fact]
 	public void AFarRankHasNoDailyGlory()
 	{
 		Hub();

@@ -391,6 +391,12 @@ namespace UnityEngine
 			s_Invokes.Add(new InvokeCall { target = mb, method = method, due = Time.s_Time + time });
 		}
 
+		internal static void CancelInvoke(MonoBehaviour mb, string method)
+		{
+			foreach (InvokeCall i in s_Invokes)
+				if (i.target == (object)mb && i.method == method) i.done = true;
+		}
+
 		static void RunInvokes()
 		{
 			foreach (InvokeCall i in s_Invokes.ToArray())

@@ -160,7 +160,7 @@ public class RankUIControler : MonoBehaviour
 			GameRunningData.Save<List<RankBean>>("RankList20", this.RankList20);
 			GameRunningData.SaveData<bool>("RankRefresh", false);
 		}
-		else if (RankUIControler.myFighting == FightingControler.GetAllFighting() && this.RankGridparent.childCount != 0)
+		else if (RankUIControler.myFighting == FightingControler.GetAllFighting() && this.RankGridparent.childCount == this.ShowRankList.Count)
 		{
 			return;
 		}
@@ -173,7 +173,7 @@ public class RankUIControler : MonoBehaviour
 				RankUIControler.myRank++;
 			}
 		}
-		if (RankUIControler.myRank < 20)
+		if (RankUIControler.myRank <= 20)
 		{
 			this.RankList20.Add(new RankBean("我", RankUIControler.myFighting));
 		}
@@ -181,7 +181,7 @@ public class RankUIControler : MonoBehaviour
 		this.RankGridparent.DestroyAllChild();
 		this.ShowRankList = new List<RankBean>();
 		int fighting = 0;
-		if (RankUIControler.myRank < 20)
+		if (RankUIControler.myRank <= 20)
 		{
 			for (int n = 0; n < 20; n++)
 			{
@@ -198,13 +198,18 @@ public class RankUIControler : MonoBehaviour
 				this.ShowRankList.Add(new RankBean(num2 + 1, this.RankList20[num2]._name, fighting));
 			}
 			this.ShowRankList.Add(new RankBean(22, "...", fighting - 1));
-			RankUIControler.myRank = this.GetRankByFighting(RankUIControler.myFighting);
+			RankUIControler.myRank = Mathf.Max(this.GetRankByFighting(RankUIControler.myFighting), RankUIControler.myRank);
 			for (int num3 = RankUIControler.myRank - 5; num3 <= RankUIControler.myRank + 5; num3++)
 			{
 				if (num3 == RankUIControler.myRank)
 				{
 					fighting = RankUIControler.myFighting;
 					this.ShowRankList.Add(new RankBean(RankUIControler.myRank, "我", fighting));
+				}
+				else if (num3 <= 20)
+				{
+					fighting = this.RankList20[num3 - 1]._fighting;
+					this.ShowRankList.Add(new RankBean(num3, this.RankList20[num3 - 1]._name, fighting));
 				}
 				else
 				{

@@ -34,6 +34,7 @@ public class RewardUIControler : MonoBehaviour
 	{
 		if (RewardUIControler.RefreshFlag)
 		{
+			base.StopAllCoroutines();
 			base.StartCoroutine(this.InitData());
 			RewardUIControler.RefreshFlag = false;
 		}

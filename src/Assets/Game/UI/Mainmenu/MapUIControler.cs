@@ -101,6 +101,9 @@ public class MapUIControler : MonoBehaviour {
 				TJLMaxZone = data.ZoneId;
 			}
 		}
+		if(TJLMaxZone > 2) {
+			TJLMaxZone = 2;
+		}
 		
 		LevelData levelData_Choise = DataManager.Levels.GetObject(GameRunningData.Instance.LevelId);
 		if(levelData_Choise != null && levelData_Choise.Type == 2) {
@@ -112,9 +115,6 @@ public class MapUIControler : MonoBehaviour {
 			isTJLFlag = true;
 			currZoneID = TJLMaxZone;
 			currZoneIDTemp = MapMaxZone;
-		}
-		if(TJLMaxZone > 2) {
-			TJLMaxZone = 2;
 		}
 		ChangeTJL();
         taskButton.Show();

@@ -42,6 +42,7 @@ public class MedalUIControler : MonoBehaviour
     {
         if (RefreshFlag)
         {
+            StopAllCoroutines();
             StartCoroutine(InitData());
             RefreshFlag = false;
         }

@@ -221,6 +221,7 @@ public class QuestUI : MonoBehaviour
                 target = bossZombieData.Name;
                 if (!(Application.loadedLevelName.Equals("Battle")))
                 {
+                    CancelInvoke("AddBoss");
                     Invoke("AddBoss", 1.0f);
                 }
             }
