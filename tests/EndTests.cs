@@ -97,6 +97,20 @@ public class EndTests
 		Continue();
 	}
 
+	// a trial hero wins while the hero gift's hero is already owned: no gift to offer, the card draw comes
+	[Fact]
+	public void WinningWithATrialHeroWhoseGiftIsBoughtGoesOnToTheCardDraw()
+	{
+		Fresh.ToLevel(6, () => { Today(); GameRunningData.Instance.CharactersBuyFlag.Add(3); });
+		Tap("Panels/Map/StreetRoot/7");
+		Tap("Quest/Accept");
+		Tap("DialogUIControl/Dialogs/TrialNewRole/Ok", 6f);
+		Assert.Equal(4, BattleScene.Instance.hero.id);
+		Win(BattleScene.Instance);
+		Assert.True(Child("Stats/Win").activeSelf);
+		Assert.True(Child("Stats/EndSlot").activeSelf);
+	}
+
 	[Fact]
 	public void ADrawWithoutEnoughGoldOffersGoldInsteadOfACard()
 	{

@@ -92,7 +92,7 @@ public class BattleStatsPanelEndSlot : MonoBehaviour
         List<EndSlotUI> highs = new List<EndSlotUI>(High.GetComponentsInChildren<EndSlotUI>());
 
         List<int> generalsNumLinshi = new List<int>();
-        for (int i = 0; i < 10; i++)
+        for (int i = 0; i < generalsDatas.Count; i++)
         {
             generalsNumLinshi.Add(i);
         }
@@ -138,7 +138,7 @@ public class BattleStatsPanelEndSlot : MonoBehaviour
 
 
         List<int> highsNumLinshi = new List<int>();
-        for (int i = 0; i < 10; i++)
+        for (int i = 0; i < highssDatas.Count; i++)
         {
             highsNumLinshi.Add(i);
         }
@@ -225,7 +225,7 @@ public class BattleStatsPanelEndSlot : MonoBehaviour
             if (sum == 0)
             {
                 Debug.LogError("Probability Sum is 0!");
-                return null;
+                return linshi;
             }
             
             float randomNumber = Random.value * sum;

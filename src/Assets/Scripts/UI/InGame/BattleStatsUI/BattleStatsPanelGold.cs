@@ -73,8 +73,8 @@ public class BattleStatsPanelGold : BattleStatsPanelWin {
         int showNum = 30;
         float Show_GoldScore = goldscore;
         float Show_Gold = 0f;
-        float GoldScoreRatio = -goldscore / showNum;
-        float FinalGoldRatio = gold / showNum;
+        float GoldScoreRatio = -goldscore / (float)showNum;
+        float FinalGoldRatio = gold / (float)showNum;
         while (showNum > 0) {
             Show_GoldScore += GoldScoreRatio;
             Show_Gold += FinalGoldRatio;
@@ -93,7 +93,7 @@ public class BattleStatsPanelGold : BattleStatsPanelWin {
         if (finalGold > gold)
         {
             showNum = 30;
-            FinalGoldRatio = (finalGold - gold) / showNum;
+            FinalGoldRatio = (finalGold - gold) / (float)showNum;
         }
         while (showNum > 0)
         {

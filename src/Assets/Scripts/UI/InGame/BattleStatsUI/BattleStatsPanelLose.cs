@@ -231,6 +231,7 @@ public class BattleStatsPanelLose : MonoBehaviour
             cd.GetComponent<UILabel>().text = Gem.ToString();
 
             Gem = Mathf.Max(1, (int)(Gem * discount));
+            Gold = 0;
 
             Transform cd2 =  price.SetChildActive("Gem");
             cd2.GetComponent<UILabel>().text = Gem.ToString();

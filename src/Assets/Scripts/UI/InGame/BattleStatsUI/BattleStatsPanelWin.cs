@@ -158,11 +158,11 @@ public class BattleStatsPanelWin : MonoBehaviour {
             if (Util.GetTJLType(levelData.Id) == 2){
                 int levelLvl = levelData.Id % 1000 %100;
                 if (levelLvl == 1) {
-                    lootWeaponFragmentAmount = UnityEngine.Random.Range(2, 3);
+                    lootMechFragmentAmount = UnityEngine.Random.Range(2, 3);
                 } else if (levelLvl == 2) {
-                    lootWeaponFragmentAmount = UnityEngine.Random.Range(4, 6);
+                    lootMechFragmentAmount = UnityEngine.Random.Range(4, 6);
                 } else {
-                    lootWeaponFragmentAmount = UnityEngine.Random.Range(4, 7);
+                    lootMechFragmentAmount = UnityEngine.Random.Range(4, 7);
                 }
             }
         }
@@ -202,8 +202,8 @@ public class BattleStatsPanelWin : MonoBehaviour {
         float HpRatio = BattleStatsPanelController.m_pIns.hero.life / BattleStatsPanelController.m_pIns.hero.lifeMax  / showNum;
         float KillRatio = BattleScene.Instance.HitRate / showNum;
         float TimeRatio = BattleScene.Instance.PlayTime / showNum;
-        float BaseRewardGoldRatio = baseRewardGold / showNum;
-        float BaseRewardGemRatio = baseRewardGem / showNum;
+        float BaseRewardGoldRatio = baseRewardGold / (float)showNum;
+        float BaseRewardGemRatio = baseRewardGem / (float)showNum;
         
         while (showNum > 0) {
             Show_Hp += HpRatio;
@@ -237,8 +237,8 @@ public class BattleStatsPanelWin : MonoBehaviour {
             float Show_extraGold = 0f;
             float Show_extraGem = 0f;
             
-            float extraGoldRatio = extraGold / showNum;
-            float extraGemRatio = extraGem / showNum;
+            float extraGoldRatio = extraGold / (float)showNum;
+            float extraGemRatio = extraGem / (float)showNum;
             
             while (showNum > 0) {
                 Show_extraGold += extraGoldRatio;
@@ -278,6 +278,8 @@ public class BattleStatsPanelWin : MonoBehaviour {
                 }, () => {
                     ShowEndSlot();
                 });
+            } else {
+                ShowEndSlot();
             }
         } else if (BattleScene.Instance.LootWeaponID != -1) {
             GiftData _WeaponGiftData = null;
