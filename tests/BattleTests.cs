@@ -157,6 +157,18 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void InvincibilityGivenAgainWhileItRunsStillWearsOff()
+	{
+		Hero hero = Battle(1);
+		hero.Invincible(1f);
+		Engine.Run(0.5f);
+		Assert.Equal(0f, hero.damageScale);
+		hero.Invincible(1f);
+		Engine.Run(1.5f);
+		Assert.Equal(1f, hero.damageScale);
+	}
+
+	[Fact]
 	public void SlotsSwitchTheGunAndAWeaponLyingInTheStreetIsPickedUp()
 	{
 		Hero hero = Battle(1);

@@ -148,6 +148,8 @@ public class EndTests
 		Assert.False(GiftUIControl.Instance.gameObject.activeSelf);
 		Assert.NotNull(battle.enemiesRoot.GetComponentInChildren<ResurrectionFighter>());
 		Engine.Run(6f);
+		// the fighter drops its bombs, takes them back and goes: no bomb after the last
+		Assert.Equal(0, PoolManager.Instance._resourcePool[PoolManager.ResurrectionBaozhaFilePath].BorrowedCount);
 		Assert.False(hero.Dying);
 		Assert.Equal(hero.lifeMax, hero.life);
 		Assert.True(hero.weapons[1].Ammo > 0 && hero.weapons[1].AmmoBox > 0);

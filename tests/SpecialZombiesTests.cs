@@ -144,6 +144,8 @@ public class SpecialZombiesTests
 		}).GetHero();
 		GameRunningData.Instance.isGuide = true;
 		Slay(hero, Enemy<Zombie_Huge>());
+		// it came and died on the first of two stages: the hero's range stays that stage's
+		Assert.Equal(23.6f, hero.moveRange.xMax, 2);
 		Assert.Equal(91, GuideUIControler.m_pIns.ZoneID);
 		Assert.Equal("新的区域，注意四周。", Fresh.Text("HUD/Guide/Mask/GirlSay/Right/GirlText"));
 	}
@@ -153,6 +155,20 @@ public class SpecialZombiesTests
 	{
 		Hero hero = Battle(9);
 		ZombieNurseBoss n = Enemy<ZombieNurseBoss>();
+		// a second nurse of the same prefab by the hero keeps her there
+		CharacterSpawner spawner = BattleScene.Instance.gameObject.AddComponent<CharacterSpawner>();
+		spawner.parent = BattleScene.Instance.enemiesRoot;
+		spawner.data = new LevelSpawnerData { ZombieId = 8, StartX = -10, Capacity = 1, Count = 1, Probability = 1 };
+		Engine.Step();
+		ZombieNurseBoss other = BattleScene.Instance.GetEnemies().OfType<ZombieNurseBoss>().Single(e => e != n);
+		Assert.Equal(n.name, other.name);
+		for (int i = 0; i < 30; i++)
+		{
+			Alone(hero, n, 1.5f);
+			other.transform.position = hero.transform.position - new Vector3(1f, 0f, 0f);
+			Engine.Step();
+		}
+		Assert.Null(n.castingSkill);
 		for (int i = 0; i < 30 && n.castingSkill == null; i++)
 		{
 			Alone(hero, n, 1.5f);

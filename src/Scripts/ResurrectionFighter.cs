@@ -41,6 +41,7 @@ public class ResurrectionFighter : SceneObject
 					Destroy();
 
 					BattleScene.Instance.Rseurrection();
+					return;
 				}
 				// Bomb
 				GameObject temp = PoolManager.Instance.BorrowResource(PoolManager.ResurrectionBaozhaFilePath);

@@ -546,7 +546,10 @@ public class Character : SceneObject
             return;
         }
 
-        damageScaleTemp = damageScale;
+        if (_invincibleingDuration <= 0)
+        {
+            damageScaleTemp = damageScale;
+        }
 
         if (_invincibleingDuration < duration)
         {

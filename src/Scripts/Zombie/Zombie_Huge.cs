@@ -3,6 +3,8 @@ using UnityEngine;
 
 public class Zombie_Huge : Zombie
 {
+  bool moveRangeCorrected;
+
   public override void InitData()
   {
     base.InitData();
@@ -22,7 +24,8 @@ public class Zombie_Huge : Zombie
     BattleScene.Instance.GetHero().AppearEffects(1f, 6f);
     BattleScene.Instance.heroControl = false;
     BattleScene.Instance.heroMoveRangeCorrrect = new Vector2(0, -2.5f);
-    if (BattleScene.Instance.quest.objectives_stage.isLastStage)
+    moveRangeCorrected = BattleScene.Instance.quest.objectives_stage.isLastStage;
+    if (moveRangeCorrected)
     {
       BattleScene.Instance.hero.moveRange.xMin += BattleScene.Instance.heroMoveRangeCorrrect.x;
       BattleScene.Instance.hero.moveRange.xMax += BattleScene.Instance.heroMoveRangeCorrrect.y;
@@ -91,8 +94,12 @@ public class Zombie_Huge : Zombie
     {
       GuideUIControler.m_pIns.StartGuideZoneByID(81);
     }
-    BattleScene.Instance.hero.moveRange.xMin -= BattleScene.Instance.heroMoveRangeCorrrect.x;
-    BattleScene.Instance.hero.moveRange.xMax -= BattleScene.Instance.heroMoveRangeCorrrect.y;
+    if (moveRangeCorrected)
+    {
+      BattleScene.Instance.hero.moveRange.xMin -= BattleScene.Instance.heroMoveRangeCorrrect.x;
+      BattleScene.Instance.hero.moveRange.xMax -= BattleScene.Instance.heroMoveRangeCorrrect.y;
+    }
+    BattleScene.Instance.heroMoveRangeCorrrect = Vector2.zero;
     
     base.OnDead();
 

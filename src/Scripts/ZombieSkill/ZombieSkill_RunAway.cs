@@ -17,7 +17,7 @@ public class ZombieSkill_RunAway : ZombieSkill
         {
           continue;
         }
-        if (character.gameObject.name.Equals(zombie.gameObject.name))
+        if (character == zombie)
         {
           continue;
         }

@@ -46,7 +46,7 @@ public class ZombieSkill_Trap : ZombieSkill
     {
       spawnPosDefault = zombie.transform.Find("Pivot/SpawnPosition");
     }
-    spawnPosIndex = spawnPosDefault.childCount;
+    spawnPosIndex = spawnPosDefault != null ? spawnPosDefault.childCount : 0;
     if (showDandao)
     {
       dandaoDefault = zombie.transform.Find("Pivot/Dandao");

@@ -57,6 +57,7 @@ public class Soldier : Zombie
     public override void AttachWeapon(WeaponSimpleData weaponData)
     {
         base.AttachWeapon(weaponData);
+        this.weaponData = weaponData as WeaponData;
         //装备武器
         Transform weaponMount = TransformExtension.SetChildActive(this.weaponMount, weaponData.Id.ToString());
         animator.SetInteger("weaponType", weaponData.AnimType);
@@ -71,7 +72,7 @@ public class Soldier : Zombie
         animator.SetTrigger("shootTrigger");
         _shooting = true;
 
-        if (weapon != null && !weaponData.TriggerFireByAnimation)
+        if (weapon != null && (weaponData == null || !weaponData.TriggerFireByAnimation))
         {
             weapon.Fire();
         }

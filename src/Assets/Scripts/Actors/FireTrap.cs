@@ -48,6 +48,8 @@ public class FireTrap : Trap
                 break;
             default:
                 _currDamageCenter = center;
+                _damageToHero = damageToHero;
+                _damageToZombie = damageToZombie;
                 break;
         }
 

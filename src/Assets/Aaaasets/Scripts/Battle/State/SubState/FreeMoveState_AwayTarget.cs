@@ -17,7 +17,7 @@ public class FreeMoveState_AwayTarget : FreeMoveState {
 	
 	protected override bool RandomWanderRange(){
 		if(base.RandomWanderRange()){
-			if(Mathf.Sign(_wanderTarget.Value.x - (context as Zombie).target.transform.position.x)
+			if(Mathf.Sign(_wanderTarget.Value.x - context.transform.position.x)
 			    == Mathf.Sign((context as Zombie).target.transform.position.x - context.transform.position.x)){
 				_wanderTarget = null;
 				return false;
