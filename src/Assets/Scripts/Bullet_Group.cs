@@ -25,7 +25,7 @@ public class Bullet_Group : Bullet
             TransformExtension.AttachChild(BattleScene.Instance.enemiesRoot, bullet, false);
             bullet.position = this.transform.position;
             bullet.localEulerAngles = this.transform.localEulerAngles;
-            bullet.localScale = bullet.localScale;
+            bullet.localScale = this.transform.localScale;
             bullet.rotation = Quaternion.AngleAxis(angleBullet.angle, Vector3.forward);
             var bulletScript = bullet.GetComponent<Bullet>();
             bulletScript.moveSpeed = this.moveSpeed;

@@ -43,7 +43,7 @@ public class Trap_LightScreen : Trap {
         if (Dying)
             return;
 
-        if (BombCount < 0)
+        if (BombCount <= 0)
         {
             Dying = true;
             OnAttack();

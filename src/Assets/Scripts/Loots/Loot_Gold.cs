@@ -8,7 +8,8 @@ public class Loot_Gold : Loot {
 	protected override void Start (){
 		base.Start ();
 
-		delayTimePickUp = 0;
+		if(!(BattleScene.Instance.quest.objectives is QuestObjective_Gold))
+			delayTimePickUp = 0;
 
 		if(BattleScene.Instance.quest.objectives is QuestObjective_Survive && !surviveNoAutioGet)
 			attachDistance = 100;

@@ -69,6 +69,7 @@ public class DaoAnimation : MonoBehaviour
         }
         else
         {
+            isNextState = false;
             daoButton.ResetDao();
         }
     }

@@ -32,7 +32,7 @@ public class GoldLevel_ExtraTime : MonoBehaviour
             goldLevel_finalTimeTemp = BattleScene.Instance.PlayTime - goldLevel_LastPlayTime;
 
             float finalTime03 = Mathf.Clamp(goldLevel_finalTime - goldLevel_finalTimeTemp, 0, goldLevel_finalTime);
-            decimal dq = decimal.Round(decimal.Parse(finalTime03.ToString()), 2);
+            decimal dq = decimal.Round((decimal)finalTime03, 2);
             Number.text = dq.ToString();
             bossBlood.UpdateLifeBar((float)dq / goldLevel_finalTime);
         }

@@ -131,7 +131,7 @@ public class GuideUIControler : MonoBehaviour {
                     {
                         StartGuideZoneByID(91);
                     }
-                    if (!GameRunningData.Instance.FinishedGuideZoneID.Contains(28) && BattleScene.Instance.quest.objectives.counter > 30)
+                    if (GameRunningData.Instance.isGuide && !GameRunningData.Instance.FinishedGuideZoneID.Contains(28) && BattleScene.Instance.quest.objectives.counter > 30)
                     {
                         BattleUIController.Instance.mechControl.Init();
                         StartGuideZoneByID(28);

@@ -4,7 +4,7 @@ using UnityEngine;
 public class AttackMoveState : State {
 
 	public float hengCooldown = 0.1f;
-	float _hengCooldownTemp = 0.1f;
+	float _hengCooldownTemp = 0f;
 	private float y = 1f;
 
 	public AttackMoveState(){
