@@ -41,4 +41,18 @@ public class SaveTests
 		Fresh.Play("Battle");
 		Assert.Equal(-1, GameRunningData.Instance.LevelId);
 	}
+
+	// a save holds the game's own classes and their lists and dictionaries; any other type stored in an entry is refused
+	[Fact]
+	public void ASaveLoadsTheGamesOwnTypesAndRefusesAnyOther()
+	{
+		Fresh.Saved(3, () =>
+		{
+			Util.GetItem(Item_Type.WeaponFragment, 401, 1, false);
+			GameRunningData.Save<object>("RankList20", new System.Version(1, 2));
+		});
+
+		Assert.Equal(new[] { 1, 0, 0, 0 }, GameRunningData.Instance.WeaponFragments[4].WeaponFragmentNum);
+		Assert.Null(GameRunningData.Load<object>("RankList20", null));
+	}
 }

@@ -295,9 +295,12 @@ public class GameRunningData
         return obj;
     }
 
-    // 只允许反序列化游戏自身和基础库中的类型
+    // 只允许反序列化存档中存放的类型
     private sealed class SaveDataBinder : SerializationBinder
     {
+        private static readonly Type[] SavedTypes = { typeof(GameRunningData), typeof(BattleWeapon), typeof(Fragment), typeof(Fragment_Type), typeof(RankBean) };
+        private static readonly Type[] SavedGenericTypes = { typeof(List<>), typeof(Dictionary<,>), typeof(KeyValuePair<,>), EqualityComparer<int>.Default.GetType().GetGenericTypeDefinition() };
+
         public override Type BindToType(string assemblyName, string typeName)
         {
             Type type = Type.GetType(typeName + ", " + assemblyName);
@@ -316,6 +319,10 @@ public class GameRunningData
             }
             if (type.IsGenericType)
             {
+                if (Array.IndexOf(SavedGenericTypes, type.GetGenericTypeDefinition()) < 0)
+                {
+                    return false;
+                }
                 foreach (Type argument in type.GetGenericArguments())
                 {
                     if (!IsAllowed(argument))
@@ -323,14 +330,9 @@ public class GameRunningData
                         return false;
                     }
                 }
-            }
-            Assembly assembly = type.Assembly;
-            if (assembly == typeof(object).Assembly || assembly == typeof(GameRunningData).Assembly)
-            {
                 return true;
             }
-            string name = assembly.GetName().Name;
-            return name != null && name.StartsWith("UnityEngine");
+            return type.IsPrimitive || Array.IndexOf(SavedTypes, type) >= 0;
         }
     }
 
@@ -393,7 +395,10 @@ public class GameRunningData
             return (T)(object)LoadData(key, (bool)(object)defaultValue);
         if (defaultValue is int)
             return (T)(object)LoadData(key, (int)(object)defaultValue);
-        return (T)(object)LoadData(key, defaultValue as string);
+        if (defaultValue is string)
+            return (T)(object)LoadData(key, defaultValue as string);
+        string sData = LoadData(key, string.Empty);
+        return string.IsNullOrEmpty(sData) ? defaultValue : (T)Convert.ChangeType(sData, typeof(T));
     }
 
     //存储更复杂的东西，比如List
