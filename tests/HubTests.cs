@@ -18,7 +18,7 @@ public class HubTests
 	public void HubStartRollsTheDayAndShowsTopBarTabsAndDailyAward()
 	{
 		GameRunningData data = ToLevel(2, () => GameRunningData.SaveTJLTypeCountData(1, -3));
-		Assert.Equal(2, Util.GetTJLTypeCount(1));
+		Assert.Equal(3, Util.GetTJLTypeCount(1));
 		Assert.Equal(2, Util.GetTJLTypeCount(2));
 		Assert.Equal(Util.GetCurrentTime(), data.ShowDailyAwards);
 		Assert.True(Active("DailyAwards"));

@@ -63,6 +63,16 @@ public class ShopTests
 		Assert.Equal(26, Data.Weapons[0].WeaponId);
 	}
 
+	// 100 is hero 1's id at its first level (0100), as Util's comments have it
+	[Fact]
+	public void HeroOneGrantedByItsUpgradedIdOneHundredIsOwned()
+	{
+		Hub(6, 0, 0, () => Util.GetItem(Item_Type.Character, 100, 1, false));
+		Assert.Contains(1, Data.CharactersBuyFlag);
+		Assert.Equal(1, Data.HeroId);
+		Assert.Equal(1, Util.GetWeaponHeroLevelID(100));
+	}
+
 	[Fact]
 	public void HeroesTooDearOrNotYetOpen()
 	{

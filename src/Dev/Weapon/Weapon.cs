@@ -136,7 +136,7 @@ public class Weapon : MonoBehaviour {
                 bullet.maxDistance = weaponData.BulletsMaxRange;
                 bullet.moveSpeed = new Vector2(weaponData.BulletsSpeed * (hero.Flipped ? -1 : 1), 0);
                 bullet.FreezingTime = weaponData.FreezingTime;
-                bullet.Knockback = float.Parse(weaponData.Knockback);
+                bullet.Knockback = float.Parse(weaponData.Knockback, System.Globalization.CultureInfo.InvariantCulture);
                 bullet.damageRange = new Vector2(weaponData.RangeX, weaponData.RangeY);
                 bullet.SetFlipped(!hero.Flipped);
                 bullet.HitEffectPrefab = weaponData.HitEffectPrefab;
@@ -251,7 +251,7 @@ public class Weapon : MonoBehaviour {
                     }
 
                     target.Value.Freeze(weaponData.FreezingTime);
-                    target.Value.Knockback(float.Parse(weaponData.Knockback));
+                    target.Value.Knockback(float.Parse(weaponData.Knockback, System.Globalization.CultureInfo.InvariantCulture));
 
                     //便于计算特效长度
                     totalOffset = target.Key;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -162,7 +163,7 @@ public class CsvData<T> where T : new()
 			T[] vs = new T[cells.Length - startX];
 			for (int cellIndex = startX; cellIndex < cells.Length; ++cellIndex)
 			{
-				vs[cellIndex-startX]=(T)Convert.ChangeType(cells[cellIndex], objectType);
+				vs[cellIndex-startX]=(T)Convert.ChangeType(cells[cellIndex], objectType, CultureInfo.InvariantCulture);
 			}
 			df[lineNo-startY] = vs;
 		}
@@ -191,7 +192,7 @@ public class CsvData<T> where T : new()
 		}
 		else
 		{
-			return System.Convert.ChangeType(cell, propertyType);
+			return System.Convert.ChangeType(cell, propertyType, CultureInfo.InvariantCulture);
 		}
 	}
 
@@ -230,6 +231,6 @@ public class CsvData<T> where T : new()
 
 	public T RandomObject()
 	{
-		return GetObject(UnityEngine.Random.Range(0, Length));
+		return this[UnityEngine.Random.Range(0, Length)];
 	}
 }

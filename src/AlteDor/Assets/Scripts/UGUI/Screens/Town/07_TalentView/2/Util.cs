@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 public static class Util
 {
@@ -101,7 +102,7 @@ public static class Util
 			return currentID;
 		} 
 
-		if (currentID > 100)
+		if (currentID >= 100)
 		{
 			return currentID / 100;
 		}
@@ -165,7 +166,7 @@ public static class Util
 		float[] _intArray = new float[_strArray.Length];
 		for( int i = 0; i < _strArray.Length; ++i )
 		{
-			float.TryParse(_strArray[i], out _intArray[i]);
+			float.TryParse(_strArray[i], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _intArray[i]);
 		}
 		return _intArray;
 	}
@@ -243,7 +244,7 @@ public static class Util
 			return 1;
 		} 
 		
-		if (currentID > 100)
+		if (currentID >= 100)
 		{
 			return currentID % 100 + 1;
 		}
@@ -528,7 +529,7 @@ public static class Util
 				//  1 破片弹|2 破坏弹|3 冰死弹|4 雷电弹|5 燃烧弹|6 毒气弹|7 黏胶弹|8 全面屏炮弹
 				for (int i = 1; i < 8; i++)
 				{
-					int currNum = Mathf.Clamp(Num, 0, Util.GetTJLTypeDefaultCount(ExtraData));
+					int currNum = Mathf.Clamp(Num, 0, Util.GetTJLTypeDefaultCount(i));
 					GameRunningData.SaveTJLTypeCountData(i, currNum);
 				}
 			}
