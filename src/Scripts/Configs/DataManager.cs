@@ -1,6 +1,7 @@
 using UnityEngine;
 
-namespace DataConfig;
+namespace DataConfig
+{
 
 public static class DataManager
 {
@@ -345,5 +346,7 @@ public static class DataManager
 		
 		return buyData;
 	}
+
+}
 
 }

@@ -1,7 +1,8 @@
 using UnityEngine;
 using System;
 
-namespace DataConfig;
+namespace DataConfig
+{
 
 public class TaskData
 {
@@ -38,4 +39,6 @@ public class TaskData
 
     [CsvColumn]
     public string Explain { get; set; }
+}
+
 }
