@@ -7,6 +7,7 @@ public class CollectInfoManager : MonoBehaviour {
 	public bool enableTalkingData = true;
 	
 	float currentShowTime  = 0;
+	int lastShowFrame = -1;
 	const float MaxShowTime = 30;
 	
 	int TipBar_YPos 	= 20;
@@ -74,7 +75,11 @@ public class CollectInfoManager : MonoBehaviour {
 		if(!TipBar_Show)
 			return;
 		
-		currentShowTime += Time.deltaTime;
+		if(lastShowFrame != Time.frameCount)
+		{
+			lastShowFrame = Time.frameCount;
+			currentShowTime += Time.deltaTime;
+		}
 		if(currentShowTime > MaxShowTime)
 		{
 			TipBar_Show = false;
@@ -1000,7 +1005,7 @@ public class CollectInfoManager : MonoBehaviour {
         if (string.IsNullOrEmpty(eventId) || null == attributes)
             return;
 
-        Log("onEvent:" + eventId + ", attributes:" + attributes.ToString());
+        Log("onEvent:" + eventId + ", attributes:" + string.Join(", ", attributes));
 
         if (!CheckPlatformIsOK())
             return;

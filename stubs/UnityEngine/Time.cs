@@ -13,6 +13,6 @@ namespace UnityEngine
 		public static float fixedDeltaTime { get { return Engine.FrameTime; } }
 		public static float time { get { return (float)s_Time; } }
 		public static float realtimeSinceStartup { get { return (float)s_Realtime; } }
-		internal static int frameCount;
+		public static int frameCount { get; internal set; }
 	}
 }

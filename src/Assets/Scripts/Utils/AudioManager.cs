@@ -128,7 +128,7 @@ public class AudioManager : MonoBehaviour {
 		}
 		
 		if(_volume > 0.5){
-			if(audio.audio == null){
+			if(audio.clip == null){
 				PlayMusic(AudioManager.LogoBgMusicFilePath);
 			}else{
 				Play();

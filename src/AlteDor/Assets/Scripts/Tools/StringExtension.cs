@@ -14,7 +14,7 @@ public static class StringExtension
 		var encoding = new UTF8Encoding();
 		var hashBytes = encoding.GetBytes(srcStr + secretKey);
 		
-		var cryptoTransformSHA1 = new MD5CryptoServiceProvider();
+		using var cryptoTransformSHA1 = new MD5CryptoServiceProvider();
 		var hash = cryptoTransformSHA1.ComputeHash(hashBytes);
 		
 		string retVal = string.Empty;
