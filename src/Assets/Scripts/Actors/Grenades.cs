@@ -44,7 +44,7 @@ public class Grenades : SceneObject
             if ((Mathf.Abs(deltaPos.x) <= DamageRange.x) && (Mathf.Abs(deltaPos.y) <= DamageRange.y))
             {
                 float temp = enemy.lifeMax * UnityEngine.Random.Range(0.48f, 0.52f);
-                if (enemy is Zombie && (enemy as Zombie).defenceType == 4)
+                if (enemy is Zombie && (enemy as Zombie).defenceType == (int)CharacterDefenceType.Armor)
                 {
                     temp *= 0.08f;
                 }

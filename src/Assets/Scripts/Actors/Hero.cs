@@ -107,7 +107,7 @@ public class Hero : Character
         OriginalColliderSize = collider.size;
         OriginalColliderCneter = collider.center;
      
-        string states = 1000 + ",";
+        string states = (int)HeroState.Other + ",";
         foreach (HeroState state in Enum.GetValues(typeof(HeroState)))
         {
             if (state.Equals(HeroState.Other))
@@ -153,7 +153,7 @@ public class Hero : Character
         if(ignoreUpdate)
             return;
         
-        if (weaponData.WeaponType == 2)
+        if (weaponData.WeaponType == (int)WeaponType.Dao)
         {
             rollTwp = rollTwps[0];
             rollDistScale = 1f;
@@ -194,7 +194,7 @@ public class Hero : Character
         WeaponData currwd = GetWeaponData(weaponIndex);
         if (toDao)
         {
-            if (currwd.WeaponType != 2)
+            if (currwd.WeaponType != (int)WeaponType.Dao)
             {
                 for (int i = 0; i < weapons.Length; i++)
                 {
@@ -204,7 +204,7 @@ public class Hero : Character
                         continue;
                     }
                     WeaponData wd = DataManager.Weapons.GetObject(wpn.WeaponId);
-                    if (wd.WeaponType == 2)
+                    if (wd.WeaponType == (int)WeaponType.Dao)
                     {
                         lastGun = weaponIndex;
                         weaponIndex = i;
@@ -216,7 +216,7 @@ public class Hero : Character
         }
         else
         {
-            if (currwd.WeaponType == 2)
+            if (currwd.WeaponType == (int)WeaponType.Dao)
             {
                 if (lastGun != -1)
                 {
@@ -232,7 +232,7 @@ public class Hero : Character
                             continue;
                         }
                         WeaponData wd = DataManager.Weapons.GetObject(wpn.WeaponId);
-                        if (wd.WeaponType == 1)
+                        if (wd.WeaponType == (int)WeaponType.Gun)
                         {
                             weaponIndex = i;
                             break;
@@ -282,7 +282,7 @@ public class Hero : Character
         Vector3 moveVec = new Vector3(SimInput.GetAxis("Horizontal"), SimInput.GetAxis("Vertical"));
         bool flag = moveVec.sqrMagnitude > 0;
         WeaponData currwd = GetWeaponData(weaponIndex);
-        if (currwd.WeaponType == 1)
+        if (currwd.WeaponType == (int)WeaponType.Gun)
         {
             if (BattleUIController.Instance.breakCooldown > 0)
             {
@@ -378,7 +378,7 @@ public class Hero : Character
             return false;
         }
         WeaponData data = GetWeaponData(weaponIndex);
-        if (data.WeaponType == 2)
+        if (data.WeaponType == (int)WeaponType.Dao)
         {
             BattleUIController.Instance.daoButton.styles = 1;
         }

@@ -380,7 +380,7 @@ public class BattleScene : MonoBehaviour
 			if (param is Zombie)
 			{
 				GameRunningData.Instance.AchievementKill++;
-				if ((param as Zombie).defenceType == 4)
+				if ((param as Zombie).defenceType == (int)CharacterDefenceType.Armor)
 				{
 					GameRunningData.Instance.AchievementBoss++;
 				}
@@ -551,7 +551,7 @@ public class BattleScene : MonoBehaviour
 			if (item.Dying) continue;
 			if (!(item is Zombie)) continue;
       Vector3 delta = item.transform.position - hero.transform.position;
-      if (item.defenceType == 4)
+      if (item.defenceType == (int)CharacterDefenceType.Armor)
       {
         if (Mathf.Abs(delta.x) <= 4f && Mathf.Abs(delta.y) <= 3f)
         {

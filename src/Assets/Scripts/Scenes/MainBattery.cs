@@ -64,7 +64,7 @@ public class MainBattery : SceneObject {
 				float bossDamage = character.lifeMax * UnityEngine.Random.Range (0.48f, 0.52f);
 
 				if(character is Zombie){
-					if(((Zombie)character).defenceType == 4){//防雷怪
+					if(((Zombie)character).defenceType == (int)CharacterDefenceType.Armor){//防雷怪
 						bossDamage *= 0.1f;
 					}
 				}

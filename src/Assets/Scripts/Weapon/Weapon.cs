@@ -75,16 +75,16 @@ public class Weapon : MonoBehaviour {
         if(BattleUIController.Instance.nbZombie != null) {
             AudioManager.PlaySound(AudioManager.Breaking_NormalexplodeSoundFilePath, 1f);
             switch(weaponData.AnimType) { // 1:刀, 2:手枪，3：冲锋枪/战术突击, 4:霰弹枪, 6:狙击枪7:火箭炮, 8:高级武器
-            case 2:
-            case 3:
-            case 6:
+            case (int) AnimType.HandGun:
+            case (int) AnimType.Machinegun:
+            case (int) AnimType.SniperRifle:
                 BattleUIController.Instance.nbZombie.TakeDamage(DamageCorrection() * 3 * BattleScene.Instance.comboDamageScale, weaponData.AttackType, false);
                 BattleUIController.Instance.nbZombie.AddExtraPrefab(PoolManager.Hit_fly_1_aFilePath);
                 BattleUIController.Instance.combo.AddCombo();
                 break;
-            case 4:
-            case 7:
-            case 8:
+            case (int) AnimType.Shotgun:
+            case (int) AnimType.Bazooka:
+            case (int) AnimType.EnergyWeapons:
                 var currBreakZombie = new System.Collections.Generic.List<Zombie>();
                 foreach(var zombie in BattleScene.Instance.currBreakZombie) {
                     if(zombie != null && !zombie.Dying) {
@@ -215,7 +215,7 @@ public class Weapon : MonoBehaviour {
                 var totalDamage = 0f;
                 var totalOffset = weaponData.RangeX;
                 foreach(var target in list) {
-                    if(Util.GetOriginalID(hero.id) == (int) DataConfig.DataManager.HeroName.BearheadGirl && Random.value < DataConfig.DataManager.Heroes.GetObject(hero.id).SkillParameter && target.Value is Zombie && target.Value.defenceType != 4) {
+                    if(Util.GetOriginalID(hero.id) == (int) DataConfig.DataManager.HeroName.BearheadGirl && Random.value < DataConfig.DataManager.Heroes.GetObject(hero.id).SkillParameter && target.Value is Zombie && target.Value.defenceType != (int)CharacterDefenceType.Armor) {
                         ((Zombie) target.Value).HeadBoom();
                     }
                     

@@ -11,7 +11,7 @@ public class Weapon_Collider : MonoBehaviour {
         }
         //非短刀
         var weaponData = hero.GetWeaponData(hero.weaponIndex);
-        if(weaponData.WeaponType != 2) {
+        if(weaponData.WeaponType != (int)WeaponType.Dao) {
             return;
         }
         var target = collider.gameObject.GetComponent<Character>();

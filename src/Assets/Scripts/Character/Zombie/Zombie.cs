@@ -101,7 +101,7 @@ public class Zombie : Character
             lightingCircle.transform.parent.gameObject.SetActive(true);
         }
 
-        if (defenceType == 4 && BattleScene.Instance != null)
+        if (defenceType == (int)CharacterDefenceType.Armor && BattleScene.Instance != null)
         {
             if ((BattleScene.Instance.quest.objectives as QuestObjective_Boss) != null)
             {
@@ -122,7 +122,7 @@ public class Zombie : Character
         }
         if (lightingCircle != null)
         {
-            lightingCircle.SetActive(defenceType == 4||defenceType==8);
+            lightingCircle.SetActive(defenceType == (int)CharacterDefenceType.Armor||defenceType==8);
         }
         if (target == null)
         {
