@@ -14,7 +14,7 @@ public class CameraShakeZoom : MonoBehaviour
     Vector2 meicibodongshuaijian; //减少单次的波动幅度
     int times;
     bool damp; //震动时是否衰减，衰减则不会出现突变
-    int temp;
+    int shakePeriod;
     float SlowTimeScale;
     float SlowTimeDuration;
     float SlowTimeDurationTemp;
@@ -69,7 +69,7 @@ public class CameraShakeZoom : MonoBehaviour
         }
 
         Shakeinit = transform.position;
-        temp = -1;
+        shakePeriod = -1;
     }
 
 
@@ -159,13 +159,13 @@ public class CameraShakeZoom : MonoBehaviour
             }
             else
             {
-                if (temp == -1)
+                if (shakePeriod == -1)
                 {
-                    temp = (int)(ShakeTimeTemp / (ShakeTime / times));
+                    shakePeriod = (int)(ShakeTimeTemp / (ShakeTime / times));
                 }
-                else if (temp != (int)(ShakeTimeTemp / (ShakeTime / times)))
+                else if (shakePeriod != (int)(ShakeTimeTemp / (ShakeTime / times)))
                 {
-                    temp = (int)(ShakeTimeTemp /(ShakeTime / times));
+                    shakePeriod = (int)(ShakeTimeTemp /(ShakeTime / times));
                     ShakeAmplitude.y = -ShakeAmplitude.y;
                     ShakeAmplitudeTempY = Mathf.Lerp(ShakeAmplitude.y, -ShakeAmplitude.y, (ShakeTimeTemp % (ShakeTime / times)) / (ShakeTime / times));
                     ShakeAmplitudeTempX = Mathf.Lerp(ShakeAmplitude.x, -ShakeAmplitude.x, (ShakeTimeTemp % (ShakeTime / times)) / (ShakeTime / times));

@@ -83,20 +83,20 @@ public class Explosive : Roadblock
 			float scale = Mathf.Sqrt(x * x + y * y);
 
 			if (scale < 1f) {
-				float status = 0;
+				float hitDamage = 0;
 				if (damage <= 1) {
-					status = item.lifeMax * damage *(1f - scale);
+					hitDamage = item.lifeMax * damage *(1f - scale);
 				} else {
-					status = damage * (1f - scale);
+					hitDamage = damage * (1f - scale);
 				}
 
 				if (item == _hero) {
 					if (heroDamageScale == 0) {
 						continue;
 					}
-					status *= heroDamageScale;
+					hitDamage *= heroDamageScale;
 				}
-				item.TakeDamage (status, 0, false);
+				item.TakeDamage (hitDamage, 0, false);
                 item.Freeze(FreezeTime);
 			}
 		}

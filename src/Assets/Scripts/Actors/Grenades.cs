@@ -43,12 +43,12 @@ public class Grenades : SceneObject
             Vector3 deltaPos = enemy.transform.position - m_Center.position;
             if ((Mathf.Abs(deltaPos.x) <= DamageRange.x) && (Mathf.Abs(deltaPos.y) <= DamageRange.y))
             {
-                float temp = enemy.lifeMax * UnityEngine.Random.Range(0.48f, 0.52f);
+                float lifeDamage = enemy.lifeMax * UnityEngine.Random.Range(0.48f, 0.52f);
                 if (enemy is Zombie && (enemy as Zombie).defenceType == (int)CharacterDefenceType.Armor)
                 {
-                    temp *= 0.08f;
+                    lifeDamage *= 0.08f;
                 }
-                enemy.TakeDamage((temp + Damage) * BattleScene.Instance.comboDamageScale);
+                enemy.TakeDamage((lifeDamage + Damage) * BattleScene.Instance.comboDamageScale);
                 BattleUIController.Instance.combo.AddCombo();
             }
         }
@@ -58,8 +58,8 @@ public class Grenades : SceneObject
     {
         GameObject template = PoolManager.Instance.BorrowResource(PoolManager.BombAnimFilePath);
         BattleScene.Instance.enemiesRoot.AttachChild(template.transform);
-        Grenades component = template.GetComponent<Grenades>();
-        component.Init(Flipped, pos, damage, damageRange);
+        Grenades grenades = template.GetComponent<Grenades>();
+        grenades.Init(Flipped, pos, damage, damageRange);
         return template;
     }
 }

@@ -280,7 +280,7 @@ public class Hero : Character
     public void HandleFireButton(float fireAxis)
     {
         Vector3 moveVec = new Vector3(SimInput.GetAxis("Horizontal"), SimInput.GetAxis("Vertical"));
-        bool flag = moveVec.sqrMagnitude > 0;
+        bool isMoving = moveVec.sqrMagnitude > 0;
         WeaponData currwd = GetWeaponData(weaponIndex);
         if (currwd.WeaponType == (int)WeaponType.Gun)
         {
@@ -309,7 +309,7 @@ public class Hero : Character
                     BattleUIController.Instance.nbZombie = null;
                 }
             }
-            if (flag)
+            if (isMoving)
             {
                 if (fireAxis == 0f)
                 {
@@ -343,7 +343,7 @@ public class Hero : Character
         }
         else
         {
-            if (flag && fireAxis == 0f && BattleUIController.Instance.daoButton.styles == 0)
+            if (isMoving && fireAxis == 0f && BattleUIController.Instance.daoButton.styles == 0)
             {
                 UpdateFlipping(moveVec);
                 OnReversed(false);
@@ -439,18 +439,18 @@ public class Hero : Character
         {
             Invoke("showGuide", 1f);
         }
-        float temp = armor;
+        float realArmor = armor;
         if (Util.GetOriginalID(id) == 3)
         {
             float percent = 0.2f + Util.GetLevel(id) / 200.0f;
             if (life / lifeMax < percent)
             {
-                temp *= (1.0f + DataManager.Heroes.GetObject(id).SkillParameter);
+                realArmor *= (1.0f + DataManager.Heroes.GetObject(id).SkillParameter);
             }
         }
         if (ignoreArmor == false)
         {
-            damage -= ((damage * temp) * 0.06f) / (1.0f + (temp * 0.06f));
+            damage -= ((damage * realArmor) * 0.06f) / (1.0f + (realArmor * 0.06f));
         }
         
         if (base.TakeDamage(damage, attackType, ignoreArmor))
@@ -619,17 +619,17 @@ public class Hero : Character
     //碰撞
     private void OnCollisionEnter2D(Collision2D collision)
     {
-        Character hero = collision.gameObject.GetComponent<Character>(); ;
-        if (hero == null)
+        Character other = collision.gameObject.GetComponent<Character>();
+        if (other == null)
         {
             return;
         }
-        if (heroState.Equals(HeroState.KnockBacking) && !hero.IsZombie())
+        if (heroState.Equals(HeroState.KnockBacking) && !other.IsZombie())
         {
             ChangeState(HeroState.Other);
         }
         //停止当前位置更新
-        if(!hero.IsZombie())
+        if(!other.IsZombie())
             foreach (var tp in transform.GetComponents<TweenPosition>()) {
                 tp.enabled = false;
             }
@@ -638,17 +638,17 @@ public class Hero : Character
     //碰撞
     private void OnCollisionStay2D(Collision2D collision)
     {
-        Character hero = collision.gameObject.GetComponent<Character>(); ;
-        if (hero == null)
+        Character other = collision.gameObject.GetComponent<Character>();
+        if (other == null)
         {
             return;
         }
-        if (heroState.Equals(HeroState.KnockBacking) && !hero.IsZombie())
+        if (heroState.Equals(HeroState.KnockBacking) && !other.IsZombie())
         {
             ChangeState(HeroState.Other);
         }
         //停止当前位置更新
-        if(!hero.IsZombie())
+        if(!other.IsZombie())
             foreach (var tp in transform.GetComponents<TweenPosition>()) {
                 tp.enabled = false;
             }

@@ -282,12 +282,12 @@ public class BattleScene : MonoBehaviour
       int _weaponindex = 0;
       for (int i = 0; i < Weapons.Length; i++)
       {
-        BattleWeapon item1 = Weapons[i];
+        BattleWeapon battleWeapon = Weapons[i];
         
-        if(item1 != null && item1.WeaponId != 0)
+        if(battleWeapon != null && battleWeapon.WeaponId != 0)
         {
-          _hero.weapons[_weaponindex] = GameRunningData.LoadWeaponAmmo(item1.WeaponId);
-          _hero.weapons[_weaponindex].WeaponId=item1.WeaponId;
+          _hero.weapons[_weaponindex] = GameRunningData.LoadWeaponAmmo(battleWeapon.WeaponId);
+          _hero.weapons[_weaponindex].WeaponId=battleWeapon.WeaponId;
           if (_hero.weaponIndex < 0)
           {
             _hero.weaponIndex = _weaponindex;
@@ -315,9 +315,9 @@ public class BattleScene : MonoBehaviour
 
     BattleUIController.Instance.fighting.text = FightingControler.GetAllFighting().ToString();
 
-    foreach (UI2DSprite item1 in head.GetComponentsInChildren<UI2DSprite>())
+    foreach (UI2DSprite sprite in head.GetComponentsInChildren<UI2DSprite>())
     {
-      item1.depth += 3;
+      sprite.depth += 3;
     }
 
 		LootWeaponID = -1;

@@ -61,14 +61,14 @@ public class MainBattery : SceneObject {
 			Vector3 delta = character.transform.position - m_Center.position;
 			if (Mathf.Abs (delta.x) <= DamageRange.x && Mathf.Abs (delta.y) <= DamageRange.y)
 			{
-				float bossDamage = character.lifeMax * UnityEngine.Random.Range (0.48f, 0.52f);
+				float lifeDamage = character.lifeMax * UnityEngine.Random.Range (0.48f, 0.52f);
 
 				if(character is Zombie){
 					if(((Zombie)character).defenceType == (int)CharacterDefenceType.Armor){//防雷怪
-						bossDamage *= 0.1f;
+						lifeDamage *= 0.1f;
 					}
 				}
-				float extraDamage = (bossDamage + this.Damage) * BattleScene.Instance.comboDamageScale;
+				float extraDamage = (lifeDamage + this.Damage) * BattleScene.Instance.comboDamageScale;
 
 				if(BattleScene.Instance.quest.objectives is QuestObjective_Gold)
 					extraDamage *= 0.7f;

@@ -422,23 +422,23 @@ public class Zombie : Character
         {
             GameObject bul = PoolManager.Instance.BorrowResource(bullet);
             BattleScene.Instance.enemiesRoot.AttachChild(bul.transform);
-            ZombieBullet bullet_01 = bul.GetComponent<ZombieBullet>();
-            if (bullet_01 != null)
+            ZombieBullet zombieBullet = bul.GetComponent<ZombieBullet>();
+            if (zombieBullet != null)
             {
                 bul.transform.position = bulletTransform.position;
 
                 bul.transform.localEulerAngles = new Vector3(0, 0, (UnityEngine.Random.value - 0.5f) * 2 * bulletOffset);
 
-                bul.transform.localScale = bullet_01.defaultlocalScale * transform.localScale.x / defaultlocalScale.x;
+                bul.transform.localScale = zombieBullet.defaultlocalScale * transform.localScale.x / defaultlocalScale.x;
 
-                bullet_01.damage = this.damage;
-                bullet_01.maxDistance = attackRangeX;
-                bullet_01.moveSpeed = new Vector2(this.bulletSpeed * (Flipped ? 1 : -1), 0);
-                bullet_01.maxDistance = bulletMaxDistance;
-                bullet_01.target = target.transform;
-                bullet_01._weapon = null;
-                bullet_01.Init(PoolManager.Instance._resourcePool[bullet]);
-                bullet_01.SetFlipped(Flipped);
+                zombieBullet.damage = this.damage;
+                zombieBullet.maxDistance = attackRangeX;
+                zombieBullet.moveSpeed = new Vector2(this.bulletSpeed * (Flipped ? 1 : -1), 0);
+                zombieBullet.maxDistance = bulletMaxDistance;
+                zombieBullet.target = target.transform;
+                zombieBullet._weapon = null;
+                zombieBullet.Init(PoolManager.Instance._resourcePool[bullet]);
+                zombieBullet.SetFlipped(Flipped);
             }
             else
             {
@@ -714,11 +714,11 @@ public class Zombie : Character
             remains.transform.parent = BattleScene.Instance.enemiesRoot;
             remains.transform.RandomOneChildActive();
 
-            ZombieBlood remains_01 = remains.GetComponent<ZombieBlood>();
-            if (remains_01 != null)
+            ZombieBlood zombieBlood = remains.GetComponent<ZombieBlood>();
+            if (zombieBlood != null)
             {
-                remains_01.Init(PoolManager.Instance._resourcePool[remainsPrefab]);
-                remains_01.transform.localScale = remains_01.defaultlocalScale * transform.localScale.x / defaultlocalScale.x;
+                zombieBlood.Init(PoolManager.Instance._resourcePool[remainsPrefab]);
+                zombieBlood.transform.localScale = zombieBlood.defaultlocalScale * transform.localScale.x / defaultlocalScale.x;
             }
             else
             {
