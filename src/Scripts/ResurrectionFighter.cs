@@ -44,10 +44,10 @@ public class ResurrectionFighter : SceneObject
 					return;
 				}
 				// Bomb
-				GameObject temp = PoolManager.Instance.BorrowResource(PoolManager.ResurrectionBaozhaFilePath);
-				BombRoot.AttachChild(temp.transform);
-				temp.transform.localPosition = new Vector3(4 - 8f / BombCount * (BombLeft - 0.5f), Random.Range(-1.7f, 0.3f), 0);
-				DamageBody body = temp.GetComponent<DamageBody>();
+				GameObject bomb = PoolManager.Instance.BorrowResource(PoolManager.ResurrectionBaozhaFilePath);
+				BombRoot.AttachChild(bomb.transform);
+				bomb.transform.localPosition = new Vector3(4 - 8f / BombCount * (BombLeft - 0.5f), Random.Range(-1.7f, 0.3f), 0);
+				DamageBody body = bomb.GetComponent<DamageBody>();
 				body.attackType = (int)AttackType.Fighter;
 				body.hitSound = AudioManager.Big_BoomFilePath;
 				body.damage = BombDamage * Random.Range(0.9f, 1.1f);

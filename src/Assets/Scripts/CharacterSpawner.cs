@@ -198,8 +198,8 @@ public class CharacterSpawner : MonoBehaviour {
 						var _lootextract = PoolManager.Instance.BorrowResource(path);
 						int lootValue = item.lootValue;
 						int lootCount = item.lootCount;
-						LootUnit temp = new LootUnit(){lootObj= _lootextract, lootValue = lootValue, lootCount = lootCount};
-						character.lootUnits.Add(temp);
+						LootUnit lootUnit = new LootUnit(){lootObj= _lootextract, lootValue = lootValue, lootCount = lootCount};
+						character.lootUnits.Add(lootUnit);
                         PoolManager.Instance.ReturnResource(path,_lootextract);
 
 						var _Loot = _lootextract.GetComponent<Loot>();
@@ -212,13 +212,13 @@ public class CharacterSpawner : MonoBehaviour {
 					var _loot = PoolManager.Instance.BorrowResource(data.LootPrefabPath);
 					int lootValue = data.LootValue;
 					int lootCount = data.LootCount;
-					LootUnit temp = new LootUnit(){lootObj = _loot, lootValue = lootValue, lootCount = lootCount}; 
+					LootUnit lootUnit = new LootUnit(){lootObj = _loot, lootValue = lootValue, lootCount = lootCount}; 
 					character.lootUnits = new List<LootUnit>();
-					character.lootUnits.Add(temp);
+					character.lootUnits.Add(lootUnit);
                     PoolManager.Instance.ReturnResource(data.LootPrefabPath, _loot);
 
-					var _lootV2 = _loot.GetComponent<Loot>();
-					_lootV2.resourcePath = data.LootPrefabPath;
+					var lootComponent = _loot.GetComponent<Loot>();
+					lootComponent.resourcePath = data.LootPrefabPath;
 				}
 			}
 			else if(data.LootCount == 0 && (character is Zombie) && data.LootValue == 0)
@@ -227,13 +227,13 @@ public class CharacterSpawner : MonoBehaviour {
 				var _loot = PoolManager.Instance.BorrowResource(data.LootPrefabPath);
 				int lootValue = data.LootValue;
 				int lootCount = data.LootCount;
-				LootUnit temp = new LootUnit(){lootObj = _loot, lootValue = lootValue, lootCount = lootCount}; 
+				LootUnit lootUnit = new LootUnit(){lootObj = _loot, lootValue = lootValue, lootCount = lootCount}; 
 				character.lootUnits = new List<LootUnit>();
-				character.lootUnits.Add(temp);
+				character.lootUnits.Add(lootUnit);
                 PoolManager.Instance.ReturnResource(data.LootPrefabPath, _loot);
 
-				var _lootV2 = _loot.GetComponent<Loot>();
-				_lootV2.resourcePath = data.LootPrefabPath;
+				var lootComponent = _loot.GetComponent<Loot>();
+				lootComponent.resourcePath = data.LootPrefabPath;
 			}
 			else
 			{

@@ -336,11 +336,11 @@ public class ZombieSkill : MonoBehaviour
       }
         
       float val = UnityEngine.Random.value * totalProbability;
-      float temp = 0;
+      float accumulated = 0;
       foreach (ComboZombieSkill comboZombieSkill in _ComboZombieSkill)
       {
-        temp += comboZombieSkill._Probability;
-        if (val < temp)
+        accumulated += comboZombieSkill._Probability;
+        if (val < accumulated)
         {
           _NextZombieSkill = comboZombieSkill._zombieSkill;
           break;

@@ -25,13 +25,13 @@ public class StreetControl : MonoBehaviour
         //如果StreetData有数据，则产生随机楼码
         if (datas.Count > 0)
         {
-            List<int> temp = new List<int>();
-            temp.Clear();
+            List<int> types = new List<int>();
+            types.Clear();
             foreach (StreetData data in datas)
             {
-                if (!temp.Contains(data.Type))
+                if (!types.Contains(data.Type))
                 {
-                    temp.Add(data.Type);
+                    types.Add(data.Type);
                     GameObject streets = new GameObject();
                     streets.name = "street" + data.Type;
                     streets.transform.parent = this.transform;
@@ -54,17 +54,17 @@ public class StreetControl : MonoBehaviour
                 }
             }
             
-            List<int> temp = new List<int>();
-            temp.Clear();
+            List<int> types = new List<int>();
+            types.Clear();
             foreach (StaticStreetData data in staticDatas)
             {
                 StreetData streetObjData = DataManager.StreetDatas.GetObject(data.StreetObjId);
 
                 //实例化生成StaticObjectGenerator实例
                 StaticObjectGenerator generator = null;
-                if (!temp.Contains(streetObjData.Type))
+                if (!types.Contains(streetObjData.Type))
                 {
-                    temp.Add(streetObjData.Type);
+                    types.Add(streetObjData.Type);
                     //产生一个Gameobject
                     generator = new GameObject()
                     {

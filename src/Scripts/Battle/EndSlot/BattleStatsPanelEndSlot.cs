@@ -412,10 +412,10 @@ public class EndItem : Item
             case Item_Type.CharacterFragment:
                 int fragmentId = FragmentUtils.GetFragmentBaseID(ExtraData);
                 HeroData heroData = DataManager.Heroes.GetObject(fragmentId);
-                GameObject gameObject2 = PoolManager.Instance.BorrowResource(heroData.PrefabHeadPath);
-                rootTransform.FindChild("Root").AttachChild(gameObject2.transform, true);
-                gameObject2.transform.localScale = Vector3.one;
-                foreach (UI2DSprite com in gameObject2.GetComponentsInChildren<UI2DSprite>())
+                GameObject fragmentHead = PoolManager.Instance.BorrowResource(heroData.PrefabHeadPath);
+                rootTransform.FindChild("Root").AttachChild(fragmentHead.transform, true);
+                fragmentHead.transform.localScale = Vector3.one;
+                foreach (UI2DSprite com in fragmentHead.GetComponentsInChildren<UI2DSprite>())
                 {
                     com.depth = com.depth + 4;
                 }
@@ -427,9 +427,9 @@ public class EndItem : Item
             case Item_Type.WeaponFragment:
                 int weaponFragmentId = FragmentUtils.GetFragmentBaseID(ExtraData);
                 WeaponData weaponData = DataManager.Weapons.GetObject(weaponFragmentId);
-                GameObject gameObject3 = Object.Instantiate(weaponData.IconPrefab) as GameObject;
-                rootTransform.FindChild("Root").AttachChild(gameObject3.transform, true);
-                foreach (UI2DSprite com in gameObject3.GetComponentsInChildren<UI2DSprite>())
+                GameObject fragmentIcon = Object.Instantiate(weaponData.IconPrefab) as GameObject;
+                rootTransform.FindChild("Root").AttachChild(fragmentIcon.transform, true);
+                foreach (UI2DSprite com in fragmentIcon.GetComponentsInChildren<UI2DSprite>())
                 {
                     com.depth = com.depth + 4;
                 }
@@ -441,10 +441,10 @@ public class EndItem : Item
                 break;
             case Item_Type.Character:
                 HeroData character = DataManager.Heroes.GetObject(ExtraData);
-                GameObject go = PoolManager.Instance.BorrowResource(character.PrefabHeadPath);
-                rootTransform.FindChild("Root").AttachChild(go.transform, true);
-                go.transform.localScale = Vector3.one;
-                foreach (UI2DSprite com in go.GetComponentsInChildren<UI2DSprite>())
+                GameObject heroHead = PoolManager.Instance.BorrowResource(character.PrefabHeadPath);
+                rootTransform.FindChild("Root").AttachChild(heroHead.transform, true);
+                heroHead.transform.localScale = Vector3.one;
+                foreach (UI2DSprite com in heroHead.GetComponentsInChildren<UI2DSprite>())
                 {
                     com.depth = com.depth + 4;
                 }
@@ -452,9 +452,9 @@ public class EndItem : Item
                 break;
             case Item_Type.Weapon:
                 WeaponData weapon = DataManager.Weapons.GetObject(ExtraData);
-                GameObject go2 = Object.Instantiate(weapon.IconPrefab) as GameObject;
-                rootTransform.FindChild("Root").AttachChild(go2.transform, true);
-                foreach (UI2DSprite com in go2.GetComponentsInChildren<UI2DSprite>())
+                GameObject weaponIcon = Object.Instantiate(weapon.IconPrefab) as GameObject;
+                rootTransform.FindChild("Root").AttachChild(weaponIcon.transform, true);
+                foreach (UI2DSprite com in weaponIcon.GetComponentsInChildren<UI2DSprite>())
                 {
                     com.depth = com.depth + 4;
                 }

@@ -77,8 +77,8 @@ public class EndSlotUI : MonoBehaviour
             return;
         }
 
-        string go = gameObject.name;
-        SlotData data = BattleStatsPanelEndSlot.m_pIns.GetOneData(go.StartsWith("General"));
+        string slotName = gameObject.name;
+        SlotData data = BattleStatsPanelEndSlot.m_pIns.GetOneData(slotName.StartsWith("General"));
         if (data == null)
         {
             return;
