@@ -15,7 +15,7 @@ public class CharacterSpawner : MonoBehaviour {
 	public bool checkData;
 	void Start() {
 		if (data.ZombieId != 0) {
-			data.PrefabPath = DataManager.Zombies.GetObject((object)data.ZombieId).PrefabPath;
+			data.PrefabPath = DataManager.Zombies.GetObject(data.ZombieId).PrefabPath;
 		}
 		
 		if (data.Capacity > 0) {

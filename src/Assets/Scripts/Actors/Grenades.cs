@@ -14,15 +14,15 @@ public class Grenades : SceneObject
         this.Flipped = flipped;
         this.DamageRange = damageRange;
         this.Damage = damage;
-        base.transform.position = pos;
-        base.transform.localScale = new Vector3((float) (this.Flipped ? -1 : 1), (float) 1f, (float) 1f);
-        base.Invoke("InvokeDie", 1f);
-        base.Invoke("InvokePlaySound", 0.5f);
+        transform.position = pos;
+        transform.localScale = new Vector3(this.Flipped ? -1 : 1, 1f, 1f);
+        Invoke("InvokeDie", 1f);
+        Invoke("InvokePlaySound", 0.5f);
     }
 
     public void InvokeDie()
     {
-        PoolManager.Instance.ReturnResource(PoolManager.BombAnimFilePath, base.gameObject);
+        PoolManager.Instance.ReturnResource(PoolManager.BombAnimFilePath, gameObject);
     }
 
     public void InvokePlaySound()
@@ -44,7 +44,7 @@ public class Grenades : SceneObject
             if ((Mathf.Abs(deltaPos.x) <= DamageRange.x) && (Mathf.Abs(deltaPos.y) <= DamageRange.y))
             {
                 float lifeDamage = enemy.lifeMax * UnityEngine.Random.Range(0.48f, 0.52f);
-                if (enemy is Zombie && (enemy as Zombie).defenceType == (int)CharacterDefenceType.Armor)
+                if (enemy is Zombie && enemy.defenceType == (int)CharacterDefenceType.Armor)
                 {
                     lifeDamage *= 0.08f;
                 }

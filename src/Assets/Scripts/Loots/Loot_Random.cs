@@ -67,8 +67,7 @@ public class Loot_Random:MonoBehaviour{
 			 currentMax += loot._Probability;
 
 			if( randomNum < (currentMax)){
-				RandomLoot randomLoot = loot;
-				randomLootUnit = RandomLootCount(randomLoot);
+				randomLootUnit = RandomLootCount(loot);
 				break;
 			}
 		}

@@ -64,7 +64,7 @@ public class MainBattery : SceneObject {
 				float lifeDamage = character.lifeMax * UnityEngine.Random.Range (0.48f, 0.52f);
 
 				if(character is Zombie){
-					if(((Zombie)character).defenceType == (int)CharacterDefenceType.Armor){//防雷怪
+					if(character.defenceType == (int)CharacterDefenceType.Armor){//防雷怪
 						lifeDamage *= 0.1f;
 					}
 				}
