@@ -155,18 +155,18 @@ public class QuestInfo : MonoBehaviour
 		}
 	}
 
-    IEnumerator AddTextNum(UISlider label, float value, float duration = 0.2f)
+    IEnumerator AddTextNum(UISlider slider, float value, float duration = 0.2f)
 	{
-        float curScore = label.value;
+        float curScore = slider.value;
 		float t = 0;
 		
 		while(t < duration)
 		{
-            label.value = curScore + (value - curScore) * t / duration;
+            slider.value = curScore + (value - curScore) * t / duration;
 			yield return new WaitForFixedUpdate();
 			t += Time.deltaTime;
 		}
-        label.value = value;
+        slider.value = value;
 	}
 
     public void SpawnDelayTimeUI(float _delayTime)

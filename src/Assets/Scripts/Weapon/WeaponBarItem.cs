@@ -4,7 +4,7 @@ public class WeaponBarItem : MonoBehaviour {
     private int currWeaponID = -1;
     public Transform weaponRoot;
     public UILabel weaponName;
-    public void AttackWeapon(int weaponID){
+    public void AttachWeapon(int weaponID){
         if(currWeaponID == weaponID) {
             return;
         }

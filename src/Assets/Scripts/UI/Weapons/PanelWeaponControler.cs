@@ -442,7 +442,7 @@ public class PanelWeaponControler : MonoBehaviour
             WeaponBarItem temp = m_Weapon_Equip[i];
             if (index != -1)
             {
-                temp.AttackWeapon(weaponDatas[index].Id);
+                temp.AttachWeapon(weaponDatas[index].Id);
             }
             else
             {

@@ -324,8 +324,8 @@ public class GuideUIControler : MonoBehaviour {
         {
             if (currGuide.ZoneId == 83)
             {
-                Character cloud = BattleScene.Instance.hero;
-                BattleScene.Instance.ShowPlane(cloud.transform.position.x, false);
+                Character hero = BattleScene.Instance.hero;
+                BattleScene.Instance.ShowPlane(hero.transform.position.x, false);
             }
             if (currGuide.ZoneId == 81)
                 BattleScene.Instance.Complete();

@@ -27,7 +27,6 @@ public class BattleStatsPanelWin : MonoBehaviour {
         // 查找奖励信息
         levelData = BattleScene.Instance.levelData;
         LevelRewardData levelReward = null;
-        levelReward = null;
         if (levelData.Type == 2) {
             foreach (LevelRewardData data in DataManager.LevelRewads.Objects) {
                 if (data.LevelId == levelData.Id) {
@@ -36,7 +35,6 @@ public class BattleStatsPanelWin : MonoBehaviour {
                 }
             }
         } else {
-            levelReward = null;
             foreach (LevelRewardData data in DataManager.LevelRewads.Objects) {
                 if (data.LevelId == levelData.Id && data.Score == score) {
                     levelReward = data;
@@ -52,7 +50,6 @@ public class BattleStatsPanelWin : MonoBehaviour {
         if (score > 0) {
             LevelRewardData score0Reward = null;
             if (levelData.Type == 2) {
-                score0Reward = null;
                 foreach (LevelRewardData data in DataManager.LevelRewads.Objects) {
                     if (data.LevelId == levelData.Id) {
                         score0Reward = data;
@@ -60,7 +57,6 @@ public class BattleStatsPanelWin : MonoBehaviour {
                     }
                 }
             } else {
-                score0Reward = null;
                 foreach (LevelRewardData data in DataManager.LevelRewads.Objects) {
                     if (data.LevelId == levelData.Id && data.Score == 0) {
                         score0Reward = data;
@@ -194,25 +190,25 @@ public class BattleStatsPanelWin : MonoBehaviour {
         int showNum = 30;
         
         float Show_Hp = 0f;
-        float Show_Kill = 0f;
+        float Show_HitRate = 0f;
         float Show_Time = 0f;
         float Show_BaseRewardGold = 0f;
         float Show_BaseRewardGem = 0f;
         
         float HpRatio = BattleStatsPanelController.m_pIns.hero.life / BattleStatsPanelController.m_pIns.hero.lifeMax  / showNum;
-        float KillRatio = BattleScene.Instance.HitRate / showNum;
+        float HitRateRatio = BattleScene.Instance.HitRate / showNum;
         float TimeRatio = BattleScene.Instance.PlayTime / showNum;
         float BaseRewardGoldRatio = baseRewardGold / (float)showNum;
         float BaseRewardGemRatio = baseRewardGem / (float)showNum;
         
         while (showNum > 0) {
             Show_Hp += HpRatio;
-            Show_Kill += KillRatio;
+            Show_HitRate += HitRateRatio;
             Show_Time += TimeRatio;
             Show_BaseRewardGold += BaseRewardGoldRatio;
             Show_BaseRewardGem += BaseRewardGemRatio;
             
-            hitRateLabel.text = Util.ToPercentage(Show_Kill);
+            hitRateLabel.text = Util.ToPercentage(Show_HitRate);
             timeLabel.text = Util.ToTimeMinutes((int)Show_Time);
             lifeLabel.text = Util.ToPercentage(Show_Hp);
             coinLabel.text = ((int)Show_BaseRewardGold) + string.Empty;
