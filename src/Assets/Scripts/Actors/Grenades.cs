@@ -14,15 +14,15 @@ public class Grenades : SceneObject
         this.Flipped = flipped;
         this.DamageRange = damageRange;
         this.Damage = damage;
-        base.transform.position = pos;
-        base.transform.localScale = new Vector3((float) (this.Flipped ? -1 : 1), (float) 1f, (float) 1f);
-        base.Invoke("InvokeDie", 1f);
-        base.Invoke("InvokePlaySound", 0.5f);
+        transform.position = pos;
+        transform.localScale = new Vector3(this.Flipped ? -1 : 1, 1f, 1f);
+        Invoke("InvokeDie", 1f);
+        Invoke("InvokePlaySound", 0.5f);
     }
 
     public void InvokeDie()
     {
-        PoolManager.Instance.ReturnResource(PoolManager.BombAnimFilePath, base.gameObject);
+        PoolManager.Instance.ReturnResource(PoolManager.BombAnimFilePath, gameObject);
     }
 
     public void InvokePlaySound()
@@ -43,12 +43,12 @@ public class Grenades : SceneObject
             Vector3 deltaPos = enemy.transform.position - m_Center.position;
             if ((Mathf.Abs(deltaPos.x) <= DamageRange.x) && (Mathf.Abs(deltaPos.y) <= DamageRange.y))
             {
-                float temp = enemy.lifeMax * UnityEngine.Random.Range(0.48f, 0.52f);
-                if (enemy is Zombie && (enemy as Zombie).defenceType == 4)
+                float lifeDamage = enemy.lifeMax * UnityEngine.Random.Range(0.48f, 0.52f);
+                if (enemy is Zombie && enemy.defenceType == (int)CharacterDefenceType.Armor)
                 {
-                    temp *= 0.08f;
+                    lifeDamage *= 0.08f;
                 }
-                enemy.TakeDamage((temp + Damage) * BattleScene.Instance.comboDamageScale);
+                enemy.TakeDamage((lifeDamage + Damage) * BattleScene.Instance.comboDamageScale);
                 BattleUIController.Instance.combo.AddCombo();
             }
         }
@@ -58,8 +58,8 @@ public class Grenades : SceneObject
     {
         GameObject template = PoolManager.Instance.BorrowResource(PoolManager.BombAnimFilePath);
         BattleScene.Instance.enemiesRoot.AttachChild(template.transform);
-        Grenades component = template.GetComponent<Grenades>();
-        component.Init(Flipped, pos, damage, damageRange);
+        Grenades grenades = template.GetComponent<Grenades>();
+        grenades.Init(Flipped, pos, damage, damageRange);
         return template;
     }
 }

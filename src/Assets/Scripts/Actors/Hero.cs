@@ -107,7 +107,7 @@ public class Hero : Character
         OriginalColliderSize = collider.size;
         OriginalColliderCneter = collider.center;
      
-        string states = 1000 + ",";
+        string states = (int)HeroState.Other + ",";
         foreach (HeroState state in Enum.GetValues(typeof(HeroState)))
         {
             if (state.Equals(HeroState.Other))
@@ -153,7 +153,7 @@ public class Hero : Character
         if(ignoreUpdate)
             return;
         
-        if (weaponData.WeaponType == 2)
+        if (weaponData.WeaponType == (int)WeaponType.Dao)
         {
             rollTwp = rollTwps[0];
             rollDistScale = 1f;
@@ -194,7 +194,7 @@ public class Hero : Character
         WeaponData currwd = GetWeaponData(weaponIndex);
         if (toDao)
         {
-            if (currwd.WeaponType != 2)
+            if (currwd.WeaponType != (int)WeaponType.Dao)
             {
                 for (int i = 0; i < weapons.Length; i++)
                 {
@@ -204,7 +204,7 @@ public class Hero : Character
                         continue;
                     }
                     WeaponData wd = DataManager.Weapons.GetObject(wpn.WeaponId);
-                    if (wd.WeaponType == 2)
+                    if (wd.WeaponType == (int)WeaponType.Dao)
                     {
                         lastGun = weaponIndex;
                         weaponIndex = i;
@@ -216,7 +216,7 @@ public class Hero : Character
         }
         else
         {
-            if (currwd.WeaponType == 2)
+            if (currwd.WeaponType == (int)WeaponType.Dao)
             {
                 if (lastGun != -1)
                 {
@@ -232,7 +232,7 @@ public class Hero : Character
                             continue;
                         }
                         WeaponData wd = DataManager.Weapons.GetObject(wpn.WeaponId);
-                        if (wd.WeaponType == 1)
+                        if (wd.WeaponType == (int)WeaponType.Gun)
                         {
                             weaponIndex = i;
                             break;
@@ -280,9 +280,9 @@ public class Hero : Character
     public void HandleFireButton(float fireAxis)
     {
         Vector3 moveVec = new Vector3(SimInput.GetAxis("Horizontal"), SimInput.GetAxis("Vertical"));
-        bool flag = moveVec.sqrMagnitude > 0;
+        bool isMoving = moveVec.sqrMagnitude > 0;
         WeaponData currwd = GetWeaponData(weaponIndex);
-        if (currwd.WeaponType == 1)
+        if (currwd.WeaponType == (int)WeaponType.Gun)
         {
             if (BattleUIController.Instance.breakCooldown > 0)
             {
@@ -309,7 +309,7 @@ public class Hero : Character
                     BattleUIController.Instance.nbZombie = null;
                 }
             }
-            if (flag)
+            if (isMoving)
             {
                 if (fireAxis == 0f)
                 {
@@ -343,7 +343,7 @@ public class Hero : Character
         }
         else
         {
-            if (flag && fireAxis == 0f && BattleUIController.Instance.daoButton.styles == 0)
+            if (isMoving && fireAxis == 0f && BattleUIController.Instance.daoButton.styles == 0)
             {
                 UpdateFlipping(moveVec);
                 OnReversed(false);
@@ -378,7 +378,7 @@ public class Hero : Character
             return false;
         }
         WeaponData data = GetWeaponData(weaponIndex);
-        if (data.WeaponType == 2)
+        if (data.WeaponType == (int)WeaponType.Dao)
         {
             BattleUIController.Instance.daoButton.styles = 1;
         }
@@ -439,18 +439,18 @@ public class Hero : Character
         {
             Invoke("showGuide", 1f);
         }
-        float temp = armor;
+        float realArmor = armor;
         if (Util.GetOriginalID(id) == 3)
         {
             float percent = 0.2f + Util.GetLevel(id) / 200.0f;
             if (life / lifeMax < percent)
             {
-                temp *= (1.0f + DataManager.Heroes.GetObject(id).SkillParameter);
+                realArmor *= (1.0f + DataManager.Heroes.GetObject(id).SkillParameter);
             }
         }
         if (ignoreArmor == false)
         {
-            damage -= ((damage * temp) * 0.06f) / (1.0f + (temp * 0.06f));
+            damage -= ((damage * realArmor) * 0.06f) / (1.0f + (realArmor * 0.06f));
         }
         
         if (base.TakeDamage(damage, attackType, ignoreArmor))
@@ -619,17 +619,17 @@ public class Hero : Character
     //碰撞
     private void OnCollisionEnter2D(Collision2D collision)
     {
-        Character hero = collision.gameObject.GetComponent<Character>(); ;
-        if (hero == null)
+        Character other = collision.gameObject.GetComponent<Character>();
+        if (other == null)
         {
             return;
         }
-        if (heroState.Equals(HeroState.KnockBacking) && !hero.IsZombie())
+        if (heroState.Equals(HeroState.KnockBacking) && !other.IsZombie())
         {
             ChangeState(HeroState.Other);
         }
         //停止当前位置更新
-        if(!hero.IsZombie())
+        if(!other.IsZombie())
             foreach (var tp in transform.GetComponents<TweenPosition>()) {
                 tp.enabled = false;
             }
@@ -638,17 +638,17 @@ public class Hero : Character
     //碰撞
     private void OnCollisionStay2D(Collision2D collision)
     {
-        Character hero = collision.gameObject.GetComponent<Character>(); ;
-        if (hero == null)
+        Character other = collision.gameObject.GetComponent<Character>();
+        if (other == null)
         {
             return;
         }
-        if (heroState.Equals(HeroState.KnockBacking) && !hero.IsZombie())
+        if (heroState.Equals(HeroState.KnockBacking) && !other.IsZombie())
         {
             ChangeState(HeroState.Other);
         }
         //停止当前位置更新
-        if(!hero.IsZombie())
+        if(!other.IsZombie())
             foreach (var tp in transform.GetComponents<TweenPosition>()) {
                 tp.enabled = false;
             }

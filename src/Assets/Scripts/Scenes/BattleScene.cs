@@ -282,12 +282,12 @@ public class BattleScene : MonoBehaviour
       int _weaponindex = 0;
       for (int i = 0; i < Weapons.Length; i++)
       {
-        BattleWeapon item1 = Weapons[i];
+        BattleWeapon battleWeapon = Weapons[i];
         
-        if(item1 != null && item1.WeaponId != 0)
+        if(battleWeapon != null && battleWeapon.WeaponId != 0)
         {
-          _hero.weapons[_weaponindex] = GameRunningData.LoadWeaponAmmo(item1.WeaponId);
-          _hero.weapons[_weaponindex].WeaponId=item1.WeaponId;
+          _hero.weapons[_weaponindex] = GameRunningData.LoadWeaponAmmo(battleWeapon.WeaponId);
+          _hero.weapons[_weaponindex].WeaponId=battleWeapon.WeaponId;
           if (_hero.weaponIndex < 0)
           {
             _hero.weaponIndex = _weaponindex;
@@ -315,9 +315,9 @@ public class BattleScene : MonoBehaviour
 
     BattleUIController.Instance.fighting.text = FightingControler.GetAllFighting().ToString();
 
-    foreach (UI2DSprite item1 in head.GetComponentsInChildren<UI2DSprite>())
+    foreach (UI2DSprite sprite in head.GetComponentsInChildren<UI2DSprite>())
     {
-      item1.depth += 3;
+      sprite.depth += 3;
     }
 
 		LootWeaponID = -1;
@@ -380,7 +380,7 @@ public class BattleScene : MonoBehaviour
 			if (param is Zombie)
 			{
 				GameRunningData.Instance.AchievementKill++;
-				if ((param as Zombie).defenceType == 4)
+				if ((param as Zombie).defenceType == (int)CharacterDefenceType.Armor)
 				{
 					GameRunningData.Instance.AchievementBoss++;
 				}
@@ -551,7 +551,7 @@ public class BattleScene : MonoBehaviour
 			if (item.Dying) continue;
 			if (!(item is Zombie)) continue;
       Vector3 delta = item.transform.position - hero.transform.position;
-      if (item.defenceType == 4)
+      if (item.defenceType == (int)CharacterDefenceType.Armor)
       {
         if (Mathf.Abs(delta.x) <= 4f && Mathf.Abs(delta.y) <= 3f)
         {
