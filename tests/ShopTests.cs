@@ -213,7 +213,7 @@ public class ShopTests
 		Tap("ShopEntry/Mech");
 		Assert.True(Active("Shop/Mech"));
 		Assert.Equal(-10000f, Child("Shop/Tabs/Mech").transform.localPosition.x);
-		Assert.Equal(MechIconScript.CHARACHER_TATE.EQUIP, Items<MechIconScript>("Shop/Mech/Icons/Grid")[0].m_characterflag);
+		Assert.Equal(MechIconScript.CHARACTER_STATE.EQUIP, Items<MechIconScript>("Shop/Mech/Icons/Grid")[0].m_characterflag);
 		Assert.Equal("铁甲战神", Items<MechItemScript>("Shop/Mech/Items/Grid")[0].mech_name.text);
 
 		Tap("Shop/Mech/Next");

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class HeroIconScript : MonoBehaviour
 {
-    public enum CHARACHER_TATE
+    public enum CHARACTER_STATE
     { 
         LOCK = 1,
         UNLOCK = 2,
@@ -10,7 +10,7 @@ public class HeroIconScript : MonoBehaviour
         EQUIP = 4
     }
     private int m_id;
-    public CHARACHER_TATE  m_characterflag{get;set;}
+    public CHARACTER_STATE  m_characterflag{get;set;}
     public Transform m_Character_Head;
     public GameObject m_Equip;
     public GameObject m_Lock;
@@ -23,7 +23,7 @@ public class HeroIconScript : MonoBehaviour
     public Sprite m_bgSprite;
     public Sprite m_selectSprite;
 
-    public void InitData(int id, HeroData characterData, CHARACHER_TATE characterflag)
+    public void InitData(int id, HeroData characterData, CHARACTER_STATE characterflag)
     {
 
         m_characterData = characterData;
@@ -46,25 +46,25 @@ public class HeroIconScript : MonoBehaviour
 
     }
     
-    public void SetCharacterState(CHARACHER_TATE characterflag)
+    public void SetCharacterState(CHARACTER_STATE characterflag)
     { 
         
-        if (characterflag == CHARACHER_TATE.LOCK && Head != null)
+        if (characterflag == CHARACTER_STATE.LOCK && Head != null)
         {
             foreach (UI2DSprite r in Head.GetComponentsInChildren<UI2DSprite>())
             {
                 r.color = new Color(0.27f, 0.27f, 0.27f, 1.0f);
             }    
         }
-        if (m_characterflag == CHARACHER_TATE.LOCK && (characterflag != CHARACHER_TATE.LOCK) && Head != null)
+        if (m_characterflag == CHARACTER_STATE.LOCK && (characterflag != CHARACTER_STATE.LOCK) && Head != null)
         {
             foreach (UI2DSprite r in Head.GetComponentsInChildren<UI2DSprite>())
             {
                 r.color = new Color(1.0f, 1.0f, 1.0f, 1.0f);
             }    
         }
-        m_Equip.SetActive(characterflag == CHARACHER_TATE.EQUIP);
-        m_Lock.SetActive(characterflag == CHARACHER_TATE.LOCK);
+        m_Equip.SetActive(characterflag == CHARACTER_STATE.EQUIP);
+        m_Lock.SetActive(characterflag == CHARACTER_STATE.LOCK);
         m_characterflag = characterflag;
     }
 

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class HeroItemScript : MonoBehaviour {
     public int m_id;
-    public HeroIconScript.CHARACHER_TATE m_characterflag { get; set; }
+    public HeroIconScript.CHARACTER_STATE m_characterflag { get; set; }
     public UILabel hero_name;
     public Transform hero_root;
     private Transform heroTransform;
@@ -11,7 +11,7 @@ public class HeroItemScript : MonoBehaviour {
     private Hero hero;
 
     // Use this for initialization
-    public void InitData(int id,HeroData characterData,HeroIconScript.CHARACHER_TATE characterflag)
+    public void InitData(int id,HeroData characterData,HeroIconScript.CHARACTER_STATE characterflag)
     {
         m_id = id;
         m_HeroData = characterData;
@@ -90,7 +90,7 @@ public class HeroItemScript : MonoBehaviour {
         hero.weapons = new BattleWeapon[] { new BattleWeapon{ WeaponId = WeaponID, Ammo = 100, AmmoBox = 2 }, null, null, null };
         hero.weaponIndex = 0;
         hero.UpdateWeapon(null, false);
-        if (m_characterflag == HeroIconScript.CHARACHER_TATE.LOCK)
+        if (m_characterflag == HeroIconScript.CHARACTER_STATE.LOCK)
         {
             foreach (var spriteRenderer in heroTransform.GetComponentsInChildren<SpriteRenderer>())
             {
@@ -102,17 +102,17 @@ public class HeroItemScript : MonoBehaviour {
     {
         PanelHeroControler.m_pIns.ScrollByID(m_id);
     }
-    public void SetCharacterState(HeroIconScript.CHARACHER_TATE characterflag)
+    public void SetCharacterState(HeroIconScript.CHARACTER_STATE characterflag)
     {
 
-        if (characterflag == HeroIconScript.CHARACHER_TATE.LOCK)
+        if (characterflag == HeroIconScript.CHARACTER_STATE.LOCK)
         {
             foreach (var spriteRenderer in heroTransform.GetComponentsInChildren<SpriteRenderer>())
             {
                 spriteRenderer.color = new Color(0.27f, 0.27f, 0.27f, 1.0f);
             }
         }
-        if (m_characterflag == HeroIconScript.CHARACHER_TATE.LOCK && (characterflag != HeroIconScript.CHARACHER_TATE.LOCK))
+        if (m_characterflag == HeroIconScript.CHARACTER_STATE.LOCK && (characterflag != HeroIconScript.CHARACTER_STATE.LOCK))
         {
             foreach (var spriteRenderer in heroTransform.GetComponentsInChildren<SpriteRenderer>())
             {

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class MechIconScript : MonoBehaviour
 {
-    public enum CHARACHER_TATE
+    public enum CHARACTER_STATE
     {
         UNLOCK = 2,
         NO_EQUIP = 3,
@@ -10,7 +10,7 @@ public class MechIconScript : MonoBehaviour
     }
     public GameObject m_Select;
     private int m_id;
-    public CHARACHER_TATE m_characterflag { get; set; }
+    public CHARACTER_STATE m_characterflag { get; set; }
     public Transform m_Character_Head;
     public GameObject m_Equip;
     public GameObject m_Lock;
@@ -22,7 +22,7 @@ public class MechIconScript : MonoBehaviour
     public Sprite[] m_bgSprites;
     public Sprite m_bgSprite;
     public Sprite m_selectSprite;
-    public void InitData(int id, MechData characterData, CHARACHER_TATE characterflag)
+    public void InitData(int id, MechData characterData, CHARACTER_STATE characterflag)
     {
         m_characterData = characterData;
         m_id = id;
@@ -43,10 +43,10 @@ public class MechIconScript : MonoBehaviour
         SetCharacterState(characterflag);
     }
 
-    public void SetCharacterState(CHARACHER_TATE characterflag)
+    public void SetCharacterState(CHARACTER_STATE characterflag)
     {
-        m_Equip.SetActive(characterflag == CHARACHER_TATE.EQUIP);
-        m_Lock.SetActive(characterflag == CHARACHER_TATE.UNLOCK);
+        m_Equip.SetActive(characterflag == CHARACTER_STATE.EQUIP);
+        m_Lock.SetActive(characterflag == CHARACTER_STATE.UNLOCK);
         m_characterflag = characterflag;
     }
     public void ShowSelect(bool flag)

@@ -4,7 +4,7 @@ using UnityEngine;
 public class MechItemScript : MonoBehaviour
 {
     public int m_id;
-    public MechIconScript.CHARACHER_TATE m_characterflag { get; set; }
+    public MechIconScript.CHARACTER_STATE m_characterflag { get; set; }
     public UILabel mech_name;
     public Transform mech_root;
     private Transform mechTransform;
@@ -13,7 +13,7 @@ public class MechItemScript : MonoBehaviour
     private Mech mech;
 
     // Use this for initialization
-    public void InitData(int id, MechData characterData, MechIconScript.CHARACHER_TATE characterflag)
+    public void InitData(int id, MechData characterData, MechIconScript.CHARACTER_STATE characterflag)
     {
         m_id = id;
         m_MechData = characterData;
@@ -86,7 +86,7 @@ public class MechItemScript : MonoBehaviour
     {
         PanelMechControler.m_pIns.ScrollByID(m_id);
     }
-    public void SetCharacterState(MechIconScript.CHARACHER_TATE characterflag)
+    public void SetCharacterState(MechIconScript.CHARACTER_STATE characterflag)
     {
         m_characterflag = characterflag;
     }

@@ -19,12 +19,12 @@ public class PaneBuyControler : MonoBehaviour {
     {
         Showing360 = false;
         var totalCount = 4;
-        var rightTightShow = true;
+        var rightGiftShow = true;
         var giftdata = DataManager.GiftDatas.GetObject(15);
 
 		if(GameRunningData.Instance.CharactersBuyFlag.Contains(giftdata.Gift2ExtraData))
         {
-            rightTightShow = false;
+            rightGiftShow = false;
             totalCount = 3;
         }
         m_GeneralGoldBoxUIGrid.DestroyAllChild();
@@ -42,7 +42,7 @@ public class PaneBuyControler : MonoBehaviour {
                 trans.localPosition = new Vector3(155 * (totalCount - goldCount), 22, 0);
                 
                 ++goldCount;
-                if (goldCount == 1 && rightTightShow)
+                if (goldCount == 1 && rightGiftShow)
                 {
                     ++goldCount;
                 }
@@ -52,7 +52,7 @@ public class PaneBuyControler : MonoBehaviour {
                 trans.localPosition = new Vector3(155 * (totalCount - gemCount), 22, 0);
 
                 ++gemCount;
-                if (gemCount == 1 && rightTightShow)
+                if (gemCount == 1 && rightGiftShow)
                 {
                     ++gemCount;
                 }
@@ -62,7 +62,7 @@ public class PaneBuyControler : MonoBehaviour {
             trans.GetComponent<ShopBuyItem>().InitData(data, false, () => { Init(); });
            
         }
-        if (rightTightShow)
+        if (rightGiftShow)
         {
             Transform trans = PoolManager.Instance.BorrowResource(PoolManager.BuyGiftBoxFilePath).transform;
             m_GeneralGoldBoxUIGrid.AttachChild(trans, true);

@@ -32,8 +32,7 @@ public class WeaponItemScript : MonoBehaviour
         if (m_WeaponData.IconPrefab != null)
         {
             m_Weapon.transform.DestroyAllChild();
-            System.Object tmp = GameObject.Instantiate(m_WeaponData.IconPrefab);
-            GameObject WeaponObj = tmp as GameObject;
+            GameObject WeaponObj = GameObject.Instantiate(m_WeaponData.IconPrefab) as GameObject;
             Transform trans = WeaponObj.transform;
             m_Weapon.transform.AttachChild(trans);
             trans.localPosition = Vector3.zero;

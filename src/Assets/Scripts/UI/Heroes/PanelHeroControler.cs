@@ -112,24 +112,24 @@ public class PanelHeroControler : MonoBehaviour
 						characterList.Add (HeroIconScrollView.GetComponent<HeroIconScript> ());
 						
 
-						HeroIconScript.CHARACHER_TATE _characterFlag = HeroIconScript.CHARACHER_TATE.LOCK;
+						HeroIconScript.CHARACTER_STATE _characterFlag = HeroIconScript.CHARACTER_STATE.LOCK;
 			
 						if(Util.GetOriginalID(GameRunningData.Instance.HeroId) == Util.GetOriginalID(_heroData.Id))
 						{
 								EquipID = i;
-								_characterFlag = HeroIconScript.CHARACHER_TATE.EQUIP;
+								_characterFlag = HeroIconScript.CHARACTER_STATE.EQUIP;
 						}
 						else if(Util.IsHaveHeroOrMech(_heroData.Id))
 						{
-								_characterFlag = HeroIconScript.CHARACHER_TATE.NO_EQUIP;
+								_characterFlag = HeroIconScript.CHARACTER_STATE.NO_EQUIP;
 						}
 						else if(Util.GetHeroIsLock(_heroData))
 						{
-								_characterFlag = HeroIconScript.CHARACHER_TATE.LOCK;
+								_characterFlag = HeroIconScript.CHARACTER_STATE.LOCK;
 						}
 						else
 						{
-								_characterFlag = HeroIconScript.CHARACHER_TATE.UNLOCK;
+								_characterFlag = HeroIconScript.CHARACTER_STATE.UNLOCK;
 						}
 						
 						characterList[i].InitData (i, _heroData, _characterFlag);
@@ -289,9 +289,9 @@ public class PanelHeroControler : MonoBehaviour
 		  
 				int heroFragment = FragmentUtils.GetHeroFragment (_heroData.Id);
 		  
-				HeroIconScript.CHARACHER_TATE _characterFlag = characterList [CurrItemID].m_characterflag;
+				HeroIconScript.CHARACTER_STATE _characterFlag = characterList [CurrItemID].m_characterflag;
 
-				lockTip.gameObject.SetActive(_characterFlag.Equals (HeroIconScript.CHARACHER_TATE.LOCK));
+				lockTip.gameObject.SetActive(_characterFlag.Equals (HeroIconScript.CHARACTER_STATE.LOCK));
 
 				if (Util.GetOriginalID(_heroData.Id) == 3) {
 						ShowBuyButton (false);
@@ -310,9 +310,9 @@ public class PanelHeroControler : MonoBehaviour
 						foreach (UI2DSprite item in m_FavoriteWeapon.GetComponentsInChildren<UI2DSprite>()) {
 								item.depth += 3;
 						}
-						m_Button_Equip.SetActive (_characterFlag.Equals (HeroIconScript.CHARACHER_TATE.NO_EQUIP));
+						m_Button_Equip.SetActive (_characterFlag.Equals (HeroIconScript.CHARACTER_STATE.NO_EQUIP));
 
-						if (_characterFlag.Equals (HeroIconScript.CHARACHER_TATE.EQUIP)) {
+						if (_characterFlag.Equals (HeroIconScript.CHARACTER_STATE.EQUIP)) {
 								ShowBuyButton (false);
 								ShowUpgradeButton (true);
 
@@ -324,7 +324,7 @@ public class PanelHeroControler : MonoBehaviour
 										m_DNACount.transform.parent.gameObject.SetActive (false);
 								}
 								
-						} else if (_characterFlag.Equals (HeroIconScript.CHARACHER_TATE.NO_EQUIP)) {
+						} else if (_characterFlag.Equals (HeroIconScript.CHARACTER_STATE.NO_EQUIP)) {
 								ShowBuyButton (false);
 								ShowUpgradeButton (true);
 								
@@ -335,7 +335,7 @@ public class PanelHeroControler : MonoBehaviour
 								} else {
 										m_DNACount.transform.parent.gameObject.SetActive (false);
 								}
-						} else if (_characterFlag.Equals (HeroIconScript.CHARACHER_TATE.LOCK)) {
+						} else if (_characterFlag.Equals (HeroIconScript.CHARACTER_STATE.LOCK)) {
 								ShowBuyButton (true);
 								ShowUpgradeButton (false);
 				
@@ -358,7 +358,7 @@ public class PanelHeroControler : MonoBehaviour
 								m_DNAButton.text = GlobalText.Huode;
 								
 								
-						} else if (_characterFlag.Equals (HeroIconScript.CHARACHER_TATE.UNLOCK)) {
+						} else if (_characterFlag.Equals (HeroIconScript.CHARACTER_STATE.UNLOCK)) {
 								ShowBuyButton (true);
 								ShowUpgradeButton (false);
 								
@@ -452,8 +452,8 @@ public class PanelHeroControler : MonoBehaviour
 		  
 				Util.GetItem (Item_Type.Character, _heroData.Id, 1, false);
 		
-				characterList [CurrItemID].SetCharacterState (HeroIconScript.CHARACHER_TATE.NO_EQUIP);
-				jueseList [CurrItemID].SetCharacterState (HeroIconScript.CHARACHER_TATE.NO_EQUIP);
+				characterList [CurrItemID].SetCharacterState (HeroIconScript.CHARACTER_STATE.NO_EQUIP);
+				jueseList [CurrItemID].SetCharacterState (HeroIconScript.CHARACTER_STATE.NO_EQUIP);
 		
 				OnEquipClick (); 
 		
@@ -466,7 +466,7 @@ public class PanelHeroControler : MonoBehaviour
 
 		public void OnEquipClick ()
 		{
-				characterList [EquipID].SetCharacterState (HeroIconScript.CHARACHER_TATE.NO_EQUIP);
+				characterList [EquipID].SetCharacterState (HeroIconScript.CHARACTER_STATE.NO_EQUIP);
 				EquipID = CurrItemID;
 		 
 				GameRunningData.Instance.HeroId = m_CharacterData [EquipID].Id;
@@ -480,7 +480,7 @@ public class PanelHeroControler : MonoBehaviour
 				});
 		 
 				ShopUIControler.m_pIns.m_PanelWeapon.InitWeaponFlag = false; 
-				characterList [EquipID].SetCharacterState (HeroIconScript.CHARACHER_TATE.EQUIP);
+				characterList [EquipID].SetCharacterState (HeroIconScript.CHARACTER_STATE.EQUIP);
 				FightingControler.GetAllFighting ().ToString ();
 				RefreshParameter ();
 		}
@@ -509,7 +509,7 @@ public class PanelHeroControler : MonoBehaviour
 		public void HeroUpgrade (int ToHeroId)
 		{
 				m_CharacterData [CurrItemID] = DataManager.Heroes.GetObject (ToHeroId);
-				HeroIconScript.CHARACHER_TATE characterState = this.characterList [CurrItemID].m_characterflag;
+				HeroIconScript.CHARACTER_STATE characterState = this.characterList [CurrItemID].m_characterflag;
 				characterList [CurrItemID].InitData (CurrItemID, m_CharacterData [CurrItemID], characterState);
 				jueseList [CurrItemID].InitData (CurrItemID, m_CharacterData [CurrItemID], characterState);
 				jueseList [CurrItemID].ScrollToThis ();
@@ -529,9 +529,9 @@ public class PanelHeroControler : MonoBehaviour
 
 				int dna = FragmentUtils.GetHeroFragment (_characterData.Id);
 				
-				HeroIconScript.CHARACHER_TATE _characterFlag = characterList [CurrItemID].m_characterflag;
+				HeroIconScript.CHARACTER_STATE _characterFlag = characterList [CurrItemID].m_characterflag;
 				
-				if (_characterFlag.Equals (HeroIconScript.CHARACHER_TATE.EQUIP) || _characterFlag.Equals (HeroIconScript.CHARACHER_TATE.NO_EQUIP)) {
+				if (_characterFlag.Equals (HeroIconScript.CHARACTER_STATE.EQUIP) || _characterFlag.Equals (HeroIconScript.CHARACTER_STATE.NO_EQUIP)) {
 						if (dna > 0) {
 								int Gold = dna * DataManager.Heroes.GetObject (Util.GetOriginalID (_characterData.Id)).FragmentExchangePrice;
 								
@@ -572,8 +572,8 @@ public class PanelHeroControler : MonoBehaviour
 		
 		public void DNABuildSuccess ()
 		{
-				characterList [CurrItemID].SetCharacterState (HeroIconScript.CHARACHER_TATE.NO_EQUIP);
-				jueseList [CurrItemID].SetCharacterState (HeroIconScript.CHARACHER_TATE.NO_EQUIP);
+				characterList [CurrItemID].SetCharacterState (HeroIconScript.CHARACTER_STATE.NO_EQUIP);
+				jueseList [CurrItemID].SetCharacterState (HeroIconScript.CHARACTER_STATE.NO_EQUIP);
 				FightingControler.GetAllFighting ().ToString ();
 				RefreshParameter ();
 				ShopUIControler.m_pIns.RefreshGoldAndGem ();

@@ -81,17 +81,17 @@ public class PanelMechControler : MonoBehaviour {
 					Transform m_go = PoolManager.Instance.BorrowResource(PoolManager.MechIconScrollViewFilePath).transform;
 					ZhiwawaUIGrid.AttachChild(m_go,true);	
 					MechItemList.Add(m_go.GetComponent<MechIconScript>());
-					MechIconScript.CHARACHER_TATE characterState = MechIconScript.CHARACHER_TATE.UNLOCK;
+					MechIconScript.CHARACTER_STATE characterState = MechIconScript.CHARACTER_STATE.UNLOCK;
 					if (Util.GetOriginalID(equipid)==Util.GetOriginalID(data.Id))
 					{
 						if(!Util.IsHaveHeroOrMech(data.Id))
 							Util.GetItem(Item_Type.Mech,Util.GetOriginalID( data.Id), 1,false);
 						EquipID = i;
-						characterState = MechIconScript.CHARACHER_TATE.EQUIP;
+						characterState = MechIconScript.CHARACTER_STATE.EQUIP;
 					}
 					else if (Util.IsHaveHeroOrMech(data.Id))
 					{
-						characterState = MechIconScript.CHARACHER_TATE.NO_EQUIP;
+						characterState = MechIconScript.CHARACTER_STATE.NO_EQUIP;
 					}
 					MechItemList[i].InitData(i, data, characterState);
 					
@@ -221,19 +221,19 @@ public class PanelMechControler : MonoBehaviour {
 				m_goChild.GetComponent<UILabel>().text = data.TalentText;
 			}
 		}
-		MechIconScript.CHARACHER_TATE state = MechItemList[CurrItemID].m_characterflag;
-		m_Button_Equip.SetActive(state.Equals(MechIconScript.CHARACHER_TATE.NO_EQUIP));
-		if (state.Equals(MechIconScript.CHARACHER_TATE.EQUIP))
+		MechIconScript.CHARACTER_STATE state = MechItemList[CurrItemID].m_characterflag;
+		m_Button_Equip.SetActive(state.Equals(MechIconScript.CHARACTER_STATE.NO_EQUIP));
+		if (state.Equals(MechIconScript.CHARACTER_STATE.EQUIP))
 		{
 			ShowBuyButton(false);
 			ShowUpgradeButton(true);
 		}
-		else if (state.Equals(MechIconScript.CHARACHER_TATE.NO_EQUIP))
+		else if (state.Equals(MechIconScript.CHARACTER_STATE.NO_EQUIP))
 		{
 			ShowBuyButton(false);
 			ShowUpgradeButton(true);
 		}
-		else if(state.Equals(MechIconScript.CHARACHER_TATE.UNLOCK))
+		else if(state.Equals(MechIconScript.CHARACTER_STATE.UNLOCK))
 		{
 			ShowBuyButton(true);
 			ShowUpgradeButton(false);
@@ -319,8 +319,8 @@ public class PanelMechControler : MonoBehaviour {
 			GameRunningData.Instance.GemSize -= item.GemSize;
 			GameRunningData.Instance.GoldSize -= item.GoldSize;
 			Util.GetItem(Item_Type.Mech, characterData.Id, 1,false);
-			MechItemList[CurrItemID].SetCharacterState(MechIconScript.CHARACHER_TATE.NO_EQUIP);
-			MechIconList[CurrItemID].SetCharacterState(MechIconScript.CHARACHER_TATE.NO_EQUIP);
+			MechItemList[CurrItemID].SetCharacterState(MechIconScript.CHARACTER_STATE.NO_EQUIP);
+			MechIconList[CurrItemID].SetCharacterState(MechIconScript.CHARACTER_STATE.NO_EQUIP);
 			OnEquipClick();
 			ShopUIControler.m_pIns.RefreshGoldAndGem();
 			RefreshParameter();
@@ -330,12 +330,12 @@ public class PanelMechControler : MonoBehaviour {
 	
 	public void OnEquipClick()
 	{
-		MechItemList[EquipID].SetCharacterState(MechIconScript.CHARACHER_TATE.NO_EQUIP);
+		MechItemList[EquipID].SetCharacterState(MechIconScript.CHARACTER_STATE.NO_EQUIP);
 		EquipID = CurrItemID;
 		
 		GameRunningData.SaveData("MechId", m_CharacterData[EquipID].Id);
 		
-		MechItemList[EquipID].SetCharacterState(MechIconScript.CHARACHER_TATE.EQUIP);
+		MechItemList[EquipID].SetCharacterState(MechIconScript.CHARACTER_STATE.EQUIP);
 		
 		
 		
@@ -367,7 +367,7 @@ public class PanelMechControler : MonoBehaviour {
 	public void MechUpgrade(int ToMechId)
 	{
 		m_CharacterData[CurrItemID] = DataManager.Mechs.GetObject(ToMechId);
-		MechIconScript.CHARACHER_TATE characterState = MechItemList[CurrItemID].m_characterflag;
+		MechIconScript.CHARACTER_STATE characterState = MechItemList[CurrItemID].m_characterflag;
 		MechItemList[CurrItemID].InitData(CurrItemID, m_CharacterData[CurrItemID], characterState);
 		MechIconList[CurrItemID].InitData(CurrItemID, m_CharacterData[CurrItemID], characterState);
 		StartCoroutine(SelectEquipMech(CurrItemID));
@@ -379,8 +379,8 @@ public class PanelMechControler : MonoBehaviour {
 	
 	public void DNABuildSuccess()
 	{
-		MechItemList[CurrItemID].SetCharacterState(MechIconScript.CHARACHER_TATE.NO_EQUIP);
-		MechIconList[CurrItemID].SetCharacterState(MechIconScript.CHARACHER_TATE.NO_EQUIP);
+		MechItemList[CurrItemID].SetCharacterState(MechIconScript.CHARACTER_STATE.NO_EQUIP);
+		MechIconList[CurrItemID].SetCharacterState(MechIconScript.CHARACTER_STATE.NO_EQUIP);
 		FightingControler.GetAllFighting().ToString();
 		RefreshParameter();
 		ShopUIControler.m_pIns.RefreshGoldAndGem();

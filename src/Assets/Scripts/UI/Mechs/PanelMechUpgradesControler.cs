@@ -86,23 +86,23 @@ public class PanelMechUpgradesControler : MonoBehaviour
 			}
 			else
 			{
-				BuyData _buyData2 = Util.GetBuyDataByGoldOrGem(mechUpgrades.Gold, mechUpgrades.Gems);
-				if (_buyData2.Gold > 0)
+				BuyData _buyData = Util.GetBuyDataByGoldOrGem(mechUpgrades.Gold, mechUpgrades.Gems);
+				if (_buyData.Gold > 0)
 				{
-					tips.text = string.Format (GlobalText.Not_Enough_Golds, _buyData2.Price, _buyData2.Gold);
+					tips.text = string.Format (GlobalText.Not_Enough_Golds, _buyData.Price, _buyData.Gold);
 				}
 				else
 				{
-					tips.text = string.Format (GlobalText.Not_Enough_Gems, _buyData2.Price, _buyData2.Gem);
+					tips.text = string.Format (GlobalText.Not_Enough_Gems, _buyData.Price, _buyData.Gem);
 				}
 				spriteBuy.text = GlobalText.GouMaiShengji;
 			}
 			#region buy
-			BuyData buyData2 = DataManager.GetBuyDataByID(10);
+			BuyData oneKey = DataManager.GetBuyDataByID(10);
 			
 			m_OneKeyText.color = GlobalText.UpgradeColor;
-			m_OneKeyText.text = string.Format(GlobalText.OneKeyText,buyData2.Price.ToString(),buyData2.Gold.ToString());
-			f_Button_Upgrade.GetComponent<IOSBuyButton>().Show(string.Format(GlobalText.BuyPrice,buyData2.Price.ToString()),GlobalText.OneKey);
+			m_OneKeyText.text = string.Format(GlobalText.OneKeyText,oneKey.Price.ToString(),oneKey.Gold.ToString());
+			f_Button_Upgrade.GetComponent<IOSBuyButton>().Show(string.Format(GlobalText.BuyPrice,oneKey.Price.ToString()),GlobalText.OneKey);
 			#endregion	
 		}
 	}
