@@ -33,9 +33,9 @@ public class AchievementItem : MonoBehaviour {
 		_Title.text = _achievementData.Name;
 		
 		//初始化的时候需要判断是否已经达成
-		_ReceiveButton.SetActive(value==-100);
-		_ProgressGameObject.SetActive(!(value==-100));
-		if(value == -100){
+		_ReceiveButton.SetActive(value==(int)AchievementRefreshTag.RequestFinished);
+		_ProgressGameObject.SetActive(!(value==(int)AchievementRefreshTag.RequestFinished));
+		if(value == (int)AchievementRefreshTag.RequestFinished){
 			GetComponent<BoxCollider2D>().size = new Vector2(620,110);
 			GetComponent<BoxCollider2D>().center = new Vector2(-15,0);
 		}
@@ -44,7 +44,7 @@ public class AchievementItem : MonoBehaviour {
 			GetComponent<BoxCollider2D>().center = new Vector2(75,0);
 		}
 
-		if(value!=-100){
+		if(value!=(int)AchievementRefreshTag.RequestFinished){
 			//初始化进度条的值
 			for(int i = 0; i < _ProgressGameObject.transform.childCount; i++) {
 				Transform childT = _ProgressGameObject.transform.GetChild(i);

@@ -70,7 +70,7 @@ public class MedalControler{
 				_unFinish.Add(_achData);
 			}
 			else {
-				_achData.Progress = -100;
+				_achData.Progress = (int)AchievementRefreshTag.RequestFinished;
 				_haveFinish.Add(_achData);
 			}
 		}
@@ -101,8 +101,8 @@ public class MedalControler{
 	//先从每日任务的集合中获取存储的信息(只有ID和打开商店需要的值) 再拼接出具体的需要的相信信息
 	public static List<DailyData> GetAllDailyDataShouldShow() 
 	{
-		List<DailyData> notOver = new List<DailyData>();
-		List<DailyData> OverList = new List<DailyData>();
+		List<DailyData> haveFinish = new List<DailyData>();
+		List<DailyData> unFinish = new List<DailyData>();
 		foreach(KeyValuePair<int, int> data in GameRunningData.Instance.DailyTask) {
 			if(GameRunningData.Instance.ReceivedDaily.Contains(data.Key)) {
 				continue;
@@ -132,18 +132,18 @@ public class MedalControler{
 			
 			if(currValue < realData.Target) {
 				realData.Progress = currValue;
-				OverList.Add(realData);
+				unFinish.Add(realData);
 			}
 			else {
-				realData.Progress = -100;
-				notOver.Add(realData);
+				realData.Progress = (int)AchievementRefreshTag.RequestFinished;
+				haveFinish.Add(realData);
 			}
 		}
 
-		for(int i = 0; i < OverList.Count; i++) {
-			notOver.Add(OverList[i]);
+		for(int i = 0; i < unFinish.Count; i++) {
+			haveFinish.Add(unFinish[i]);
 		}
-		return notOver;
+		return haveFinish;
 	}
 	
 	public static void RefreshLevelCountDailyTask(int value = 1) 

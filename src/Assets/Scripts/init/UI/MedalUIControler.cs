@@ -175,26 +175,26 @@ public class MedalUIControler : MonoBehaviour
         List<AchievementData> achievements = new List<AchievementData>();
         foreach (AchievementData achievementData in MedalControler.GetAllAchievementDataShouldShow())
         {
-            if (achievementData.Progress == -100)
+            if (achievementData.Progress == (int)AchievementRefreshTag.RequestFinished)
             {
                 achievements.Add(achievementData);
             }
         }
-        int count1 = achievements.Count;
+        int achievementCount = achievements.Count;
 
         List<AchievementData> dailys = new List<AchievementData>();
         foreach (AchievementData dailyData in MedalControler.GetAllDailyDataShouldShow())
         {
-            if (dailyData.Progress == -100)
+            if (dailyData.Progress == (int)AchievementRefreshTag.RequestFinished)
             {
                 dailys.Add(dailyData);
             }
         }
-        int count2 = dailys.Count;
-        m_Button1Point.gameObject.SetActive(count1 > 0);
-        m_Button1Point.text = count1.ToString();
-        m_Button2Point.gameObject.SetActive(count2 > 0);
-        m_Button2Point.text = count2.ToString();
+        int dailyCount = dailys.Count;
+        m_Button1Point.gameObject.SetActive(achievementCount > 0);
+        m_Button1Point.text = achievementCount.ToString();
+        m_Button2Point.gameObject.SetActive(dailyCount > 0);
+        m_Button2Point.text = dailyCount.ToString();
     }
 
 }

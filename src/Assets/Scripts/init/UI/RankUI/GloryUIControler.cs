@@ -26,17 +26,17 @@ public class GloryUIControler : MonoBehaviour
 				}
 			}
 			this.CurrGloryID = -1;
-			foreach (GloryData gloryData2 in list)
+			foreach (GloryData gloryData in list)
 			{
-				if (gloryData2.Target >= RankUIControler.myRank)
+				if (gloryData.Target >= RankUIControler.myRank)
 				{
-					this.CurrGloryID = gloryData2.Id;
+					this.CurrGloryID = gloryData.Id;
 					break;
 				}
 			}
 		}
-		GloryData @object = DataManager.Glorys.GetObject(this.CurrGloryID);
-		if (@object == null)
+		GloryData currGlory = DataManager.Glorys.GetObject(this.CurrGloryID);
+		if (currGlory == null)
 		{
 			this.CurrGloryID = -1;
 		}
@@ -55,19 +55,19 @@ public class GloryUIControler : MonoBehaviour
 				Transform child = this.Glory.GetChild(i);
 				if (child.name.Equals("1"))
 				{
-					child.GetComponent<UILabel>().text = "x" + @object.RewardGrenades.ToString();
+					child.GetComponent<UILabel>().text = "x" + currGlory.RewardGrenades.ToString();
 				}
 				else if (child.name.Equals("2"))
 				{
-					child.GetComponent<UILabel>().text = "x" + @object.RewardMedKit.ToString();
+					child.GetComponent<UILabel>().text = "x" + currGlory.RewardMedKit.ToString();
 				}
 				else if (child.name.Equals("3"))
 				{
-					child.GetComponent<UILabel>().text = "x" + @object.RewardGold.ToString();
+					child.GetComponent<UILabel>().text = "x" + currGlory.RewardGold.ToString();
 				}
 				else if (child.name.Equals("4"))
 				{
-					child.GetComponent<UILabel>().text = "x" + @object.RewardGems.ToString();
+					child.GetComponent<UILabel>().text = "x" + currGlory.RewardGems.ToString();
 				}
 				else if (child.name.Equals("Get"))
 				{
@@ -85,18 +85,18 @@ public class GloryUIControler : MonoBehaviour
 	public void OnRicived()
 	{
 		GameRunningData.SaveData("GloryIsRecived", true);
-		GloryData @object = DataManager.Glorys.GetObject(this.CurrGloryID);
-		if (@object == null)
+		GloryData currGlory = DataManager.Glorys.GetObject(this.CurrGloryID);
+		if (currGlory == null)
 		{
 			this.CurrGloryID = -1;
 		}
 		else
 		{
-			CollectInfoManager.RankGlorySuccess(@object.Id.ToString());
-			Util.GetItem(Item_Type.Grenade, 0, @object.RewardGrenades, true);
-			Util.GetItem(Item_Type.Medical, 0, @object.RewardMedKit, true);
-			Util.GetItem(Item_Type.Gold, 0, @object.RewardGold, true);
-			Util.GetItem(Item_Type.Gem, 0, @object.RewardGems, true);
+			CollectInfoManager.RankGlorySuccess(currGlory.Id.ToString());
+			Util.GetItem(Item_Type.Grenade, 0, currGlory.RewardGrenades, true);
+			Util.GetItem(Item_Type.Medical, 0, currGlory.RewardMedKit, true);
+			Util.GetItem(Item_Type.Gold, 0, currGlory.RewardGold, true);
+			Util.GetItem(Item_Type.Gem, 0, currGlory.RewardGems, true);
 			RewardUIControler.m_pIns.RefreshGoldAndGem();
 		}
 		this.OnEnable();

@@ -3,22 +3,22 @@ using System.Collections.Generic;
 
 public class RankControler
 {
-	public static List<GloryData> GetAllAchievementDataShouldShow()
+	public static List<GloryData> GetAllGloryDataShouldShow()
 	{
 		List<GloryData> list = new List<GloryData>();
-		List<GloryData> list2 = new List<GloryData>();
+		List<GloryData> rankGlorys = new List<GloryData>();
 		foreach (GloryData gloryData in DataManager.Glorys.Objects)
 		{
 			if (gloryData.Category == 1)
 			{
-				list2.Add(gloryData);
+				rankGlorys.Add(gloryData);
 			}
 		}
-		foreach (GloryData gloryData2 in list2)
+		foreach (GloryData gloryData in rankGlorys)
 		{
-			if (RankUIControler.myRank <= gloryData2.Target && !GameRunningData.Instance.ReceivedAchievement.Contains(gloryData2.Id))
+			if (RankUIControler.myRank <= gloryData.Target && !GameRunningData.Instance.ReceivedAchievement.Contains(gloryData.Id))
 			{
-				list.Add(gloryData2);
+				list.Add(gloryData);
 			}
 		}
 		return list;

@@ -66,10 +66,10 @@ public class RankUIControler : MonoBehaviour
 	{
 		this.isRank = false;
 		this.OpenRank();
-		UIPanel component = this.RankGridparent.parent.GetComponent<UIPanel>();
-		if (component != null)
+		UIPanel panel = this.RankGridparent.parent.GetComponent<UIPanel>();
+		if (panel != null)
 		{
-			SpringPanel.Begin(component.cachedGameObject, new Vector3(28f, 56f, 0f), 13f);
+			SpringPanel.Begin(panel.cachedGameObject, new Vector3(28f, 56f, 0f), 13f);
 		}
 		this.RefreshRank();
 	}
@@ -95,38 +95,38 @@ public class RankUIControler : MonoBehaviour
 
 	private void RefreshRank()
 	{
-		List<PlayerNameData> list = new List<PlayerNameData>();
-		List<PlayerNameData> list2 = new List<PlayerNameData>();
-		List<PlayerNameData> list3 = new List<PlayerNameData>();
-		List<PlayerNameData> list4 = new List<PlayerNameData>();
+		List<PlayerNameData> otherNamePool = new List<PlayerNameData>();
+		List<PlayerNameData> otherNames = new List<PlayerNameData>();
+		List<PlayerNameData> topNamePool = new List<PlayerNameData>();
+		List<PlayerNameData> topNames = new List<PlayerNameData>();
 		foreach (PlayerNameData playerNameData in DataManager.PlayerNames.Objects)
 		{
 			if (playerNameData.Type == 1)
 			{
-				list.Add(playerNameData);
+				otherNamePool.Add(playerNameData);
 			}
 			else if (playerNameData.Type == 2)
 			{
-				list3.Add(playerNameData);
+				topNamePool.Add(playerNameData);
 			}
 		}
 		for (int i = 0; i < 21; i++)
 		{
-			PlayerNameData item = list[UnityEngine.Random.Range(0, list.Count)];
-			while (list2.Contains(item))
+			PlayerNameData item = otherNamePool[UnityEngine.Random.Range(0, otherNamePool.Count)];
+			while (otherNames.Contains(item))
 			{
-				item = list[UnityEngine.Random.Range(0, list.Count)];
+				item = otherNamePool[UnityEngine.Random.Range(0, otherNamePool.Count)];
 			}
-			list2.Add(item);
+			otherNames.Add(item);
 		}
 		for (int j = 0; j < 21; j++)
 		{
-			PlayerNameData item2 = list3[UnityEngine.Random.Range(0, list3.Count)];
-			while (list4.Contains(item2))
+			PlayerNameData item2 = topNamePool[UnityEngine.Random.Range(0, topNamePool.Count)];
+			while (topNames.Contains(item2))
 			{
-				item2 = list3[UnityEngine.Random.Range(0, list3.Count)];
+				item2 = topNamePool[UnityEngine.Random.Range(0, topNamePool.Count)];
 			}
-			list4.Add(item2);
+			topNames.Add(item2);
 		}
 		this.RankList20 = GameRunningData.Load<List<RankBean>>("RankList20", null);
 		if (this.RankList20 == null)
@@ -134,7 +134,7 @@ public class RankUIControler : MonoBehaviour
 			this.RankList20 = new List<RankBean>();
 			for (int k = 0; k < 20; k++)
 			{
-				this.RankList20.Add(new RankBean(list4[k].Name, this.GetFightingByRank(k + 1)));
+				this.RankList20.Add(new RankBean(topNames[k].Name, this.GetFightingByRank(k + 1)));
 			}
 			GameRunningData.Save<List<RankBean>>("RankList20", this.RankList20);
 		}
@@ -142,20 +142,20 @@ public class RankUIControler : MonoBehaviour
 		{
 			for (int l = 0; l < this.RankList20.Count; l++)
 			{
-				int num = this.RankList20[l]._fighting;
-				if (num < 100000)
+				int rivalFighting = this.RankList20[l]._fighting;
+				if (rivalFighting < 100000)
 				{
-					num += UnityEngine.Random.Range(3000, 8000);
+					rivalFighting += UnityEngine.Random.Range(3000, 8000);
 				}
-				else if (num < 130000)
+				else if (rivalFighting < 130000)
 				{
-					num += UnityEngine.Random.Range(100, 1000);
+					rivalFighting += UnityEngine.Random.Range(100, 1000);
 				}
 				else
 				{
-					num += UnityEngine.Random.Range(0, 100);
+					rivalFighting += UnityEngine.Random.Range(0, 100);
 				}
-				this.RankList20[l]._fighting = num;
+				this.RankList20[l]._fighting = rivalFighting;
 			}
 			GameRunningData.Save<List<RankBean>>("RankList20", this.RankList20);
 			GameRunningData.SaveData<bool>("RankRefresh", false);
@@ -192,36 +192,36 @@ public class RankUIControler : MonoBehaviour
 		}
 		else
 		{
-			for (int num2 = 0; num2 < 10; num2++)
+			for (int n = 0; n < 10; n++)
 			{
-				fighting = this.RankList20[num2]._fighting;
-				this.ShowRankList.Add(new RankBean(num2 + 1, this.RankList20[num2]._name, fighting));
+				fighting = this.RankList20[n]._fighting;
+				this.ShowRankList.Add(new RankBean(n + 1, this.RankList20[n]._name, fighting));
 			}
 			this.ShowRankList.Add(new RankBean(22, "...", fighting - 1));
 			RankUIControler.myRank = Mathf.Max(this.GetRankByFighting(RankUIControler.myFighting), RankUIControler.myRank);
-			for (int num3 = RankUIControler.myRank - 5; num3 <= RankUIControler.myRank + 5; num3++)
+			for (int rank = RankUIControler.myRank - 5; rank <= RankUIControler.myRank + 5; rank++)
 			{
-				if (num3 == RankUIControler.myRank)
+				if (rank == RankUIControler.myRank)
 				{
 					fighting = RankUIControler.myFighting;
 					this.ShowRankList.Add(new RankBean(RankUIControler.myRank, "我", fighting));
 				}
-				else if (num3 <= 20)
+				else if (rank <= 20)
 				{
-					fighting = this.RankList20[num3 - 1]._fighting;
-					this.ShowRankList.Add(new RankBean(num3, this.RankList20[num3 - 1]._name, fighting));
+					fighting = this.RankList20[rank - 1]._fighting;
+					this.ShowRankList.Add(new RankBean(rank, this.RankList20[rank - 1]._name, fighting));
 				}
 				else
 				{
-					fighting = this.GetFightingByRank(num3);
-					this.ShowRankList.Add(new RankBean(num3, list2[num3 - (RankUIControler.myRank - 5)].Name, fighting));
+					fighting = this.GetFightingByRank(rank);
+					this.ShowRankList.Add(new RankBean(rank, otherNames[rank - (RankUIControler.myRank - 5)].Name, fighting));
 				}
 			}
 			this.ShowRankList.Add(new RankBean(RankUIControler.myRank + 10, "...", fighting - 1));
 		}
-		for (int num4 = 0; num4 < 10; num4++)
+		for (int n = 0; n < 10; n++)
 		{
-			this.ShowRankList.Add(new RankBean(4990 + num4, list2[num4 + 11].Name, 1600));
+			this.ShowRankList.Add(new RankBean(4990 + n, otherNames[n + 11].Name, 1600));
 		}
 		this.ShowRankList.Add(new RankBean(10000, "...", 100));
 		this.m_MyRank.text = RankUIControler.myRank.ToString();
@@ -237,7 +237,7 @@ public class RankUIControler : MonoBehaviour
 			this.RankGridparent.AttachChild(_RankItem, true);
 			RankItem ri = _RankItem.GetComponent<RankItem>();
 			ri.InitData(this.ShowRankList[i]);
-			_RankItem.localPosition = new Vector3(0f, -90f * (float)i, 0f);
+			_RankItem.localPosition = new Vector3(0f, -90f * i, 0f);
 			yield return new WaitForSeconds(0.05f);
 		}
 		yield break;
@@ -248,35 +248,35 @@ public class RankUIControler : MonoBehaviour
 		int result = 5000;
 		if (fighting < 6000)
 		{
-			result = (int)(5696f - 0.44943f * (float)fighting);
+			result = (int)(5696f - 0.44943f * fighting);
 		}
 		else if (fighting < 20000)
 		{
-			result = (int)(4157f - 0.192857f * (float)fighting);
+			result = (int)(4157f - 0.192857f * fighting);
 		}
 		else if (fighting < 35000)
 		{
-			result = (int)(800f - 0.02f * (float)fighting);
+			result = (int)(800f - 0.02f * fighting);
 		}
 		else if (fighting < 42000)
 		{
-			result = (int)(350f - 0.007142f * (float)fighting);
+			result = (int)(350f - 0.007142f * fighting);
 		}
 		else if (fighting < 50000)
 		{
-			result = (int)(155f - 0.0025f * (float)fighting);
+			result = (int)(155f - 0.0025f * fighting);
 		}
 		else if (fighting < 58000)
 		{
-			result = (int)(92.5f - 0.00125f * (float)fighting);
+			result = (int)(92.5f - 0.00125f * fighting);
 		}
 		else if (fighting < 70000)
 		{
-			result = (int)(68.333f - 0.00083f * (float)fighting);
+			result = (int)(68.333f - 0.00083f * fighting);
 		}
 		else if (fighting < 92000)
 		{
-			result = (int)(38.636364f - 0.000409091f * (float)fighting);
+			result = (int)(38.636364f - 0.000409091f * fighting);
 		}
 		else
 		{
@@ -287,47 +287,47 @@ public class RankUIControler : MonoBehaviour
 
 	public int GetFightingByRank(int rank)
 	{
-		int num;
+		int fighting;
 		if (rank < 10)
 		{
-			num = (int)((38.63636364 - (double)rank) / 0.0004090910078957677);
-			num += UnityEngine.Random.Range(0, 2400);
+			fighting = (int)((38.63636364 - rank) / 0.0004090910078957677);
+			fighting += UnityEngine.Random.Range(0, 2400);
 		}
 		else if (rank < 20)
 		{
-			num = (int)((68.333 - (double)rank) / 0.0008299999753944576);
-			num += UnityEngine.Random.Range(0, 1200);
+			fighting = (int)((68.333 - rank) / 0.0008299999753944576);
+			fighting += UnityEngine.Random.Range(0, 1200);
 		}
 		else if (rank < 30)
 		{
-			num = (int)((92.5 - (double)rank) / 0.0012499999720603228);
-			num += UnityEngine.Random.Range(0, 800);
+			fighting = (int)((92.5 - rank) / 0.0012499999720603228);
+			fighting += UnityEngine.Random.Range(0, 800);
 		}
 		else if (rank < 50)
 		{
-			num = (int)((155f - (float)rank) / 0.0025f);
-			num += UnityEngine.Random.Range(0, 400);
+			fighting = (int)((155f - rank) / 0.0025f);
+			fighting += UnityEngine.Random.Range(0, 400);
 		}
 		else if (rank < 100)
 		{
-			num = (int)((350f - (float)rank) / 0.007142f);
-			num += UnityEngine.Random.Range(0, 140);
+			fighting = (int)((350f - rank) / 0.007142f);
+			fighting += UnityEngine.Random.Range(0, 140);
 		}
 		else if (rank < 300)
 		{
-			num = (int)((800f - (float)rank) / 0.02f);
-			num += UnityEngine.Random.Range(0, 50);
+			fighting = (int)((800f - rank) / 0.02f);
+			fighting += UnityEngine.Random.Range(0, 50);
 		}
 		else if (rank < 3000)
 		{
-			num = (int)((4157f - (float)rank) / 0.192857f);
-			num += UnityEngine.Random.Range(0, 5);
+			fighting = (int)((4157f - rank) / 0.192857f);
+			fighting += UnityEngine.Random.Range(0, 5);
 		}
 		else
 		{
-			num = (int)((5696f - (float)rank) / 0.44943f);
-			num += UnityEngine.Random.Range(0, 2);
+			fighting = (int)((5696f - rank) / 0.44943f);
+			fighting += UnityEngine.Random.Range(0, 2);
 		}
-		return num;
+		return fighting;
 	}
 }

@@ -45,12 +45,12 @@ public class RewardUIControler : MonoBehaviour
 		this.CurrPanel = RewardPanel.DAILY;
 		this.ShowPanelGLORY();
 		this.RefreshPromptSystem();
-		MainButton.OnGroupButtonClick += new MainButton.EventGroupButton(this.OnButtonClick);
+		MainButton.OnGroupButtonClick += this.OnButtonClick;
 	}
 
 	private void OnDisable()
 	{
-		MainButton.OnGroupButtonClick -= new MainButton.EventGroupButton(this.OnButtonClick);
+		MainButton.OnGroupButtonClick -= this.OnButtonClick;
 	}
 
 	public void OnButtonClick(int Group, int which)
@@ -94,7 +94,7 @@ public class RewardUIControler : MonoBehaviour
 				this.UIAchievementGridparent.AttachChild(_GloryItem, true);
 				GloryItem ai = _GloryItem.GetComponent<GloryItem>();
 				ai.InitData(this._Glorys[i], RewardPanel.GLORY);
-				ai.transform.localPosition = new Vector3(0f, -120f * (float)count, 0f);
+				ai.transform.localPosition = new Vector3(0f, -120f * count, 0f);
 				count++;
 				yield return new WaitForSeconds(0.02f);
 			}
@@ -107,7 +107,7 @@ public class RewardUIControler : MonoBehaviour
 				this.UIAchievementGridparent.AttachChild(_GloryItem2, true);
 				GloryItem ai2 = _GloryItem2.GetComponent<GloryItem>();
 				ai2.InitData(this._Glorys[j], RewardPanel.GLORY);
-				ai2.transform.localPosition = new Vector3(0f, -120f * (float)count, 0f);
+				ai2.transform.localPosition = new Vector3(0f, -120f * count, 0f);
 				count++;
 				yield return new WaitForSeconds(0.02f);
 			}
@@ -166,13 +166,13 @@ public class RewardUIControler : MonoBehaviour
 
 	private void RefreshPromptSystem()
 	{
-		List<GloryData> list = RankControler.GetAllAchievementDataShouldShow();
-		int count = list.Count;
-		List<DailyData> list2 = RankControler.GetAllDailyDataShouldShow();
-		int count2 = list2.Count;
-		this.m_Button1Point.gameObject.SetActive(count > 0);
-		this.m_Button1Point.text = count.ToString();
-		this.m_Button2Point.gameObject.SetActive(count2 > 0);
-		this.m_Button2Point.text = count2.ToString();
+		List<GloryData> gloryList = RankControler.GetAllGloryDataShouldShow();
+		int gloryCount = gloryList.Count;
+		List<DailyData> dailyList = RankControler.GetAllDailyDataShouldShow();
+		int dailyCount = dailyList.Count;
+		this.m_Button1Point.gameObject.SetActive(gloryCount > 0);
+		this.m_Button1Point.text = gloryCount.ToString();
+		this.m_Button2Point.gameObject.SetActive(dailyCount > 0);
+		this.m_Button2Point.text = dailyCount.ToString();
 	}
 }
