@@ -9,62 +9,62 @@ public class FightingControler
 
 	public static int GetAllFighting()
 	{
-		int num = GameRunningData.LoadData("Fighting", 200);
+		int fighting = GameRunningData.LoadData("Fighting", 200);
 		List<WeaponData> allWeaponDataShouldShow = PanelWeaponControler.GetAllWeaponDataShouldShow();
-		foreach (WeaponData current in allWeaponDataShouldShow)
+		foreach (WeaponData weaponData in allWeaponDataShouldShow)
 		{
-			if (!Util.IsHaveWeapon(current.Id))
+			if (!Util.IsHaveWeapon(weaponData.Id))
 			{
-				if (!Util.GetWeaponIsLock(current))
+				if (!Util.GetWeaponIsLock(weaponData))
 				{
-					num += current.DisplayOverall * 5 / 100;
+					fighting += weaponData.DisplayOverall * 5 / 100;
 				}
 			}
 			else
 			{
-				num += current.DisplayOverall * 10 / 100;
+				fighting += weaponData.DisplayOverall * 10 / 100;
 				for (int i = 0; i < 3; i++)
 				{
-					if (GameRunningData.Instance.Weapons[i] != null && GameRunningData.Instance.Weapons[i].WeaponId != 0 && Util.GetOriginalID(GameRunningData.Instance.Weapons[i].WeaponId) == Util.GetOriginalID(current.Id))
+					if (GameRunningData.Instance.Weapons[i] != null && GameRunningData.Instance.Weapons[i].WeaponId != 0 && Util.GetOriginalID(GameRunningData.Instance.Weapons[i].WeaponId) == Util.GetOriginalID(weaponData.Id))
 					{
-						num += current.DisplayOverall * 90 / 100;
+						fighting += weaponData.DisplayOverall * 90 / 100;
 						break;
 					}
 				}
 			}
 		}
 		List<HeroData> allHeroDataShouldShow = PanelHeroControler.GetAllHeroDataShouldShow();
-		foreach (HeroData current2 in allHeroDataShouldShow)
+		foreach (HeroData heroData in allHeroDataShouldShow)
 		{
-			if (!Util.IsHaveHeroOrMech(current2.Id))
+			if (!Util.IsHaveHeroOrMech(heroData.Id))
 			{
-				if (!Util.GetHeroIsLock(current2))
+				if (!Util.GetHeroIsLock(heroData))
 				{
-					num += current2.DisplayOverall * 5 / 100;
+					fighting += heroData.DisplayOverall * 5 / 100;
 				}
 			}
 			else
 			{
-				num += current2.DisplayOverall * 10 / 100;
-				if (Util.GetOriginalID(GameRunningData.Instance.HeroId) == Util.GetOriginalID(current2.Id))
+				fighting += heroData.DisplayOverall * 10 / 100;
+				if (Util.GetOriginalID(GameRunningData.Instance.HeroId) == Util.GetOriginalID(heroData.Id))
 				{
-					num += current2.DisplayOverall * 90 / 100;
+					fighting += heroData.DisplayOverall * 90 / 100;
 				}
 			}
 		}
 		List<MechData> allMechDataShouldShow = PanelMechControler.GetAllMechDataShouldShow();
-		foreach (MechData current3 in allMechDataShouldShow)
+		foreach (MechData mechData in allMechDataShouldShow)
 		{
-			if (Util.IsHaveHeroOrMech(current3.Id))
+			if (Util.IsHaveHeroOrMech(mechData.Id))
 			{
-				num += current3.DisplayOverall * 10 / 100;
-				if (Util.GetOriginalID(GameRunningData.LoadData("MechId", 51)) == Util.GetOriginalID(current3.Id))
+				fighting += mechData.DisplayOverall * 10 / 100;
+				if (Util.GetOriginalID(GameRunningData.LoadData("MechId", 51)) == Util.GetOriginalID(mechData.Id))
 				{
-					num += current3.DisplayOverall * 90 / 100;
+					fighting += mechData.DisplayOverall * 90 / 100;
 				}
 			}
 		}
-		FightingControler.newFighting = num;
+		FightingControler.newFighting = fighting;
 		if (FightingControler.newFighting > 100000)
 		{
 			CollectInfoManager.OrdinaryEvent("Fighting_100000+", true);
@@ -105,7 +105,7 @@ public class FightingControler
 		{
 			CollectInfoManager.OrdinaryEvent("Fighting_0-1000", true);
 		}
-		return num;
+		return fighting;
 	}
 
 	public static void ShowChangeDialog()
@@ -123,8 +123,8 @@ public class FightingControler
 
 	public static void AddBaseFighting(int value)
 	{
-		int num = GameRunningData.LoadData("Fighting", 200);
-		GameRunningData.SaveData("Fighting", num + value);
+		int fighting = GameRunningData.LoadData("Fighting", 200);
+		GameRunningData.SaveData("Fighting", fighting + value);
 		FightingControler.GetAllFighting();
 	}
 

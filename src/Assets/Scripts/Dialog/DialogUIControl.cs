@@ -34,16 +34,16 @@ public class DialogUIControl : MonoBehaviour
 	public virtual Transform Show(string other)
 	{
 		Transform transform = this.OtherTransform.Find(other);
-		int num = 0;
+		int activeCount = 0;
 		for (int i = 0; i < this.OtherTransform.childCount; i++)
 		{
 			GameObject gameObject = this.OtherTransform.GetChild(i).gameObject;
 			if (gameObject.activeSelf)
 			{
-				num++;
+				activeCount++;
 			}
 		}
-		if (num == 0 && (GiftUIControl.Instance == null || !GiftUIControl.Instance.gameObject.activeSelf))
+		if (activeCount == 0 && (GiftUIControl.Instance == null || !GiftUIControl.Instance.gameObject.activeSelf))
 		{
 			DialogUIControl.currMaxDepth = 30;
 		}
@@ -215,14 +215,12 @@ public class DialogUIControl : MonoBehaviour
 				gameObject.transform.DestroyAllChild();
 				if (weaponflag && weaponData.IconPrefab != null)
 				{
-					GameObject gameObject2 = UnityEngine.Object.Instantiate(weaponData.IconPrefab) as GameObject;
-					gameObject.transform.AttachChild(gameObject2.transform, true);
-					UI2DSprite[] componentsInChildren = gameObject2.GetComponentsInChildren<UI2DSprite>();
-					UI2DSprite[] array = componentsInChildren;
-					for (int j = 0; j < array.Length; j++)
+					GameObject weaponIcon = UnityEngine.Object.Instantiate(weaponData.IconPrefab) as GameObject;
+					gameObject.transform.AttachChild(weaponIcon.transform, true);
+					UI2DSprite[] sprites = weaponIcon.GetComponentsInChildren<UI2DSprite>();
+					for (int j = 0; j < sprites.Length; j++)
 					{
-						UI2DSprite uI2DSprite = array[j];
-						uI2DSprite.depth += 4;
+						sprites[j].depth += 4;
 					}
 				}
 			}
@@ -231,14 +229,12 @@ public class DialogUIControl : MonoBehaviour
 				gameObject.transform.DestroyAllChild();
 				if (!weaponflag && !string.IsNullOrEmpty(heroData.PrefabHeadPath))
 				{
-					GameObject gameObject3 = PoolManager.Instance.BorrowResource(heroData.PrefabHeadPath);
-					gameObject.transform.AttachChild(gameObject3.transform, true);
-					UI2DSprite[] componentsInChildren2 = gameObject3.GetComponentsInChildren<UI2DSprite>();
-					UI2DSprite[] array2 = componentsInChildren2;
-					for (int k = 0; k < array2.Length; k++)
+					GameObject heroHead = PoolManager.Instance.BorrowResource(heroData.PrefabHeadPath);
+					gameObject.transform.AttachChild(heroHead.transform, true);
+					UI2DSprite[] sprites = heroHead.GetComponentsInChildren<UI2DSprite>();
+					for (int k = 0; k < sprites.Length; k++)
 					{
-						UI2DSprite uI2DSprite2 = array2[k];
-						uI2DSprite2.depth += 4;
+						sprites[k].depth += 4;
 					}
 				}
 			}

@@ -118,9 +118,9 @@ public class FragmentUtils
         switch (type)
         {
             case Fragment_Type.Hero:
-                int num = GetHeroFragment(ID);
+                int heroFragments = GetHeroFragment(ID);
                 HeroData hero = DataManager.Heroes.GetObject(ID);
-                if (hero.FragmentTotal > num)
+                if (hero.FragmentTotal > heroFragments)
                 {
                     canBuild = false;
                 }
@@ -134,29 +134,29 @@ public class FragmentUtils
                 }
                 break;
             case Fragment_Type.Weapon:
-                int[] num2 = GetWeaponFragment(ID);
-                bool flag = true;
-                for (int i = 0; i < num2.Length; i++)
+                int[] weaponFragments = GetWeaponFragment(ID);
+                bool allCollected = true;
+                for (int i = 0; i < weaponFragments.Length; i++)
                 {
-                    if (num2[i] == 0)
+                    if (weaponFragments[i] == 0)
                     {
-                        flag = false;
+                        allCollected = false;
                         break;
                     }
                 }
-                if (flag)
+                if (allCollected)
                 {
                     GameRunningData.Instance.WeaponFragments.Remove(ID);
                     Util.GetItem(Item_Type.Weapon, ID, 1, true);
 					//数据收集 解锁武器
 					CollectInfoManager.CollectUnlockWeapon(new string[]{ID.ToString()});
                 }
-                canBuild = flag;
+                canBuild = allCollected;
                 break;
             case Fragment_Type.Mech:
-                int num3 = GetHeroFragment(ID);
+                int mechFragments = GetHeroFragment(ID);
                 MechData mech = DataManager.Mechs.GetObject(ID);
-                if (mech.FragmentTotal > num3)
+                if (mech.FragmentTotal > mechFragments)
                 {
                     canBuild = false;
                 }

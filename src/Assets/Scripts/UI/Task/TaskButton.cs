@@ -27,10 +27,10 @@ public class TaskButton : MonoBehaviour {
         if (taskData.Type.Equals("Level"))
         {
             string name = DataManager.Levels.GetObject(taskData.ToLevel).FullStreetName;
-            string[] nameSprite = name.Split(new char[]{' '});
-            if (nameSprite.Length > 1)
+            string[] nameParts = name.Split(new char[]{' '});
+            if (nameParts.Length > 1)
             {
-                name = nameSprite[1];
+                name = nameParts[1];
             }
             finalText = string.Format(text, name);
         }

@@ -133,8 +133,8 @@ public class TaskControler {
             var upgradeData = DataManager.HeroUpgrades.GetObject(heroID);
             if(upgradeData != null) {
                 needUpGradeHeroID = Util.GetOriginalID(heroID);
-                var heorData = DataManager.Heroes.GetObject(needUpGradeHeroID);
-                var index = heorData.DisplayIndex;
+                var heroData = DataManager.Heroes.GetObject(needUpGradeHeroID);
+                var index = heroData.DisplayIndex;
                 PanelHeroControler.selCharacterId = index - 1;
                 GameUIControler.m_pIns.m_ShopUIControler.InvokeOpenToHero();
                 return;
@@ -192,14 +192,14 @@ public class TaskControler {
             weapons.Add(weapon);
         }
         if(PGIAPManager.sharedInstance.SlotDeclaration == 1 && !Util.IsHaveWeapon(7)) {
-            WeaponData shitData = null;
+            WeaponData goldAkData = null;
             foreach(var iter in DataManager.Weapons.Objects) {
                 if(iter.Id == 7) {
-                    shitData = iter;
+                    goldAkData = iter;
                     break;
                 }
             }
-            weapons.Remove(shitData);
+            weapons.Remove(goldAkData);
         }
 
         if(GameRunningData.Instance.WeaponsUpgradesFlag.Count < weapons.Count) {
