@@ -18,15 +18,15 @@ public class DailyAwardsUI : MonoBehaviour {
 		}
 		
 		int id = Day;
-		Dictionary<int,int> daylyAwardsList;
+		Dictionary<int,int> dailyAwardsList;
 		if(DailyAwardsUIControler.m_pIns == null){
-			daylyAwardsList = GameRunningData.Load<Dictionary<int,int>>("DailyAward",null) as Dictionary<int, int>;
+			dailyAwardsList = GameRunningData.Load<Dictionary<int,int>>("DailyAward",null);
 		}
 		else{
-			daylyAwardsList = DailyAwardsUIControler.m_pIns.savedDailyAward;
+			dailyAwardsList = DailyAwardsUIControler.m_pIns.savedDailyAward;
 		}
 		
-		if(daylyAwardsList != null && Day < currDay && daylyAwardsList.TryGetValue(Day,out id)){
+		if(dailyAwardsList != null && Day < currDay && dailyAwardsList.TryGetValue(Day,out id)){
 			_slotData = DataManager.DailyAwardsDatas.GetObject(id);
 		}
 		else if(last_Award_Which >= 7){

@@ -29,7 +29,7 @@ public class DailyAwardsUIControler : MonoBehaviour {
 		ReceiveButton.text = GameRunningData.Instance.DailyAwardsHasReceived ? "明日领取" : "签到领取";
 		CloseButton.SetActive(GameRunningData.Instance.DailyAwardsHasReceived );
 		PGIAPManager.loginCallBack += LoginCallBack;
-		savedDailyAward = GameRunningData.Load<Dictionary<int,int>>("DailyAward",null) as Dictionary<int, int>;
+		savedDailyAward = GameRunningData.Load<Dictionary<int,int>>("DailyAward",null);
 		
 		foreach(DailyAwardsUI dailyAwardsUI in DailyAwardsUIs){
 			dailyAwardsUI.Init();
@@ -58,7 +58,7 @@ public class DailyAwardsUIControler : MonoBehaviour {
 			GameRunningData.Instance.DailyAwardsHasReceived = true ;
 			GameRunningData.Instance.Last_Award_Which ++;
 			int which = GameRunningData.Instance.Last_Award_Which % 7;
-			Dictionary<int,int> dailyAwards = GameRunningData.Load<Dictionary<int,int>>("DailyAward",null) as Dictionary<int, int>;
+			Dictionary<int,int> dailyAwards = GameRunningData.Load<Dictionary<int,int>>("DailyAward",null);
 			if(dailyAwards == null){
 				dailyAwards = new Dictionary<int, int>();
 			}

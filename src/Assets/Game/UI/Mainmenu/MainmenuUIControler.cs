@@ -131,7 +131,7 @@ public class MainmenuUIControler : MonoBehaviour {
     public void Invoke_StartGame() 
 	{
 		CollectInfoManager.OrdinaryEvent("Defined_Login", true) ;
-        StartCoroutine(Sound());
+        StartCoroutine(EnterGame());
     }
 	
 	public void Invoke_Tousu() 
@@ -186,7 +186,7 @@ public class MainmenuUIControler : MonoBehaviour {
 	}
 	
     //开始游戏后，点击"开始"按钮的动作;
-    private IEnumerator Sound() 
+    private IEnumerator EnterGame() 
 	{
 		m_pIns = null;
 	

@@ -105,8 +105,8 @@ public class MapUIControler : MonoBehaviour {
 			TJLMaxZone = 2;
 		}
 		
-		LevelData levelData_Choise = DataManager.Levels.GetObject(GameRunningData.Instance.LevelId);
-		if(levelData_Choise != null && levelData_Choise.Type == 2) {
+		LevelData lastLevelData = DataManager.Levels.GetObject(GameRunningData.Instance.LevelId);
+		if(lastLevelData != null && lastLevelData.Type == 2) {
             isTJLFlag = false;
 			currZoneIDTemp = TJLMaxZone;
 			currZoneID = MapMaxZone;

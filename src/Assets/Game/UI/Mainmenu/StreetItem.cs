@@ -33,35 +33,35 @@ public class StreetItem : MonoBehaviour {
         UIButton UIB = null;
         UIB = GetComponentInChildren<UIButton>();
 
-        string musterFlag = m_LevelData.QuestObjectiveType;
+        string questType = m_LevelData.QuestObjectiveType;
         if (m_LevelData.IsMechLevel)
         {
-            musterFlag = "Mech";
+            questType = "Mech";
         }
-        transform.FindChild("Type").SetChildActive(musterFlag);
+        transform.FindChild("Type").SetChildActive(questType);
 
-        int s;
-        if (GameRunningData.Instance.LevelScore.TryGetValue(LevelID, out s) && !locked)
+        int score;
+        if (GameRunningData.Instance.LevelScore.TryGetValue(LevelID, out score) && !locked)
         {
-            scoreIcons.SetChildActive(SCORE_NAMES[s]);
+            scoreIcons.SetChildActive(SCORE_NAMES[score]);
         } else {
             scoreIcons.SetChildActive(string.Empty);
         }
 
-        int cl = GameRunningData.Instance.CurrLevel + 1;
-        if (musterFlag.Equals("Boss"))
+        int nextLevel = GameRunningData.Instance.CurrLevel + 1;
+        if (questType.Equals("Boss"))
         {
             passFlag.SetActive(false);
         }
         else
         {
-            passFlag.SetActive(LevelID != cl || locked);
+            passFlag.SetActive(LevelID != nextLevel || locked);
         }
-        newFlag.SetActive(LevelID == cl && !locked);
+        newFlag.SetActive(LevelID == nextLevel && !locked);
         
         if (indexRoot != null)
         {
-            indexRoot.gameObject.SetActive(!musterFlag.Equals("Boss"));
+            indexRoot.gameObject.SetActive(!questType.Equals("Boss"));
             indexRoot.SetChildActive(m_LevelData.StreetIndex.ToString());
         }
 

@@ -533,7 +533,7 @@ public class GameUIControler : MonoBehaviour
         GameRunningData.Instance.ShowDailyAwards = time;
     }
 
-    IEnumerator Sound()
+    IEnumerator BackToMainMenu()
     {
         AudioManager.PlaySound(AudioManager.BackFilePath, 0.1f);
         GameRunningData.Save();
@@ -549,7 +549,7 @@ public class GameUIControler : MonoBehaviour
         }
         else
         {
-            StartCoroutine(Sound());
+            StartCoroutine(BackToMainMenu());
         }
     }
 
@@ -574,9 +574,9 @@ public class GameUIControler : MonoBehaviour
 
         }
 
-        int indext = list[UnityEngine.Random.Range(0, list.Count)];
+        int index = list[UnityEngine.Random.Range(0, list.Count)];
 
-        switch (indext)
+        switch (index)
         {
             case 2:
                 m_QuestUIControler.gameObject.SetActive(false);

@@ -31,10 +31,10 @@ public class GoldLevel_ExtraTime : MonoBehaviour
         {
             goldLevel_finalTimeTemp = BattleScene.Instance.PlayTime - goldLevel_LastPlayTime;
 
-            float finalTime03 = Mathf.Clamp(goldLevel_finalTime - goldLevel_finalTimeTemp, 0, goldLevel_finalTime);
-            decimal dq = decimal.Round((decimal)finalTime03, 2);
-            Number.text = dq.ToString();
-            bossBlood.UpdateLifeBar((float)dq / goldLevel_finalTime);
+            float timeLeft = Mathf.Clamp(goldLevel_finalTime - goldLevel_finalTimeTemp, 0, goldLevel_finalTime);
+            decimal roundedTime = decimal.Round((decimal)timeLeft, 2);
+            Number.text = roundedTime.ToString();
+            bossBlood.UpdateLifeBar((float)roundedTime / goldLevel_finalTime);
         }
     }
 

@@ -185,21 +185,21 @@ public class MechControl : MonoBehaviour {
         _existTime = mechData.ExistTime;//机甲的存在时间        
         _alarmTime = _existTime;//机甲的报警时间
 
-        GameObject gameObject = PoolManager.Instance.BorrowResource(mechData.PrefabPath);
-        gameObject.SetActive(true);
-        mech = gameObject.GetComponent<Character>();
+        GameObject mechObject = PoolManager.Instance.BorrowResource(mechData.PrefabPath);
+        mechObject.SetActive(true);
+        mech = mechObject.GetComponent<Character>();
         mech.id = mechData.Id;
         mech.Init(null);
         mech.lifeBar = BattleUIController.Instance.lifeBar;
         mech.UpdateLifeBar();        
         mech.AddExtraPrefab(PoolManager.TankAppearFilePath, (mech as Mech).appearCenter.localPosition, 0f, 0.6f);
-        Rigidbody2D rigidbody2D = gameObject.AddMissingComponent<Rigidbody2D>();
+        Rigidbody2D rigidbody2D = mechObject.AddMissingComponent<Rigidbody2D>();
         rigidbody2D.mass = 10000;
         rigidbody2D.drag = 100;
         rigidbody2D.fixedAngle = true;
         rigidbody2D.gravityScale = 0;
 
-        gameObject.transform.localPosition = BattleScene.Instance.hero.transform.localPosition;
+        mechObject.transform.localPosition = BattleScene.Instance.hero.transform.localPosition;
         
         mech.moveRange = hero.moveRange;
         
@@ -260,12 +260,12 @@ public class MechControl : MonoBehaviour {
     public void MechExplosion(Transform mechTrans)
     {
         AudioManager.PlaySound(AudioManager.boomFilePath,0.1f);           
-        GameObject gameObject = PoolManager.Instance.BorrowResource(PoolManager.TankExplosionFilePath);
-        BattleScene.Instance.enemiesRoot.AttachChild(gameObject.transform);
-        gameObject.transform.localScale = Vector3.one;
-        gameObject.transform.localRotation = Quaternion.identity;
-        gameObject.transform.position = mechTrans.position;
-        StartCoroutine(CoroutineReturnResource(PoolManager.TankExplosionFilePath, gameObject, 1f));
+        GameObject explosion = PoolManager.Instance.BorrowResource(PoolManager.TankExplosionFilePath);
+        BattleScene.Instance.enemiesRoot.AttachChild(explosion.transform);
+        explosion.transform.localScale = Vector3.one;
+        explosion.transform.localRotation = Quaternion.identity;
+        explosion.transform.position = mechTrans.position;
+        StartCoroutine(CoroutineReturnResource(PoolManager.TankExplosionFilePath, explosion, 1f));
     }
      
     IEnumerator CoroutineReturnResource(string PrefabPath, GameObject go, float lastTime)

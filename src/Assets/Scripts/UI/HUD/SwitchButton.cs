@@ -12,7 +12,7 @@ public class SwitchButton : MonoBehaviour {
 
     public void RefreshWeaponBar()
     {
-        Hero hero = (Hero)BattleScene.Instance.GetHero();
+        Hero hero = BattleScene.Instance.GetHero();
         WeaponData weapon = hero.GetWeaponData(hero.lastGun);
 
         GameObject item = (GameObject)GameObject.Instantiate(weapon.IconPrefab);

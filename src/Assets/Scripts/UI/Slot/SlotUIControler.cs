@@ -151,7 +151,7 @@ public class SlotUIControler : MonoBehaviour
 
     public void Invoke_LevelBack()
     {
-        if(GetSlotScrllFlag())
+        if(GetSlotScrollFlag())
         {
             return;
         }
@@ -159,7 +159,7 @@ public class SlotUIControler : MonoBehaviour
 
     public void OpenShopBuy()
     {
-        if (GetSlotScrllFlag())
+        if (GetSlotScrollFlag())
         {
             return;
         }
@@ -169,7 +169,7 @@ public class SlotUIControler : MonoBehaviour
 
     public void PlaySlotSound()
     {
-        if (!GetSlotScrllFlag())
+        if (!GetSlotScrollFlag())
         {
             AudioManager.Instance.PlayMusic(AudioManager.SlotBgMusicFilePath);
         }
@@ -177,13 +177,13 @@ public class SlotUIControler : MonoBehaviour
 
     public void StopSlotSound()
     {
-        if(!GetSlotScrllFlag())
+        if(!GetSlotScrollFlag())
         {
             AudioManager.Instance.PlayMusic(AudioManager.MenuBgMusicFilePath);
         }
     }
 
-    public bool GetSlotScrllFlag()
+    public bool GetSlotScrollFlag()
     {
         foreach(Slot s in _slots)
         {

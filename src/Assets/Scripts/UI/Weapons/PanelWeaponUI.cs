@@ -107,8 +107,7 @@ public class PanelWeaponUI : MonoBehaviour
             var frags = FragmentUtils.GetWeaponFragment(_weaponData.Id);
             for (int i = 0; i < Fragment.Length; i++)
             {
-                var _tempFragment = Fragment[i];
-                _tempFragment.SetChildActive(frags[i] != 0 ? "light" : "dark");
+                Fragment[i].SetChildActive(frags[i] != 0 ? "light" : "dark");
             }
         }
     }

@@ -104,23 +104,23 @@ public class QuestUI : MonoBehaviour
                 {
                     save_gold_record = new Dictionary<int, int>();
                 }
-                int cr;
-                if (save_gold_record.TryGetValue(levelData.Id, out cr))
+                int goldRecord;
+                if (save_gold_record.TryGetValue(levelData.Id, out goldRecord))
                 {
                     //do nothing
                 }
                 else
                 {
-                    cr = 0;
+                    goldRecord = 0;
                 }
                 if (goldLevel_curReward != null)
                 {
                     //动画
-                    goldLevel_curReward.text = cr.ToString();
+                    goldLevel_curReward.text = goldRecord.ToString();
                 }
 
                 if (goldLevel_curReward1 != null)
-                    goldLevel_curReward1.text = cr.ToString();
+                    goldLevel_curReward1.text = goldRecord.ToString();
 
                 if (goldLevel_maxReward != null)
                     goldLevel_maxReward.text = levelRewardData.Gold.ToString();
@@ -129,7 +129,7 @@ public class QuestUI : MonoBehaviour
                     goldLevel_maxReward1.text = levelRewardData.Gold.ToString();
 
                 if (goldLevel_uiSlider != null)
-                    goldLevel_uiSlider.value = cr / (float)levelRewardData.Gold;
+                    goldLevel_uiSlider.value = goldRecord / (float)levelRewardData.Gold;
             }
             else
             {
