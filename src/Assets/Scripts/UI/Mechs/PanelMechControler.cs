@@ -27,8 +27,8 @@ public class PanelMechControler : MonoBehaviour {
 	
 
 	private List<MechData> m_CharacterData;
-	private List<MechIconScript> MechItemList;
-	private List<MechItemScript> MechIconList;
+	private List<MechIconScript> MechIconList;
+	private List<MechItemScript> MechItemList;
 	private int CurrItemID;
 	public bool InitMechFlag = false;
 	GameObject SelectCharacter;
@@ -48,7 +48,7 @@ public class PanelMechControler : MonoBehaviour {
 	IEnumerator SelectEquipMech(int whichID)
 	{
 		yield return new WaitForSeconds(0.1f);
-		MechIconList[whichID].ScrollToThis();
+		MechItemList[whichID].ScrollToThis();
 	}
 	public void OnEnable()
 	{
@@ -66,8 +66,8 @@ public class PanelMechControler : MonoBehaviour {
 	private void AddCharacterList()
 	{
 		m_CharacterData = new List<MechData>();
-		MechIconList = new List<MechItemScript>();
-		MechItemList = new List<MechIconScript>();
+		MechItemList = new List<MechItemScript>();
+		MechIconList = new List<MechIconScript>();
 				m_CharacterData = PanelMechControler.GetAllMechDataShouldShow();
 				 TransformExtension.DestroyAllChild(ZhiwawaUIGrid);
 				
@@ -80,7 +80,7 @@ public class PanelMechControler : MonoBehaviour {
 					MechData data = m_CharacterData[i];
 					Transform m_go = PoolManager.Instance.BorrowResource(PoolManager.MechIconScrollViewFilePath).transform;
 					ZhiwawaUIGrid.AttachChild(m_go,true);	
-					MechItemList.Add(m_go.GetComponent<MechIconScript>());
+					MechIconList.Add(m_go.GetComponent<MechIconScript>());
 					MechIconScript.CHARACTER_STATE characterState = MechIconScript.CHARACTER_STATE.UNLOCK;
 					if (Util.GetOriginalID(equipid)==Util.GetOriginalID(data.Id))
 					{
@@ -93,12 +93,12 @@ public class PanelMechControler : MonoBehaviour {
 					{
 						characterState = MechIconScript.CHARACTER_STATE.NO_EQUIP;
 					}
-					MechItemList[i].InitData(i, data, characterState);
+					MechIconList[i].InitData(i, data, characterState);
 					
 					Transform m_go2 = PoolManager.Instance.BorrowResource(PoolManager.MechItemScrollViewFilePath).transform;
 					CharactorUIGrid.AttachChild(m_go2,true);	
 					MechItemScript tempItemScript =m_go2.GetComponent<MechItemScript>();
-					MechIconList.Add(tempItemScript);
+					MechItemList.Add(tempItemScript);
 					tempItemScript.InitData(i, data, characterState);
 		}
 	}
@@ -156,8 +156,8 @@ public class PanelMechControler : MonoBehaviour {
 					flag = true;
 				}
 			}
-			if (MechItemList!=null)
-				MechItemList[i].SetPrompt(flag);
+			if (MechIconList!=null)
+				MechIconList[i].SetPrompt(flag);
 			if (flag)
 			{
 				count++;
@@ -180,13 +180,13 @@ public class PanelMechControler : MonoBehaviour {
 	}
 	public void ScrollByID(int id)
 	{
-		MechIconList[id].ScrollToThis();
+		MechItemList[id].ScrollToThis();
 	}
 	private void SetItemShow(int id, bool isShow)
 	{
 		
-		MechItemList[id].ShowSelect(isShow);
-		MechIconList[id].SetMechShow(isShow);
+		MechIconList[id].ShowSelect(isShow);
+		MechItemList[id].SetMechShow(isShow);
 	}
 	
 	private void RefreshParameter()
@@ -221,7 +221,7 @@ public class PanelMechControler : MonoBehaviour {
 				m_goChild.GetComponent<UILabel>().text = data.TalentText;
 			}
 		}
-		MechIconScript.CHARACTER_STATE state = MechItemList[CurrItemID].m_characterflag;
+		MechIconScript.CHARACTER_STATE state = MechIconList[CurrItemID].m_characterflag;
 		m_Button_Equip.SetActive(state.Equals(MechIconScript.CHARACTER_STATE.NO_EQUIP));
 		if (state.Equals(MechIconScript.CHARACTER_STATE.EQUIP))
 		{
@@ -250,9 +250,9 @@ public class PanelMechControler : MonoBehaviour {
 				int fragment = FragmentUtils.GetMechFragment(upgradeData.FromId);
 				m_Button_Upgrade.SetActive(true);
 				m_Button_UpgradeMax.SetActive(false);
-				Transform transform = m_Button_Upgrade.transform.FindChild("Prompt");
-				if (transform != null)
-					transform.gameObject.SetActive((Util.CanBuy(upgradeData.Gold, upgradeData.Gems) && (!(fragment < upgradeData.Fragment))));
+				Transform prompt = m_Button_Upgrade.transform.FindChild("Prompt");
+				if (prompt != null)
+					prompt.gameObject.SetActive((Util.CanBuy(upgradeData.Gold, upgradeData.Gems) && (!(fragment < upgradeData.Fragment))));
 			}
 			else
 			{
@@ -319,8 +319,8 @@ public class PanelMechControler : MonoBehaviour {
 			GameRunningData.Instance.GemSize -= item.GemSize;
 			GameRunningData.Instance.GoldSize -= item.GoldSize;
 			Util.GetItem(Item_Type.Mech, characterData.Id, 1,false);
-			MechItemList[CurrItemID].SetCharacterState(MechIconScript.CHARACTER_STATE.NO_EQUIP);
 			MechIconList[CurrItemID].SetCharacterState(MechIconScript.CHARACTER_STATE.NO_EQUIP);
+			MechItemList[CurrItemID].SetCharacterState(MechIconScript.CHARACTER_STATE.NO_EQUIP);
 			OnEquipClick();
 			ShopUIControler.m_pIns.RefreshGoldAndGem();
 			RefreshParameter();
@@ -330,12 +330,12 @@ public class PanelMechControler : MonoBehaviour {
 	
 	public void OnEquipClick()
 	{
-		MechItemList[EquipID].SetCharacterState(MechIconScript.CHARACTER_STATE.NO_EQUIP);
+		MechIconList[EquipID].SetCharacterState(MechIconScript.CHARACTER_STATE.NO_EQUIP);
 		EquipID = CurrItemID;
 		
 		GameRunningData.SaveData("MechId", m_CharacterData[EquipID].Id);
 		
-		MechItemList[EquipID].SetCharacterState(MechIconScript.CHARACTER_STATE.EQUIP);
+		MechIconList[EquipID].SetCharacterState(MechIconScript.CHARACTER_STATE.EQUIP);
 		
 		
 		
@@ -352,7 +352,7 @@ public class PanelMechControler : MonoBehaviour {
 	{
 		if (CurrItemID + 1 < m_CharacterData.Count)
 		{
-			MechIconList[CurrItemID+1].ScrollToThis();
+			MechItemList[CurrItemID+1].ScrollToThis();
 		}
 	}
 	
@@ -360,16 +360,16 @@ public class PanelMechControler : MonoBehaviour {
 	{
 		if (CurrItemID - 1 >= 0)
 		{
-			MechIconList[CurrItemID-1].ScrollToThis();
+			MechItemList[CurrItemID-1].ScrollToThis();
 		}
 	}
 	
 	public void MechUpgrade(int ToMechId)
 	{
 		m_CharacterData[CurrItemID] = DataManager.Mechs.GetObject(ToMechId);
-		MechIconScript.CHARACTER_STATE characterState = MechItemList[CurrItemID].m_characterflag;
-		MechItemList[CurrItemID].InitData(CurrItemID, m_CharacterData[CurrItemID], characterState);
+		MechIconScript.CHARACTER_STATE characterState = MechIconList[CurrItemID].m_characterflag;
 		MechIconList[CurrItemID].InitData(CurrItemID, m_CharacterData[CurrItemID], characterState);
+		MechItemList[CurrItemID].InitData(CurrItemID, m_CharacterData[CurrItemID], characterState);
 		StartCoroutine(SelectEquipMech(CurrItemID));
 	}
 	public void DNABuild()
@@ -379,8 +379,8 @@ public class PanelMechControler : MonoBehaviour {
 	
 	public void DNABuildSuccess()
 	{
-		MechItemList[CurrItemID].SetCharacterState(MechIconScript.CHARACTER_STATE.NO_EQUIP);
 		MechIconList[CurrItemID].SetCharacterState(MechIconScript.CHARACTER_STATE.NO_EQUIP);
+		MechItemList[CurrItemID].SetCharacterState(MechIconScript.CHARACTER_STATE.NO_EQUIP);
 		FightingControler.GetAllFighting().ToString();
 		RefreshParameter();
 		ShopUIControler.m_pIns.RefreshGoldAndGem();
