@@ -33,12 +33,12 @@ public class DialogUIControl : MonoBehaviour
 
 	public virtual Transform Show(string other)
 	{
-		Transform transform = this.OtherTransform.Find(other);
+		Transform dialog = this.OtherTransform.Find(other);
 		int activeCount = 0;
 		for (int i = 0; i < this.OtherTransform.childCount; i++)
 		{
-			GameObject gameObject = this.OtherTransform.GetChild(i).gameObject;
-			if (gameObject.activeSelf)
+			GameObject child = this.OtherTransform.GetChild(i).gameObject;
+			if (child.activeSelf)
 			{
 				activeCount++;
 			}
@@ -48,15 +48,15 @@ public class DialogUIControl : MonoBehaviour
 			DialogUIControl.currMaxDepth = 30;
 		}
 		DialogUIControl.currMaxDepth++;
-		transform.GetComponent<UIPanel>().depth = DialogUIControl.currMaxDepth;
-		transform.GetComponent<UIPanel>().sortingOrder = DialogUIControl.currMaxDepth;
+		dialog.GetComponent<UIPanel>().depth = DialogUIControl.currMaxDepth;
+		dialog.GetComponent<UIPanel>().sortingOrder = DialogUIControl.currMaxDepth;
 		if (other.Equals("Shop"))
 		{
 			DialogUIControl.currMaxDepth++;
-			transform.GetComponent<PaneBuyControler>().UpdateDepth(DialogUIControl.currMaxDepth);
+			dialog.GetComponent<PaneBuyControler>().UpdateDepth(DialogUIControl.currMaxDepth);
 		}
-		transform.GetComponent<DialogBean>().Show();
-		return transform;
+		dialog.GetComponent<DialogBean>().Show();
+		return dialog;
 	}
 
 	public Transform ShowTrialNewRole(LevelData _levelData, Action _enterBattleCallback = null, Action _onCloseClockCallBack = null)
@@ -68,27 +68,27 @@ public class DialogUIControl : MonoBehaviour
 
 	public Transform ShowGuide(string text)
 	{
-		Transform transform = this.Show("ShowGuide");
-		for (int i = 0; i < transform.childCount; i++)
+		Transform dialog = this.Show("ShowGuide");
+		for (int i = 0; i < dialog.childCount; i++)
 		{
-			GameObject gameObject = transform.GetChild(i).gameObject;
-			if (gameObject.name.Equals("Text"))
+			GameObject child = dialog.GetChild(i).gameObject;
+			if (child.name.Equals("Text"))
 			{
-				gameObject.GetComponent<UILabel>().text = text;
+				child.GetComponent<UILabel>().text = text;
 			}
 		}
-		return transform;
+		return dialog;
 	}
 
 	public Transform ShowFighting(Action _enterBattleCallback, Action onCloseClickCallBack)
 	{
-		Transform transform = this.Show("Fighting");
-		for (int i = 0; i < transform.childCount; i++)
+		Transform dialog = this.Show("Fighting");
+		for (int i = 0; i < dialog.childCount; i++)
 		{
-			GameObject gameObject = transform.GetChild(i).gameObject;
-			if (gameObject.name.Equals("Ok"))
+			GameObject child = dialog.GetChild(i).gameObject;
+			if (child.name.Equals("Ok"))
 			{
-				List<EventDelegate> onClick = gameObject.GetComponent<UIButton>().onClick;
+				List<EventDelegate> onClick = child.GetComponent<UIButton>().onClick;
 				onClick.Clear();
 				EventDelegate.Add(onClick, delegate
 				{
@@ -98,37 +98,37 @@ public class DialogUIControl : MonoBehaviour
 					_enterBattleCallback();
 				});
 			}
-			else if (gameObject.name.Equals("BianQiang"))
+			else if (child.name.Equals("BianQiang"))
 			{
-				List<EventDelegate> onClick2 = gameObject.GetComponent<UIButton>().onClick;
+				List<EventDelegate> onClick2 = child.GetComponent<UIButton>().onClick;
 				onClick2.Clear();
 				EventDelegate.Add(onClick2, delegate
 				{
-					transform.GetComponent<DialogBean>().OnCloseClick();
+					dialog.GetComponent<DialogBean>().OnCloseClick();
 					onCloseClickCallBack();
 					GameUIControler.m_pIns.InvokeOpenRandom();
 				});
 			}
 		}
-		return transform;
+		return dialog;
 	}
 
 	public Transform ShowBuyFail(string titleText, string Tip1)
 	{
-		Transform transform = this.Show("Buy_Fail");
-		for (int i = 0; i < transform.childCount; i++)
+		Transform dialog = this.Show("Buy_Fail");
+		for (int i = 0; i < dialog.childCount; i++)
 		{
-			GameObject gameObject = transform.GetChild(i).gameObject;
-			if (gameObject.name.Equals("tip1"))
+			GameObject child = dialog.GetChild(i).gameObject;
+			if (child.name.Equals("tip1"))
 			{
-				gameObject.GetComponent<UILabel>().text = Tip1;
+				child.GetComponent<UILabel>().text = Tip1;
 			}
-			else if (gameObject.name.Equals("Title"))
+			else if (child.name.Equals("Title"))
 			{
-				gameObject.GetComponent<UILabel>().text = titleText;
+				child.GetComponent<UILabel>().text = titleText;
 			}
 		}
-		return transform;
+		return dialog;
 	}
 
 	public Transform ShowGetFragment()
@@ -138,13 +138,13 @@ public class DialogUIControl : MonoBehaviour
 
 	public Transform ShowSignatureVerify()
 	{
-		Transform transform = this.Show("SignatureVerify");
-		for (int i = 0; i < transform.childCount; i++)
+		Transform dialog = this.Show("SignatureVerify");
+		for (int i = 0; i < dialog.childCount; i++)
 		{
-			GameObject gameObject = transform.GetChild(i).gameObject;
-			if (gameObject.name.Equals("Ok"))
+			GameObject child = dialog.GetChild(i).gameObject;
+			if (child.name.Equals("Ok"))
 			{
-				List<EventDelegate> onClick = gameObject.GetComponent<UIButton>().onClick;
+				List<EventDelegate> onClick = child.GetComponent<UIButton>().onClick;
 				onClick.Clear();
 				EventDelegate.Add(onClick, delegate
 				{
@@ -152,7 +152,7 @@ public class DialogUIControl : MonoBehaviour
 				});
 			}
 		}
-		return transform;
+		return dialog;
 	}
 
 	public Transform ShowWeaponDialog(string titleText, string Tip1, int weaponID, EventDelegate onOkClick = null, EventDelegate onCloseClick = null, bool weaponflag = true)
@@ -167,56 +167,56 @@ public class DialogUIControl : MonoBehaviour
 		{
 			heroData = DataManager.Heroes.GetObject(weaponID);
 		}
-		Transform transform = DialogUIControl.Instance.Show("weapon");
-		for (int i = 0; i < transform.childCount; i++)
+		Transform dialog = DialogUIControl.Instance.Show("weapon");
+		for (int i = 0; i < dialog.childCount; i++)
 		{
-			GameObject gameObject = transform.GetChild(i).gameObject;
-			if (gameObject.name.Equals("Text"))
+			GameObject child = dialog.GetChild(i).gameObject;
+			if (child.name.Equals("Text"))
 			{
-				gameObject.GetComponent<UILabel>().text = Tip1;
+				child.GetComponent<UILabel>().text = Tip1;
 			}
-			else if (gameObject.name.Equals("Title"))
+			else if (child.name.Equals("Title"))
 			{
-				gameObject.GetComponent<UILabel>().text = titleText;
+				child.GetComponent<UILabel>().text = titleText;
 			}
-			else if (gameObject.name.Equals("WeaponName"))
+			else if (child.name.Equals("WeaponName"))
 			{
 				if (weaponflag)
 				{
-					gameObject.GetComponent<UILabel>().text = weaponData.Name;
+					child.GetComponent<UILabel>().text = weaponData.Name;
 				}
 				else
 				{
-					gameObject.GetComponent<UILabel>().text = heroData.Name;
+					child.GetComponent<UILabel>().text = heroData.Name;
 				}
 			}
-			else if (gameObject.name.Equals("Ok"))
+			else if (child.name.Equals("Ok"))
 			{
-				List<EventDelegate> onClick = gameObject.GetComponent<UIButton>().onClick;
+				List<EventDelegate> onClick = child.GetComponent<UIButton>().onClick;
 				onClick.Clear();
 				if (onOkClick != null)
 				{
 					EventDelegate.Add(onClick, onOkClick);
 				}
-				EventDelegate.Add(onClick, new EventDelegate(transform.GetComponent<DialogBean>(), "OnOkClick"));
+				EventDelegate.Add(onClick, new EventDelegate(dialog.GetComponent<DialogBean>(), "OnOkClick"));
 			}
-			else if (gameObject.name.Equals("Close"))
+			else if (child.name.Equals("Close"))
 			{
-				List<EventDelegate> onClick2 = gameObject.GetComponent<UIButton>().onClick;
+				List<EventDelegate> onClick2 = child.GetComponent<UIButton>().onClick;
 				onClick2.Clear();
 				if (onCloseClick != null)
 				{
 					EventDelegate.Add(onClick2, onCloseClick);
 				}
-				EventDelegate.Add(onClick2, new EventDelegate(transform.GetComponent<DialogBean>(), "OnCloseClick"));
+				EventDelegate.Add(onClick2, new EventDelegate(dialog.GetComponent<DialogBean>(), "OnCloseClick"));
 			}
-			else if (gameObject.name.Equals("Root"))
+			else if (child.name.Equals("Root"))
 			{
-				gameObject.transform.DestroyAllChild();
+				child.transform.DestroyAllChild();
 				if (weaponflag && weaponData.IconPrefab != null)
 				{
 					GameObject weaponIcon = UnityEngine.Object.Instantiate(weaponData.IconPrefab) as GameObject;
-					gameObject.transform.AttachChild(weaponIcon.transform, true);
+					child.transform.AttachChild(weaponIcon.transform, true);
 					UI2DSprite[] sprites = weaponIcon.GetComponentsInChildren<UI2DSprite>();
 					for (int j = 0; j < sprites.Length; j++)
 					{
@@ -224,13 +224,13 @@ public class DialogUIControl : MonoBehaviour
 					}
 				}
 			}
-			else if (gameObject.name.Equals("RootHero"))
+			else if (child.name.Equals("RootHero"))
 			{
-				gameObject.transform.DestroyAllChild();
+				child.transform.DestroyAllChild();
 				if (!weaponflag && !string.IsNullOrEmpty(heroData.PrefabHeadPath))
 				{
 					GameObject heroHead = PoolManager.Instance.BorrowResource(heroData.PrefabHeadPath);
-					gameObject.transform.AttachChild(heroHead.transform, true);
+					child.transform.AttachChild(heroHead.transform, true);
 					UI2DSprite[] sprites = heroHead.GetComponentsInChildren<UI2DSprite>();
 					for (int k = 0; k < sprites.Length; k++)
 					{
@@ -239,13 +239,13 @@ public class DialogUIControl : MonoBehaviour
 				}
 			}
 		}
-		return transform;
+		return dialog;
 	}
 
 	public void ShowBuyAmmo(WeaponData weaponData)
 	{
-		Transform transform = this.Show("BuyBullets");
-		transform.GetComponent<DialogBuyAmmo>().ShowBuyAmmo(weaponData);
+		Transform dialog = this.Show("BuyBullets");
+		dialog.GetComponent<DialogBuyAmmo>().ShowBuyAmmo(weaponData);
 	}
 
 	public Transform ShowMech()
@@ -307,8 +307,8 @@ public class DialogUIControl : MonoBehaviour
 
 	public Transform ShowEditName(UILabel myname)
 	{
-		Transform transform = DialogUIControl.Instance.Show("EditName");
-		transform.GetComponent<EditNameDialogBean>().__rankname = myname;
-		return transform;
+		Transform dialog = DialogUIControl.Instance.Show("EditName");
+		dialog.GetComponent<EditNameDialogBean>().__rankname = myname;
+		return dialog;
 	}
 }

@@ -471,22 +471,22 @@ public class GameUIControler : MonoBehaviour
         m_MedalPrompt.text = (achievementTaskCount + dailyCount).ToString();
 
         //						Solt
-        int sltVal = 0;
+        int freeSlotCount = 0;
         for (int i = 0; i < 3; i++)
         {
             long time = (GameRunningData.Instance.SlotTime[i] + SlotUIControler.freeTime[i]) - (ServerTime.Instance.GetTime().currenttimemillis() / 1000);
             if (time <= 0)
             {
                 GameRunningData.Instance.SlotTime[i] = 0;
-                sltVal++;
+                freeSlotCount++;
             }
         }
         if (GameRunningData.Instance.CurrLevel < DataManager.Levels.GetObject(GameRunningData.Instance.SlotUnlock).OpenLevel)
             m_SoltPrompt.gameObject.SetActive(false);
         else
         {
-            m_SoltPrompt.gameObject.SetActive(sltVal > 0);
-            m_SoltPrompt.text = sltVal.ToString();
+            m_SoltPrompt.gameObject.SetActive(freeSlotCount > 0);
+            m_SoltPrompt.text = freeSlotCount.ToString();
         }
 
         //邮件
