@@ -471,22 +471,22 @@ public class GameUIControler : MonoBehaviour
         m_MedalPrompt.text = (achievementTaskCount + dailyCount).ToString();
 
         //						Solt
-        int sltVal = 0;
+        int freeSlotCount = 0;
         for (int i = 0; i < 3; i++)
         {
             long time = (GameRunningData.Instance.SlotTime[i] + SlotUIControler.freeTime[i]) - (ServerTime.Instance.GetTime().currenttimemillis() / 1000);
             if (time <= 0)
             {
                 GameRunningData.Instance.SlotTime[i] = 0;
-                sltVal++;
+                freeSlotCount++;
             }
         }
         if (GameRunningData.Instance.CurrLevel < DataManager.Levels.GetObject(GameRunningData.Instance.SlotUnlock).OpenLevel)
             m_SoltPrompt.gameObject.SetActive(false);
         else
         {
-            m_SoltPrompt.gameObject.SetActive(sltVal > 0);
-            m_SoltPrompt.text = sltVal.ToString();
+            m_SoltPrompt.gameObject.SetActive(freeSlotCount > 0);
+            m_SoltPrompt.text = freeSlotCount.ToString();
         }
 
         //邮件
@@ -533,7 +533,7 @@ public class GameUIControler : MonoBehaviour
         GameRunningData.Instance.ShowDailyAwards = time;
     }
 
-    IEnumerator Sound()
+    IEnumerator BackToMainMenu()
     {
         AudioManager.PlaySound(AudioManager.BackFilePath, 0.1f);
         GameRunningData.Save();
@@ -549,7 +549,7 @@ public class GameUIControler : MonoBehaviour
         }
         else
         {
-            StartCoroutine(Sound());
+            StartCoroutine(BackToMainMenu());
         }
     }
 
@@ -574,9 +574,9 @@ public class GameUIControler : MonoBehaviour
 
         }
 
-        int indext = list[UnityEngine.Random.Range(0, list.Count)];
+        int index = list[UnityEngine.Random.Range(0, list.Count)];
 
-        switch (indext)
+        switch (index)
         {
             case 2:
                 m_QuestUIControler.gameObject.SetActive(false);
