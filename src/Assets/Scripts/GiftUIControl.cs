@@ -692,7 +692,7 @@ public class GiftUIControl : MonoBehaviour
                         //如果复活礼包中包含武器，则自动装备
                         if (_giftData.Gift1Type==7)
                         {
-                            Util.EquipWeqaponInBattle(_giftData.Gift1ExtraData);
+                            Util.EquipWeaponInBattle(_giftData.Gift1ExtraData);
                         }
                     }
                     break;

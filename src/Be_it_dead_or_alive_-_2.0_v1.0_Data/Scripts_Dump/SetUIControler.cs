@@ -99,12 +99,12 @@ public class SetUIControler : MonoBehaviour
 	{
 		if (GameRunningData.Instance.soundVolume > 0.5f)
 		{
-			AudioManager.Instance.UpdateSoundVolum(0f);
+			AudioManager.Instance.UpdateSoundVolume(0f);
 			this.SoundCtrl.SetChildActive("SOFF");
 		}
 		else
 		{
-			AudioManager.Instance.UpdateSoundVolum(1f);
+			AudioManager.Instance.UpdateSoundVolume(1f);
 			this.SoundCtrl.SetChildActive("SON");
 		}
 	}

@@ -274,7 +274,7 @@ public class GameRunningData
         }
     }
 
-    private static T Desrialize<T>(T objdef, string str)
+    private static T Deserialize<T>(T objdef, string str)
     {
         T obj = default(T);
         try
@@ -417,7 +417,7 @@ public class GameRunningData
             return obj;
         }
         string data = PGText.DecryptDES(sData, "YOUR_DES_KEY");        
-        return Desrialize<T>(obj, data);
+        return Deserialize<T>(obj, data);
     }
 
     public static BattleWeapon LoadWeaponAmmo(int weaponId)

@@ -70,7 +70,7 @@ public class Loot_Weapon : Loot {
             GuideUIControler.m_pIns.ShowGuideOver();
         }
 		if(value == 0) value = 1;
-		Util.EquipWeqaponInBattle (weaponId);
+		Util.EquipWeaponInBattle (weaponId);
 	    if (!GameRunningData.Instance.FinishedGuideZoneID.Contains(4))
 	    {
 	        GuideUIControler.m_pIns.StartGuideZoneByID(4);

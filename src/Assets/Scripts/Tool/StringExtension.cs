@@ -14,8 +14,8 @@ public static class StringExtension
 		var encoding = new UTF8Encoding();
 		var hashBytes = encoding.GetBytes(srcStr + secretKey);
 		
-		using var cryptoTransformSHA1 = new MD5CryptoServiceProvider();
-		var hash = cryptoTransformSHA1.ComputeHash(hashBytes);
+		using var md5 = new MD5CryptoServiceProvider();
+		var hash = md5.ComputeHash(hashBytes);
 		
 		string retVal = string.Empty;
 		foreach (var item in hash)

@@ -110,10 +110,10 @@ public class AudioManager : MonoBehaviour {
 	{
 		if (CallJavaManager.Instance.isMusicOn () == 0) {
 			UpdateMusicVolume(0.0f);
-			UpdateSoundVolum(0.0f);
+			UpdateSoundVolume(0.0f);
 		} else if (CallJavaManager.Instance.isMusicOn () == 1) {
 			UpdateMusicVolume(1.0f);
-			UpdateSoundVolum(1.0f);
+			UpdateSoundVolume(1.0f);
 		}
 
         audio.volume = GameRunningData.Instance.musicVolume;
@@ -140,7 +140,7 @@ public class AudioManager : MonoBehaviour {
         
     }
 
-    public void UpdateSoundVolum(float _volume)
+    public void UpdateSoundVolume(float _volume)
     {
 		GameRunningData.Instance.soundVolume = _volume;
         NGUITools.soundVolume = _volume;
@@ -154,12 +154,12 @@ public class AudioManager : MonoBehaviour {
         }
     }
 
-	public void PlaySoundDealyTime(string filePath, float dealyTime, float Interval = 0.1f){
-		StartCoroutine(PlaySoundForDealyTime(filePath, dealyTime, Interval));
+	public void PlaySoundDelayTime(string filePath, float delayTime, float Interval = 0.1f){
+		StartCoroutine(PlaySoundForDelayTime(filePath, delayTime, Interval));
 	}
 
-	IEnumerator PlaySoundForDealyTime(string filePath, float dealyTime, float Interval){
-		yield return new WaitForSeconds(dealyTime);
+	IEnumerator PlaySoundForDelayTime(string filePath, float delayTime, float Interval){
+		yield return new WaitForSeconds(delayTime);
 		PlaySound(filePath, Interval);
 	}
 

@@ -21,7 +21,7 @@ public static class Util
 	/// </summary>
 	public const int MechMaxLevel = 15;
 
-	public const int DefaultAommoBox = 2;
+	public const int DefaultAmmoBox = 2;
 
 	/// <summary>
 	/// 随机符号
@@ -500,7 +500,7 @@ public static class Util
 			GameRunningData.Instance.HeroId = ExtraData;
 			
 			int favoriteID = DataManager.Heroes.GetObject(GameRunningData.Instance.HeroId).FavoriteWeaponID;
-			GameRunningData.Instance.Weapons[0] = new BattleWeapon{ WeaponId = Util.GetCurrMaxID(true, favoriteID), Ammo = 100, AmmoBox = DefaultAommoBox };
+			GameRunningData.Instance.Weapons[0] = new BattleWeapon{ WeaponId = Util.GetCurrMaxID(true, favoriteID), Ammo = 100, AmmoBox = DefaultAmmoBox };
 			break;
 		// ExtraData: 武器ID
 		case Item_Type.Weapon:
@@ -639,7 +639,7 @@ public static class Util
 		int equipedWeaponID;
 		if (GetOriginalID(currentWeaponID).Equals(Util.GetOriginalID(weaponID)))
 		{
-			GameRunningData.Instance.Weapons[0] = new BattleWeapon{ WeaponId = weaponID, Ammo = 100, AmmoBox = DefaultAommoBox };
+			GameRunningData.Instance.Weapons[0] = new BattleWeapon{ WeaponId = weaponID, Ammo = 100, AmmoBox = DefaultAmmoBox };
 		}
 		else
 		{
@@ -656,12 +656,12 @@ public static class Util
 				    && GameRunningData.Instance.Weapons[i].WeaponId != 0)
 				{
 					currentWeaponID = GameRunningData.Instance.Weapons[i].WeaponId;//换出来的
-					GameRunningData.Instance.Weapons[i] = new BattleWeapon{ WeaponId = equipedWeaponID, Ammo = 100, AmmoBox = DefaultAommoBox };
+					GameRunningData.Instance.Weapons[i] = new BattleWeapon{ WeaponId = equipedWeaponID, Ammo = 100, AmmoBox = DefaultAmmoBox };
 					equipedWeaponID = currentWeaponID;//要换进去的
 				}
 				else
 				{
-					GameRunningData.Instance.Weapons[i] = new BattleWeapon{ WeaponId = equipedWeaponID, Ammo = 100, AmmoBox = DefaultAommoBox };
+					GameRunningData.Instance.Weapons[i] = new BattleWeapon{ WeaponId = equipedWeaponID, Ammo = 100, AmmoBox = DefaultAmmoBox };
 					equipedWeaponID = -1;
 				}
 			}
@@ -669,7 +669,7 @@ public static class Util
 	}
 
 	//满格瞬间切换武器
-	public static void EquipWeqaponInBattle(int weaponId)
+	public static void EquipWeaponInBattle(int weaponId)
 	{
 		Hero _hero = BattleScene.Instance.GetHero();
 		if (null == _hero)
