@@ -164,8 +164,8 @@ public class GameRunningData
         
         Weapons = new BattleWeapon[]
         {
-            new BattleWeapon() { WeaponId = 26 , Ammo = 100 , AmmoBox = 2},
-            new BattleWeapon() { WeaponId = 2 , Ammo = 100 , AmmoBox = 2},
+            new BattleWeapon() { WeaponId = 26 , Ammo = 100 , AmmoBox = Util.DefaultAmmoBox},
+            new BattleWeapon() { WeaponId = 2 , Ammo = 100 , AmmoBox = Util.DefaultAmmoBox},
             null,
             null
         };
@@ -439,7 +439,7 @@ public class GameRunningData
             WeaponData weaponData = DataManager.Weapons.GetObject(weaponId);
             weapon = new BattleWeapon
             {
-                AmmoBox = 2,
+                AmmoBox = Util.DefaultAmmoBox,
                 Ammo = weaponData.AmmoCapacity,
                 WeaponId = originalWeaponId
             };
@@ -460,7 +460,7 @@ public class GameRunningData
                 WeaponData weaponData = DataManager.Weapons.GetObject(finalID);
                 BattleWeapon weapon = new BattleWeapon
                 {
-                    AmmoBox = 2,
+                    AmmoBox = Util.DefaultAmmoBox,
                     Ammo = weaponData.AmmoCapacity,
                     WeaponId = id
                 };

@@ -102,9 +102,7 @@ public class CollectInfoManager : MonoBehaviour {
 		if(!CheckPlatformIsOK())
 			return;
 		
-		string appid = string.Empty;
-		
-		appid = "YOUR_TALKINGDATA_APP_ID";
+		string appid = "YOUR_TALKINGDATA_APP_ID";
 		
 		try
 		{

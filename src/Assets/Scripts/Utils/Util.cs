@@ -574,8 +574,7 @@ public static class Util
 	public static int GetTJLTypeCount(int TJLType)
 	{
 		Dictionary<int, int> TJLData = GameRunningData.GetTJLTypeCountData();
-		int currCount = TJLData[TJLType];
-		return currCount;
+		return TJLData[TJLType];
 	}
 
 	public static int GetTJLTypeDefaultCount(int TJLType)

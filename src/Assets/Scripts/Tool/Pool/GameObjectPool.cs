@@ -30,7 +30,7 @@ public class GameObjectPool
 	private Poolable CreateObject()
 	{
 		Poolable poolable = new Poolable();
-		poolable.obj = ((GameObject)Object.Instantiate(_prefab)) as GameObject;
+		poolable.obj = (GameObject)Object.Instantiate(_prefab);
 		poolable.borrowable = true;
 		return poolable;
 	}
