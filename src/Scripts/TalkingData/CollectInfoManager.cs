@@ -23,8 +23,8 @@ public class CollectInfoManager : MonoBehaviour {
         {
             if (m_pIns == null)
             {
-               GameObject roleObject = new GameObject("CollectInfoManager"); 
-               m_pIns = roleObject.AddComponent<CollectInfoManager>();    
+               GameObject managerObject = new GameObject("CollectInfoManager"); 
+               m_pIns = managerObject.AddComponent<CollectInfoManager>();    
             }
             return m_pIns; 
         }
