@@ -164,8 +164,8 @@ public class GameRunningData
         
         Weapons = new BattleWeapon[]
         {
-            new BattleWeapon() { WeaponId = 26 , Ammo = 100 , AmmoBox = 2},
-            new BattleWeapon() { WeaponId = 2 , Ammo = 100 , AmmoBox = 2},
+            new BattleWeapon() { WeaponId = 26 , Ammo = 100 , AmmoBox = Util.DefaultAmmoBox},
+            new BattleWeapon() { WeaponId = 2 , Ammo = 100 , AmmoBox = Util.DefaultAmmoBox},
             null,
             null
         };
@@ -274,7 +274,7 @@ public class GameRunningData
         }
     }
 
-    private static T Desrialize<T>(T objdef, string str)
+    private static T Deserialize<T>(T objdef, string str)
     {
         T obj = default(T);
         try
@@ -417,7 +417,7 @@ public class GameRunningData
             return obj;
         }
         string data = PGText.DecryptDES(sData, "YOUR_DES_KEY");        
-        return Desrialize<T>(obj, data);
+        return Deserialize<T>(obj, data);
     }
 
     public static BattleWeapon LoadWeaponAmmo(int weaponId)
@@ -439,7 +439,7 @@ public class GameRunningData
             WeaponData weaponData = DataManager.Weapons.GetObject(weaponId);
             weapon = new BattleWeapon
             {
-                AmmoBox = 2,
+                AmmoBox = Util.DefaultAmmoBox,
                 Ammo = weaponData.AmmoCapacity,
                 WeaponId = originalWeaponId
             };
@@ -460,7 +460,7 @@ public class GameRunningData
                 WeaponData weaponData = DataManager.Weapons.GetObject(finalID);
                 BattleWeapon weapon = new BattleWeapon
                 {
-                    AmmoBox = 2,
+                    AmmoBox = Util.DefaultAmmoBox,
                     Ammo = weaponData.AmmoCapacity,
                     WeaponId = id
                 };
